@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class SerpentView : MonoBehaviour
+{
+	/// <summary>
+	/// Empty placeholder component with no behaviour.
+	/// </summary>
+	void Start () {
+	
+	}
+	
+	
+	void Update () {
+	
+	}	
+	
+}
