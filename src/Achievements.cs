@@ -553,17 +553,17 @@ public class Achievements
 		//Level cleared without taking any damage
 		if(!bIsHitThisLevel)
 		{
-			// Enum ranges rely on declaration order in Game.Level. Levels 2_x map to Untouchable,
+			// Enum ranges rely on declaration order in Loader.Level. Levels 2_x map to Untouchable,
 			// 3_x to Unbreakable and 4_x to Unbeatable; any level outside these ranges unlocks
 			// nothing.
-			if(Game.selectedLevel >= Game.Level.Level2_1 &&
-				Game.selectedLevel <= Game.Level.Level2_6)
+			if(Game.selectedLevel >= Loader.Level.Level7 &&
+				Game.selectedLevel <= Loader.Level.Level12)
 				UnlockUntouchable();
-			else if(Game.selectedLevel >= Game.Level.Level3_1 &&
-				Game.selectedLevel <= Game.Level.Level3_6)
+			else if(Game.selectedLevel >= Loader.Level.Level13 &&
+				Game.selectedLevel <= Loader.Level.Level18)
 				UnlockUnbreakable();
-			else if(Game.selectedLevel >= Game.Level.Level4_1 && 
-					Game.selectedLevel <= Game.Level.Level4_6)
+			else if(Game.selectedLevel >= Loader.Level.Chapter4Level1 && 
+					Game.selectedLevel <= Loader.Level.Chapter4Level6)
 				UnlockUnbeatable();
 		}
 	}

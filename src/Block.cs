@@ -29,6 +29,7 @@ public class Block : AObject, IBlock {
 	private const float OBSTACLE = .5f;
 	private const float SELECT = .7f;
 	public static float blockSize = 20;
+	public static float SIZE { get { return blockSize; } }
 	
 	/// <summary>
 	/// Blocks start locked, so a first TagForClosed always applies; afterwards TagForNonClosed can

@@ -12,6 +12,7 @@ public class ElementCannonWeapon : Weapon
         if (Scenario.current.heroShip != null)
         {
             BallTypeFeature toggleBalls = (BallTypeFeature)Scenario.current.heroShip.gameObject.AddComponent("BallTypeFeature");
+            toggleBalls.ballType = ballType;
         }
         
 

@@ -6,7 +6,9 @@ using System.Collections.Generic;
 public class Game {
 	public enum Mode{
 		StoryMode,
-		LevelPlay
+		LevelPlay,
+		ARCADE,
+		QuickBattle
 	}
 	
 	public enum Difficulty {

@@ -113,7 +113,7 @@ public class Human : Cannonball
 	{
 		List<Target> list = new List<Target>();
 		
-		Target[] targs = World.GetTargets();
+		Target[] targs = World.GetTargets().ToArray();
 		foreach (Target t in targs)
 		{
 			if (t != null && 

@@ -73,7 +73,7 @@ public class KrakenBot : Bot
             {
                 // Within kickDistance while swimming it strikes; otherwise it fires.
                 if (Utils.IsDistanceLow(kraken.position, heroShip.position, kickDistance) &&
-                    move.KrakenState == KrakenState.Swimming)
+                    move.KrakenState == KrakenMove.State.Up)
                 {
                     Kick();
                 }

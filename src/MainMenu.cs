@@ -82,7 +82,7 @@ public class MainMenu : UIMenu
             var nextButton = (UIClickable)links[1].button;
             if (nextButton != null)
             {
-                NextElement = nextButton;
+                NextElement = (UIElement)nextButton;
                 base.Invoke("BaseMenuButtonClicked", 0.0000f);
                 return;
             }

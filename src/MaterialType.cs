@@ -10,5 +10,6 @@ public class MaterialType {
 		Ship = 0,
 		Ground,
 		GreanMeat,
+		None,
 	}
 }

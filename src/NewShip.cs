@@ -29,6 +29,7 @@ public class NewShip : AObject
 		KAMIKAZE,
 		FLOATING_TURRET,
 		SERPENTINE,
+		BLACK, NONE, POSEIDON,
 	}
 	
 	

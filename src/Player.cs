@@ -397,7 +397,7 @@ public class Player : AObject
         Block block = Map.current.GetBlock(newPoint);
         // A closed block held by something not made of wood is replaced by the nearest free point
         // on the way to it, and the lead distance shrinks to match.
-        if (block != null && block.close && block.target != null && block.target.material != ShipMaterial.Wood)
+        if (block != null && block.close && block.target != null && block.target.material != MaterialType.Type.Ship)
         {
             newPoint = Map.current.GetFreePointByBetweenPoints(ship.position, newPoint);
             distance = Vector3.Distance(newPoint, ship.position);
@@ -545,7 +545,7 @@ public class Player : AObject
 
                 Block block = Map.current.GetBlock(newPoint);
 
-                if (block != null && block.close && block.target != null && block.target.material != ShipMaterial.Wood)
+                if (block != null && block.close && block.target != null && block.target.material != MaterialType.Type.Ship)
                 {
                     newPoint = Map.current.GetFreePointByBetweenPoints(ship.position, newPoint);
                     distance = Vector3.Distance(newPoint, ship.position);

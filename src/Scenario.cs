@@ -236,7 +236,7 @@ public class Scenario : MonoBehaviour
 
     protected void SaveGame()
     {
-        if (Game.selectedMode == SK_Mode.ARCADE)
+        if (Game.selectedMode == Game.Mode.ARCADE)
         {
             // Finishing Level18 in arcade mode clears the saved game instead of saving scores and
             // ammo.

@@ -4,7 +4,7 @@ public class ShipMoveState
     {
         Stay,
         Move,
-        Brake
+        Brake, idle
     };
 
     public ShipMoveState(Type arg)

@@ -30,7 +30,7 @@ public class SoundManager : MonoBehaviour
         HitIcebreakerPlow, LevelBegin, OnDeath, LowHP1, LowHP2, StealingGold1, StealingGold2, OnLevelEnd, DestroyEnemy1, DestroyEnemy2,
         DestroyEnemy3, DestroyEnemy4, TakeGoodBox1, TakeGoodBox2, TakeGoodBox3, TakeGoodBox4, TakeBadBox1, TakeBadBox2, DiverAppears, DiverDives,
         EnemyTurnsToAlly, GoldBonusSound, HighScoreSound, LevelCompleteSound, StarsSound, WeaponSelect, WeaponUnlocked, VacuumMineActive, KamikazeAlarm, KamikazeExplode,
-        TurretActivate, TurretShoot, SerpentTakeHit, SerpentAttack01, SerpentAttack02, SerpentSurface, SerpentDeath, SerpentDive };
+        TurretActivate, TurretShoot, SerpentTakeHit, SerpentAttack01, SerpentAttack02, SerpentSurface, SerpentDeath, SerpentDive, WaveStart, WaveAppearance, NewWaveAlert };
     public AudioClip sndCannonPlayerShot, sndCannonEnemyShot, sndCannonToWater, sndHomingShot, sndClasterShot,
         sndClasterExplosion, sndHumanShot, sndHarpunShot, sndMortarShot, sndMineShot, sndMineExplosion, sndFartShot, sndFartExplosion,
         sndNetSpawn, sndNetDied, sndHitShip, sndHitShipBig, sndHitGround, sndHitKraken, sndHitGroundBig, sndCrashShip,
@@ -43,7 +43,7 @@ public class SoundManager : MonoBehaviour
         sndTakeGoodBox3, sndTakeGoodBox4, sndTakeBadBox1, sndTakeBadBox2,
         DiverAppears, DiverDives, EnemyTurnsToAlly, GoldBonusSound, HighScoreSound, LevelCompleteSound,
         StarsSound, WeaponSelect, WeaponUnlocked, TurretActivate, TurretShoot, VacuumMineActivate,
-        KamikazeAlarm, KamikazeExplode, SerpentTakeHit, SerpentAttack01, SerpentAttack02, SerpentSurface, SerpentDeath, SerpentDive;
+        KamikazeAlarm, KamikazeExplode, SerpentTakeHit, SerpentAttack01, SerpentAttack02, SerpentSurface, SerpentDeath, SerpentDive, WaveStart, WaveAppearance, NewWaveAlert;
 
     private List<AudioSource> srcList = new List<AudioSource>();
     private List<SoundType> sounds;
@@ -472,6 +472,9 @@ public class SoundManager : MonoBehaviour
             case Clip.SerpentSurface: return (CheckClipForTwins(current.SerpentSurface, clip));
             case Clip.SerpentTakeHit: return (CheckClipForTwins(current.SerpentTakeHit, clip));
             case Clip.SerpentDive: return (CheckClipForTwins(current.SerpentDive, clip));
+            case Clip.WaveStart: return (CheckClipForTwins(current.WaveStart, clip));
+            case Clip.WaveAppearance: return (CheckClipForTwins(current.WaveAppearance, clip));
+            case Clip.NewWaveAlert: return (CheckClipForTwins(current.NewWaveAlert, clip));
         }
         return null;
     }

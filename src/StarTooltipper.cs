@@ -1,12 +1,6 @@
 using UnityEngine;
 using UILib;
 
-public enum TooltipType {
-	Completion,
-	TimeLeft,
-	GoldLeft
-};
-
 /// <summary>
 /// Shows a tooltip label while the pointer is over this object. The text depends on type and is
 /// built at hover time.

@@ -14,6 +14,16 @@ public class TutorialPause : UIMenu {
 	public UITextView helpText1;
 	public UITextView helpText2;
 
+	public UIView blackScreen;
+
+	public float BlackAlpha {
+		set {
+			Color c = blackScreen.meshRenderer.material.color;
+			c.a = value;
+			blackScreen.meshRenderer.material.color = c;
+		}
+	}
+
 	private void Start()
 	{
 		// The text set in the scene is used as the lookup key for the localized string.
@@ -64,6 +74,17 @@ public class TutorialPause : UIMenu {
 		HUDController.current.HideBanner();
 
 		Loader.LoadMainMenu();
+	}
+
+	public void Activate()
+	{
+		RegisterEvents();
+		show = true;
+	}
+
+	public void ShowBlackScreen()
+	{
+		blackScreen.show = true;
 	}
 
 	/// <summary>

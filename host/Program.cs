@@ -1,0 +1,147 @@
+// The start: does Unity's part for a player build. Registers the scenes, loads one, then runs frames on input commands.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+public static class Program
+{
+	public static int Main(string[] args)
+	{
+		int scene = 0;
+		string script = null;
+		SecurePlayerPrefs.dataFolder = "saves";
+		for (int i = 0; i < args.Length; i++)
+		{
+			if (args[i] == "--scene") scene = int.Parse(args[++i]);
+			else if (args[i] == "--data") SecurePlayerPrefs.dataFolder = args[++i];
+			else script = args[i];
+		}
+		Commands.Start(scene);
+		TextReader input = script != null ? new StreamReader(script) : Console.In;
+		string line;
+		while (!Commands.quit && (line = input.ReadLine()) != null)
+			Commands.Run(line);
+		return 0;
+	}
+}
+
+/// <summary>The host's input commands, one a line; tests run the same code.</summary>
+public static class Commands
+{
+	public static bool quit;
+
+	public static void Start(int scene)
+	{
+		quit = false;
+		Engine.Reset();
+		Screen.SetSize(1024, 768);
+		Scenes.RegisterAll();
+		Engine.onLevelLoaded -= PrintLoad;
+		Engine.onLevelLoaded += PrintLoad;
+		Engine.LoadLevel(scene);
+	}
+
+	static void PrintLoad(int i)
+	{
+		Console.WriteLine("== scene " + i + " (" + (Loader.Level)i + ") loaded ==");
+	}
+
+	public static void Run(string line)
+	{
+		string[] w = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+		if (w.Length == 0 || w[0].StartsWith("#")) return;
+		string arg = w.Length > 1 ? w[1] : "";
+		switch (w[0])
+		{
+			case "wait": Engine.Run(Num(arg)); break;
+			case "key":
+				KeyCode k = (KeyCode)Enum.Parse(typeof(KeyCode), arg, true);
+				Input.SetKey(k, true); Engine.Step(); Input.SetKey(k, false); Engine.Step();
+				break;
+			case "axis": Input.SetAxis(arg, Num(w[2])); break;
+			case "button": Input.SetButton(arg, w.Length < 3 || w[2] != "0"); break;
+			case "tap": Tap(arg); break;
+			case "press": Press(arg); break;
+			case "screen": Console.Write(Screenshot()); break;
+			case "quit": quit = true; break;
+			default: Console.WriteLine("? unknown command: " + line); break;
+		}
+	}
+
+	static float Num(string s)
+	{
+		return float.Parse(s, CultureInfo.InvariantCulture);
+	}
+
+	/// <summary>The first active object named so, or whose path ends in "A/B/C".</summary>
+	public static GameObject Find(string path)
+	{
+		string[] parts = path.Split('/');
+		foreach (GameObject go in Engine.SceneObjects.ToList())
+		{
+			if (go == null || !go.activeInHierarchy) continue;
+			Transform t = go.transform;
+			int i = parts.Length - 1;
+			while (i >= 0 && t != null && t.name == parts[i]) { t = t.parent; i--; }
+			if (i < 0) return go;
+		}
+		Console.WriteLine("! no active object " + path);
+		return null;
+	}
+
+	/// <summary>A finger down on the object's point through the UI camera for one frame, then up.</summary>
+	static void Tap(string path)
+	{
+		GameObject go = Find(path);
+		if (go == null) return;
+		Vector3 p = UIManager.current.camera.WorldToScreenPoint(go.transform.position);
+		Input.SetTouches(new Touch(0, p, TouchPhase.Began)); Input.SetMouse(p, true); Engine.Step();
+		Input.SetTouches(new Touch(0, p, TouchPhase.Ended)); Input.SetMouse(p, false); Engine.Step();
+		Input.SetTouches(); Engine.Step();
+	}
+
+	/// <summary>NGUI: the mouse down on the object through the camera that draws its layer, then up.</summary>
+	static void Press(string path)
+	{
+		GameObject go = Find(path);
+		if (go == null) return;
+		UICamera cam = UnityEngine.Object.FindObjectsOfType(typeof(UICamera)).Cast<UICamera>()
+			.FirstOrDefault(c => (c.camera.cullingMask & (1 << go.layer)) != 0);
+		if (cam == null) { Console.WriteLine("! no NGUI camera for " + path); return; }
+		Vector3 p = cam.camera.WorldToScreenPoint(go.transform.position);
+		Input.SetMouse(p, true); Engine.Step();
+		Input.SetMouse(p, false); Engine.Step();
+	}
+
+	/// <summary>What a player sees: shown menus, buttons, text views and labels, in scene order.</summary>
+	public static string Screenshot()
+	{
+		StringWriter o = new StringWriter();
+		o.WriteLine("-- screen --");
+		foreach (GameObject go in Engine.SceneObjects.ToList())
+		{
+			if (go == null || !go.activeInHierarchy || !Shown(go.transform)) continue;
+			UIMenu m = go.GetComponent<UIMenu>();
+			if (m != null && m.enabled) o.WriteLine("menu " + go.name);
+			UIButtonWelvitor b = go.GetComponent<UIButtonWelvitor>();
+			if (b != null) o.WriteLine("button " + go.name + (b.disabled ? " (off)" : ""));
+			UITextView t = go.GetComponent<UITextView>();
+			if (t != null && !string.IsNullOrEmpty(t.text)) o.WriteLine("text " + t.text.Replace("\n", " | "));
+			UILabel l = go.GetComponent<UILabel>();
+			if (l != null && l.enabled && !string.IsNullOrEmpty(l.text)) o.WriteLine("label " + l.text.Replace("\n", " | "));
+		}
+		return o.ToString();
+	}
+
+	/// <summary>Shown unless this UI element or one above it is hidden.</summary>
+	static bool Shown(Transform t)
+	{
+		for (; t != null; t = t.parent)
+			foreach (UIElement e in t.GetComponents<UIElement>())
+				if (!e.show) return false;
+		return true;
+	}
+}
