@@ -25,7 +25,9 @@ public static class LevelPrefabs
 		weaponBox = Bonus<SpecialWeaponBonus>("WeaponBox", 100, 15f);
 		giftPresent = Art(Engine.CreatePrefab("GiftPresent"), new Vector3(6f, 6f, 6f));
 
-		enemyBall = Ball<Cannonball>("EnemyCannonball", 8f, 40f);
+		// Enemy barrels are level (their aim is a ray at the hero's hull), so their balls fly faster and flatter.
+		enemyBall = Ball<Cannonball>("EnemyCannonball", 8f, 60f);
+		enemyBall.GetComponent<Cannonball>().downFactor = 0.5f;
 		heroBall = Ball<Cannonball>("Cannonball", 25f, 40f);
 		hero = Hero();
 
@@ -131,7 +133,6 @@ public static class LevelPrefabs
 		Cannonball ball = m as Cannonball;
 		if (ball != null)
 		{
-			// A barrel raised 10 degrees, 3 units above the water, with these values carries about 90 units.
 			ball.downFactor = 1f;
 			ball.rangeSpeed = 2f;
 			ball.deviation = new Cannonball.Deviation();
@@ -148,15 +149,19 @@ public static class LevelPrefabs
 
 	// ---- ships
 
-	/// <summary>A cannon: a weapon child of the ship root (so the shot knows its owner), 3 up, aimed 10 degrees up.</summary>
+	/// <summary>
+	/// A broadside cannon: a weapon child of the ship root (so the shot knows its owner). The hero's is raised 10
+	/// degrees (about 90 units' reach); an enemy's is level, 2 up, so its aim ray meets the hero's hull (about 80 units).
+	/// </summary>
 	static Weapon Cannon<T>(GameObject ship, string name, float side, GameObject ball, float cooldown) where T : Weapon
 	{
-		T w = Make<T>(name, ship.transform, new Vector3(3f * side, 3f, 0f));
-		w.transform.localRotation = Quaternion.Euler(-10f, 90f * side, 0f);
+		bool hero = ball == heroBall;
+		T w = Make<T>(name, ship.transform, new Vector3(3f * side, hero ? 3f : 2f, 0f));
+		w.transform.localRotation = Quaternion.Euler(hero ? -10f : 0f, 90f * side, 0f);
 		w.mount = ball;
 		w.cooldown = cooldown;
 		w.ammo = -1;
-		w.shootSound = ball == heroBall ? SoundManager.Clip.CannonPlayerShot : SoundManager.Clip.CannonEnemyShot;
+		w.shootSound = hero ? SoundManager.Clip.CannonPlayerShot : SoundManager.Clip.CannonEnemyShot;
 		return w;
 	}
 
@@ -247,8 +252,8 @@ public static class LevelPrefabs
 		AddFighter(go, 50f);
 		if (escort)
 		{
-			go.AddComponent<Escorter>();
 			go.AddComponent<NewPirate>();
+			go.AddComponent<Escorter>();
 		}
 		return go;
 	}
@@ -485,21 +490,27 @@ public static class LevelPrefabs
 		List<Weapon> weapons = new List<Weapon> { right, left };
 		weapons.Add(Special<Weapon>(go, "HomingRockets", Ball<HomingRocket>("HomingRocket", 60f, 30f)));
 		GameObject cluster = Ball<Clasterball>("ClusterBomb", 30f, 30f);
-		cluster.GetComponent<Clasterball>().subWeapon = Ball<Cannonball>("ClusterPiece", 30f, 20f);
+		// The burst's bomblets have no owner (Clasterball does not give them one): Fireball counts such shots as the hero's.
+		GameObject pieces = Engine.CreatePrefab("ClusterPieces");
+		for (int i = -1; i <= 1; i++)
+			Mount<Fireball>(Obj("Piece" + (i + 2), pieces.transform), 30f, 20f).transform.localRotation = Quaternion.Euler(0f, 20f * i, 0f);
+		cluster.GetComponent<Clasterball>().subWeapon = pieces;
 		cluster.GetComponent<Clasterball>().damageRadius = 20f;
 		weapons.Add(Special<Weapon>(go, "ClusterBomb", cluster));
 		GameObject human = Engine.CreatePrefab("Human");
 		Mount<Human>(human, 0f, 30f).entity = Art(Obj("Entity", human.transform), Vector3.one * 2f);
 		weapons.Add(Special<Weapon>(go, "HumanCatapult", human));
-		weapons.Add(Special<Weapon>(go, "TheNet", Ball<Cannonball>("Net", 5f, 30f)));
-		weapons.Add(Special<Weapon>(go, "SlowdownHarpoon", Ball<Cannonball>("Harpoon", 20f, 40f)));
+		weapons.Add(Special<Weapon>(go, "TheNet", Ball<Net>("Net", 5f, 30f)));
+		weapons.Add(Special<Weapon>(go, "SlowdownHarpoon", Ball<Harpoon>("Harpoon", 20f, 40f)));
 		weapons.Add(Special<Weapon>(go, "MineBarrels", Ball<MineBarrel>("MineBarrel", 100f, 0f)));
 		weapons.Add(Special<Weapon>(go, "FartBomb", Ball<FartBomb>("FartBomb", 2f, 0f)));
 		GameObject mortar = Ball<Mortar>("Mortar", 80f, 25f);
 		mortar.GetComponent<Mortar>().damageRadius = 25f;
 		weapons.Add(Special<Weapon>(go, "Mortar", mortar));
 		weapons.Add(Special<Weapon>(go, "FloatingTurret", Turret()));
-		weapons.Add(Special<Weapon>(go, "VortexMine", Ball<MineBarrel>("VortexMine", 0f, 0f)));
+		GameObject vortex = Ball<VortexMine>("VortexMine", 5f, 0f);
+		vortex.GetComponent<VortexMine>().bubbleRadius = 30f;
+		weapons.Add(Special<Weapon>(go, "VortexMine", vortex));
 		weapons.Add(Element(go, "CannonFire", CannonWeapon.BallType.Type.Fire, fire));
 		weapons.Add(Element(go, "CannonIce", CannonWeapon.BallType.Type.Freeze, freeze));
 		weapons.Add(Element(go, "CannonSteel", CannonWeapon.BallType.Type.Steel, steel));

@@ -61,9 +61,10 @@ public static class Commands
 				KeyCode k = (KeyCode)Enum.Parse(typeof(KeyCode), arg, true);
 				Input.SetKey(k, true); Engine.Step(); Input.SetKey(k, false); Engine.Step();
 				break;
-			case "axis": Input.SetAxis(arg, Num(w[2])); break;
-			case "button": Input.SetButton(arg, w.Length < 3 || w[2] != "0"); break;
+			case "axis": Input.SetAxis(Name(w), Num(w[w.Length - 1])); break;
+			case "button": Input.SetButton(Name(w), w[w.Length - 1] != "0"); break;
 			case "tap": Tap(arg); break;
+			case "drag": Drag(arg, Num(w[2])); break;
 			case "press": Press(arg); break;
 			case "screen": Console.Write(Screenshot()); break;
 			case "quit": quit = true; break;
@@ -71,25 +72,34 @@ public static class Commands
 		}
 	}
 
+	/// <summary>An axis or button name may hold spaces ("Mouse ScrollWheel"): the words between command and value.</summary>
+	static string Name(string[] w)
+	{
+		return string.Join(" ", w, 1, w.Length - 2);
+	}
+
 	static float Num(string s)
 	{
 		return float.Parse(s, CultureInfo.InvariantCulture);
 	}
 
-	/// <summary>The first active object named so, or whose path ends in "A/B/C".</summary>
+	/// <summary>The first active object named so, or whose path ends in "A/B/C"; a shown one before a hidden one.</summary>
 	public static GameObject Find(string path)
 	{
 		string[] parts = path.Split('/');
+		GameObject hidden = null;
 		foreach (GameObject go in Engine.SceneObjects.ToList())
 		{
 			if (go == null || !go.activeInHierarchy) continue;
 			Transform t = go.transform;
 			int i = parts.Length - 1;
 			while (i >= 0 && t != null && t.name == parts[i]) { t = t.parent; i--; }
-			if (i < 0) return go;
+			if (i >= 0) continue;
+			if (Shown(go.transform)) return go;
+			if (hidden == null) hidden = go;
 		}
-		Console.WriteLine("! no active object " + path);
-		return null;
+		if (hidden == null) Console.WriteLine("! no active object " + path);
+		return hidden;
 	}
 
 	/// <summary>A finger down on the object's point through the UI camera for one frame, then up.</summary>
@@ -98,8 +108,27 @@ public static class Commands
 		GameObject go = Find(path);
 		if (go == null) return;
 		Vector3 p = UIManager.current.camera.WorldToScreenPoint(go.transform.position);
-		Input.SetTouches(new Touch(0, p, TouchPhase.Began)); Input.SetMouse(p, true); Engine.Step();
-		Input.SetTouches(new Touch(0, p, TouchPhase.Ended)); Input.SetMouse(p, false); Engine.Step();
+		Input.SetMouse(p, false);
+		Input.SetTouches(new Touch(0, p, TouchPhase.Began)); Engine.Step();
+		Input.SetTouches(new Touch(0, p, TouchPhase.Ended)); Engine.Step();
+		Input.SetTouches(); Engine.Step();
+	}
+
+	/// <summary>A finger put on the object, moved dx pixels sideways over ten frames, and lifted.</summary>
+	static void Drag(string path, float dx)
+	{
+		GameObject go = Find(path);
+		if (go == null) return;
+		Vector3 p = UIManager.current.camera.WorldToScreenPoint(go.transform.position);
+		Input.SetMouse(p, false);
+		Input.SetTouches(new Touch(0, p, TouchPhase.Began)); Engine.Step();
+		for (int i = 1; i <= 10; i++)
+		{
+			Vector3 q = p + Vector3.right * dx * i / 10f;
+			Input.SetMouse(q, false);
+			Input.SetTouches(new Touch(0, q, TouchPhase.Moved)); Engine.Step();
+		}
+		Input.SetTouches(new Touch(0, p + Vector3.right * dx, TouchPhase.Ended)); Engine.Step();
 		Input.SetTouches(); Engine.Step();
 	}
 
@@ -123,9 +152,9 @@ public static class Commands
 		o.WriteLine("-- screen --");
 		foreach (GameObject go in Engine.SceneObjects.ToList())
 		{
-			if (go == null || !go.activeInHierarchy || !Shown(go.transform)) continue;
+			if (go == null || !go.activeInHierarchy || !Shown(go.transform) || !OnScreen(go)) continue;
 			UIMenu m = go.GetComponent<UIMenu>();
-			if (m != null && m.enabled) o.WriteLine("menu " + go.name);
+			if (m != null && go.GetComponentsInChildren<Renderer>().Any(r => r.enabled)) o.WriteLine("menu " + go.name);
 			UIButtonWelvitor b = go.GetComponent<UIButtonWelvitor>();
 			if (b != null) o.WriteLine("button " + go.name + (b.disabled ? " (off)" : ""));
 			UITextView t = go.GetComponent<UITextView>();
@@ -134,6 +163,15 @@ public static class Commands
 			if (l != null && l.enabled && !string.IsNullOrEmpty(l.text)) o.WriteLine("label " + l.text.Replace("\n", " | "));
 		}
 		return o.ToString();
+	}
+
+	/// <summary>Inside the screen, seen through the camera that draws its layer (NGUI's or the studio UI's).</summary>
+	static bool OnScreen(GameObject go)
+	{
+		Camera c = go.layer == SceneKit.NGUI ? UICamera.mainCamera : UIManager.current != null ? UIManager.current.camera : null;
+		if (c == null) return true;
+		Vector3 p = c.WorldToScreenPoint(go.transform.position);
+		return p.x >= 0f && p.x <= Screen.width && p.y >= 0f && p.y <= Screen.height;
 	}
 
 	/// <summary>Shown unless this UI element or one above it is hidden.</summary>

@@ -15,7 +15,9 @@ public static class SceneKit
 		GameObject go = new GameObject(name);
 		if (parent != null)
 		{
+			// Setting a parent keeps the world scale; a scene file keeps the local one.
 			go.transform.parent = parent;
+			go.transform.localScale = Vector3.one;
 			go.layer = parent.gameObject.layer;
 		}
 		go.transform.localPosition = localPos ?? Vector3.zero;
@@ -50,6 +52,27 @@ public static class SceneKit
 		return m;
 	}
 
+	/// <summary>The main camera, tagged so, with the audio listener.</summary>
+	public static Camera MainCamera()
+	{
+		Camera c = Make<Camera>("Main Camera", null, new Vector3(0f, 0f, -10f));
+		c.gameObject.tag = "MainCamera";
+		c.gameObject.AddComponent<AudioListener>();
+		return c;
+	}
+
+	/// <summary>SoundManager with its clips, and its child "AmbientSounds" whose controller plays a 2-minute track.</summary>
+	public static SoundManager Sounds()
+	{
+		SoundManager sounds = Fill(Make<SoundManager>("SoundManager"), "ambientSoundController");
+		AmbientSoundController ambient = Make<AmbientSoundController>("AmbientSounds", sounds.transform);
+		ambient.music = ambient.gameObject.AddComponent<AudioSource>();
+		ambient.music.clip = Blank<AudioClip>("music");
+		ambient.music.clip.length = 120f;
+		ambient.musics.Add(ambient.music);
+		return sounds;
+	}
+
 	/// <summary>An orthographic camera drawing the layers of mask, 10 units behind parent.</summary>
 	public static Camera Cam(string name, Transform parent, float size, int mask)
 	{
@@ -69,17 +92,26 @@ public static class SceneKit
 		return Obj("UI").transform;
 	}
 
-	/// <summary>NGUI's root, 100 units up: one unit is 384 pixels, its camera has a UICamera.</summary>
+	/// <summary>NGUI's camera (with a UICamera; same view as the studio UI's) and root: 384 pixels are 3 units.</summary>
 	public static Transform NguiRoot()
 	{
-		Camera c = Cam("NGUICamera", null, 1f, 1 << NGUI);
-		c.transform.position = new Vector3(0f, 100f, -10f);
-		c.gameObject.AddComponent<UICamera>();
-		GameObject root = Obj("UI Root (2D)", null, new Vector3(0f, 100f, 0f));
-		root.layer = NGUI;
+		Cam("NGUICamera", null, 3f, 1 << NGUI).gameObject.AddComponent<UICamera>();
+		GameObject root = Obj("UI Root (2D)");
 		root.AddComponent<UIRoot>().manualHeight = 768;
-		root.transform.localScale = Vector3.one * (2f / 768f);
-		return root.transform;
+		return Pixels(root);
+	}
+
+	/// <summary>An NGUI panel inside a studio menu: shown and hidden with it, sized in pixels as NGUI's root.</summary>
+	public static Transform NguiPanel(Component menu)
+	{
+		return Pixels(Obj("NGUI", menu.transform));
+	}
+
+	static Transform Pixels(GameObject go)
+	{
+		go.layer = NGUI;
+		go.transform.localScale = Vector3.one * (3f / 384f);
+		return go.transform;
 	}
 
 	/// <summary>A studio text view (drawn by a renderer, so it can be shown, hidden and tinted).</summary>
@@ -102,7 +134,7 @@ public static class SceneKit
 	public static ButtonPress NguiButton(string name, Transform parent, float x, float y, string text, GameObject receiver, string message)
 	{
 		UILabel l = Label(name, parent, x, y, text);
-		l.gameObject.AddComponent<BoxCollider>().size = new Vector3(160f, 40f, 1f);
+		l.gameObject.AddComponent<BoxCollider>().size = new Vector3(140f, 34f, 1f);
 		ButtonPress b = l.gameObject.AddComponent<ButtonPress>();
 		b.MenuControllerObject = receiver;
 		b.functionName = message;

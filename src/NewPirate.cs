@@ -13,6 +13,7 @@ public class NewPirate : MonoBehaviour
 	void Start ()
 	{
 		fighter = GetComponent(typeof(Fighter)) as Fighter;
+		escorter = GetComponent(typeof(Escorter)) as Escorter;
 
 		// Random.Range with ints excludes the maximum, so temp is 0 to 8; values 4 to 8 (five of
 		// nine) start as fighter, 0 to 3 as escorter.

@@ -43,6 +43,8 @@ public class TutorialLevel1 : Scenario
 
     Vector3 LastShipPos = Vector3.zero;
 
+    int spawnedWave;
+
     void Start()
     {
         RenderSettings.fog = false;
@@ -83,6 +85,9 @@ public class TutorialLevel1 : Scenario
     public void Update ()
     {
         if (!Game.pause)  TotalPlayTime += Time.deltaTime;
+
+        // Each wave starts through SpawnWave once play has begun, wave 1 with the bonus chain.
+        if (isPlaying && waveIndex > spawnedWave && waveIndex <= wavesCount) SpawnWave(spawnedWave = waveIndex);
         
         //check if all bonuses are taken and as such continue level
         if (bBonusOneTaken && bBonusTwoTaken && bBonusThreeTaken && bBonusFourTaken && bBonusFiveTaken && bBonusSpawned)
@@ -196,7 +201,7 @@ public class TutorialLevel1 : Scenario
         else if (index == WaveAskSteering)
         {
             // One more enemy is counted so the wave does not end while the player picks a steering
-            // method.
+            // method; the pick takes it off again.
             enemiesCount++;
             ShowPauseScreen();
         }
@@ -317,6 +322,7 @@ public class TutorialLevel1 : Scenario
         hud.wheel.MayMove = true;
         pauseScreen.show = false;
         Game.pause = false;
+        enemiesCount--;
         pauseScreen.btnDrawSteering.onClicked -= PressDrawSteering;
 
         hud.ShowHud();
@@ -328,6 +334,7 @@ public class TutorialLevel1 : Scenario
         Options.joystick = true;
         pauseScreen.show = false;
         Game.pause = false;
+        enemiesCount--;
         pauseScreen.btnJoystickSteering.onClicked -= PressJoystickSteering;
 
         hud.ShowHud();

@@ -78,7 +78,6 @@ public class TutorialPause : UIMenu {
 
 	public void Activate()
 	{
-		RegisterEvents();
 		show = true;
 	}
 

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Base UI widget. Init runs when the element wakes; the element registers with the UIManager when it
-/// starts. Contains tests the ray against the collider's bounds, else against the rectangle of the
+/// starts. Contains tests the ray against the collider's bounds (none while it is disabled), else against the rectangle of the
 /// mesh in the element's plane.
 /// </summary>
 public class UIElement : AObject, UIEvent {
@@ -33,7 +33,7 @@ public class UIElement : AObject, UIEvent {
 	}
 	
 	public virtual bool Contains(Ray ray) {
-		if(collider != null) return collider.bounds.IntersectRay(ray);
+		if(collider != null) return collider.enabled && collider.bounds.IntersectRay(ray);
 		
 		MeshFilter filter = GetComponent<MeshFilter>();
 		Vector3 point;

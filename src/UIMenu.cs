@@ -25,6 +25,8 @@ public class UIMenu : UIElement {
 	}
 	
 	public void Show() {
+		// A scene may keep a menu's object inactive until it is first shown (ChapterIntro starts its timer in Start).
+		gameObject.SetActive(true);
 		show = true;
 		RegisterEvents();
 	}

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 
 	public class TrackedReference { }
@@ -18,21 +18,17 @@ namespace UnityEngine
 
 	public sealed class AnimationState : TrackedReference
 	{
-		internal float start = float.PositiveInfinity;
-		internal bool playing;
-		public string name { get; internal set; }
 		public AnimationClip clip { get; internal set; }
-		public float length => clip.length;
-		public WrapMode wrapMode { get; set; }
-		internal bool Loops => wrapMode == WrapMode.Loop || wrapMode == WrapMode.PingPong || wrapMode == WrapMode.ClampForever;
-		internal float end => Loops ? float.PositiveInfinity : start + length;
+		internal bool playing, loop;
+		internal float start;
+		internal float end => loop ? float.PositiveInfinity : start + clip.length;
 	}
 
 	public sealed class Animation : Behaviour, IEnumerable
 	{
 		[SerializeField] List<string> names = new List<string>();
 		[SerializeField] List<AnimationClip> clips = new List<AnimationClip>();
-		Dictionary<string, AnimationState> states;
+		Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 		[field: SerializeField] public AnimationClip clip { get; set; }
 		[field: SerializeField] public WrapMode wrapMode { get; set; }
 
@@ -40,35 +36,24 @@ namespace UnityEngine
 		{
 			names.Add(newName);
 			clips.Add(clip);
-			states = null;
 		}
 
-		public AnimationState this[string name]
+		AnimationState State(string name)
 		{
-			get
-			{
-				if (states == null)
-				{
-					states = new Dictionary<string, AnimationState>();
-					for (int i = 0; i < names.Count; i++)
-						states[names[i]] = new AnimationState { name = names[i], clip = clips[i], wrapMode = clips[i].wrapMode != WrapMode.Default ? clips[i].wrapMode : wrapMode };
-				}
-				AnimationState s;
-				return states.TryGetValue(name, out s) ? s : null;
-			}
+			int i = names.IndexOf(name);
+			if (i < 0)
+				return null;
+			AnimationState s;
+			if (!states.TryGetValue(name, out s))
+				states[name] = s = new AnimationState { clip = clips[i] };
+			return s;
 		}
 
-		public IEnumerator GetEnumerator()
-		{
-			List<AnimationState> all = new List<AnimationState>();
-			foreach (string n in names)
-				all.Add(this[n]);
-			return all.GetEnumerator();
-		}
+		public IEnumerator GetEnumerator() => names.ConvertAll(State).GetEnumerator();
 
 		public bool IsPlaying(string name)
 		{
-			AnimationState s = this[name];
+			AnimationState s = State(name);
 			return s != null && s.playing && Time.time >= s.start && Time.time < s.end;
 		}
 
@@ -83,7 +68,7 @@ namespace UnityEngine
 
 		public bool Play(string animation, PlayMode mode)
 		{
-			AnimationState s = this[animation];
+			AnimationState s = State(animation);
 			if (s == null)
 			{
 				Debug.LogError("The animation state " + animation + " could not be played because it couldn't be found!");
@@ -91,11 +76,15 @@ namespace UnityEngine
 			}
 			foreach (AnimationState o in this)
 				o.playing = false;
-			if (s.clip.wrapMode == WrapMode.Default)
-				s.wrapMode = wrapMode;
-			s.start = Time.time;
-			s.playing = true;
+			Begin(s, Time.time);
 			return true;
+		}
+
+		void Begin(AnimationState s, float at)
+		{
+			s.loop = (s.clip.wrapMode == WrapMode.Default ? wrapMode : s.clip.wrapMode) == WrapMode.Loop;
+			s.start = at;
+			s.playing = true;
 		}
 
 		public void CrossFade(string animation) { Play(animation); }
@@ -103,15 +92,14 @@ namespace UnityEngine
 		// Starts the clip when the ones playing now have ended.
 		public AnimationState PlayQueued(string animation)
 		{
-			AnimationState s = this[animation];
+			AnimationState s = State(animation);
 			if (s == null)
 				return null;
 			float at = Time.time;
 			foreach (AnimationState o in this)
 				if (o.playing && o != s && o.end > at)
 					at = o.end;
-			s.start = at;
-			s.playing = true;
+			Begin(s, at);
 			return s;
 		}
 	}

@@ -155,12 +155,11 @@ namespace UnityEngine
 				}
 			}
 			Pass("LateUpdate");
-			foreach (KeyValuePair<Object, float> d in destroys.ToArray())
-				if (Time.time >= d.Value - 1e-5f)
-				{
-					destroys.Remove(d);
-					Kill(d.Key);
-				}
+			Predicate<KeyValuePair<Object, float>> due = d => Time.time >= d.Value - 1e-5f;
+			List<KeyValuePair<Object, float>> doomed = destroys.FindAll(due);
+			destroys.RemoveAll(due);
+			foreach (KeyValuePair<Object, float> d in doomed)
+				Kill(d.Key);
 			if (pendingLevel >= 0)
 			{
 				int level = pendingLevel;

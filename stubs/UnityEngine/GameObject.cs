@@ -32,7 +32,7 @@ namespace UnityEngine
 		public static GameObject CreatePrimitive(PrimitiveType type)
 		{
 			GameObject g = new GameObject(type.ToString());
-			g.AddComponent<MeshFilter>().sharedMesh = new Mesh();
+			g.AddComponent<MeshFilter>().sharedMesh = new Mesh { bounds = new Bounds(Vector3.zero, Vector3.one) };
 			g.AddComponent<BoxCollider>();
 			g.AddComponent<MeshRenderer>();
 			return g;
