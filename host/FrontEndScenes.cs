@@ -164,10 +164,11 @@ public static class FrontEndScenes
 		for (int i = 0; i < 6; i++) four.m_levels.Add(Loader.Level.Chapter4Level1 + i);
 		SetLevels(extra, buttons[5]);
 		extra.level7Button = buttons[5][6];
-		extra.Level1Locked = Make<UIView>("Level1Locked", buttons[5][0], 0f, 0.6f);
-		extra.Level1Unlocked = Make<UIView>("Level1Unlocked", buttons[5][0], 0f, 0.6f);
-		extra.Level2Locked = Make<UIView>("Level2Locked", buttons[5][1], 0f, 0.6f);
-		extra.Level2Unlocked = Make<UIView>("Level2Unlocked", buttons[5][1], 0f, 0.6f);
+		// Lock marks drawn over the first two extra levels' buttons.
+		extra.Level1Locked = Lock("Level1Locked", buttons[5][0]);
+		extra.Level1Unlocked = Lock("Level1Unlocked", buttons[5][0]);
+		extra.Level2Locked = Lock("Level2Locked", buttons[5][1]);
+		extra.Level2Unlocked = Lock("Level2Unlocked", buttons[5][1]);
 		Fill(two);
 		// Weapon badges on a top row of their own: the level that unlocks each weapon, and its buy button.
 		var badges = new[] {
@@ -239,9 +240,12 @@ public static class FrontEndScenes
 		links.jokesButton = Btn("jokesButton", links.JokeLayer, -1.2f, 0.5f);
 		links.piratopediaButton = Btn("piratopediaButton", links.PiratopediaLayer, 0.1f, 0.5f);
 
-		// Weapon shop (main-menu variant): one button per item, its look in three marks; the message popup.
-		UILayer wares = shop.weaponsBuyLayer = Make<UILayer>("WeaponsBuyLayer", shopMenu, 0f, 0f);
-		shopMenu.backButton = Btn("BackButton", wares, -3.4f, -2.5f);
+		// Weapon shop (main-menu variant): the menu is its own buy layer over a backdrop, so the menu's Show and the
+		// shop's closing (which hides the layer) show and hide the same screen; one button per item, its look in
+		// three marks; the message popup.
+		UILayer wares = shop.weaponsBuyLayer = shopMenu.gameObject.AddComponent<UILayer>();
+		shopMenu.gameObject.AddComponent<MeshRenderer>();
+		shopMenu.backButton = Btn("backButton", wares, -3.4f, -2.5f);
 		string[] items = Enum.GetNames(typeof(WeaponBuyButton.BUYITEM));
 		shop.weaponBuyButtons = new WeaponBuyButton[items.Length];
 		for (int i = 0; i < items.Length; i++)
@@ -256,7 +260,8 @@ public static class FrontEndScenes
 		shop.restoreButton.restoreButton = shop.restoreButton.gameObject.AddComponent<UIButtonWelvitor>();
 		shop.mainMenuLayer = levels;
 		shop.mainMenuObject = main;
-		LoadingPurchases popup = shop.loadingPurchases = Make<LoadingPurchases>("LoadingPurchases", ui);
+		// The message popup sits in front of the menus (nearer the camera), so its background takes the touches.
+		LoadingPurchases popup = shop.loadingPurchases = Make<LoadingPurchases>("LoadingPurchases", ui.transform, new Vector3(0f, 0f, -1f));
 		popup.bgButton = Btn("bgButton", popup, 0f, 0f);
 		popup.bgButton.transform.localScale = new Vector3(8f, 6f, 1f);
 		popup.textView = Text("textView", popup, -1.3f, 0.5f, "");
@@ -409,6 +414,13 @@ public static class FrontEndScenes
 	static void Back(UIMenu menu)
 	{
 		menu.backButton = Btn("backButton", menu, -3.4f, -2.5f);
+	}
+
+	static UIView Lock(string name, Component button)
+	{
+		UIView v = Make<UIView>(name, button, 0f, 0f);
+		v.transform.localScale = new Vector3(0.5f, 0.5f, 1f);
+		return v;
 	}
 
 	/// <summary>A small mark above a button (a star, a price tag, a lock); marks take no touches.</summary>

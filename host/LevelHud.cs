@@ -43,7 +43,7 @@ public static class LevelHud
 		hud.cannon.iceButton = View<UIButtonWelvitor>("IceCannonButton", hud.cannon, 0f, 0f, 0.25f);
 		hud.cannon.steelButton = View<UIButtonWelvitor>("SteelCannonButton", hud.cannon, 0f, 0f, 0.25f);
 		Make<BoostSlider>("BoostSlider", hud.bottomRightLine, 0f, 0.25f).gameObject.AddComponent<UISlider>();
-		hud.bottomRightSpecialWeaponLine = Make<UILayer>("SpecialWeaponLine", hud, 1f, 0.1f);
+		hud.bottomRightSpecialWeaponLine = Make<UILayer>("SpecialWeaponLine", hud, 1.125f, 0.7f);
 		hud.specialWeapons = Ring(hud.bottomRightSpecialWeaponLine);
 		hud.bottomDownLine = Make<UILayer>("BottomDownLine", hud, 0f, -0.9f);
 
@@ -57,6 +57,7 @@ public static class LevelHud
 
 		UILayer gameMenuLayer = Make<UILayer>("GameMenuLayer", hud, 0f, 0f);
 		GameMenu gameMenu = Menu(Make<GameMenu>("GameMenu", gameMenuLayer, 0f, 0f), "backButton");
+		gameMenu.gameObject.AddComponent<MeshRenderer>();   // its backdrop: the shop's closing shows the menu by showing its layer
 		GameOptions options = Menu(Make<GameOptions>("GameOptions", hud, 0f, 0f));
 		gameMenu.links.Add(new MenuButtonLink { button = gameMenu.optionsButton, menu = options });
 		hud.gameMenu = gameMenu;
@@ -93,9 +94,10 @@ public static class LevelHud
 		return t;
 	}
 
-	/// <summary>Shrinks the quads Fill made for c's fields, so the grid Fill lays them on keeps them apart.</summary>
+	/// <summary>Shrinks the quads Fill made for c's fields and the grid Fill lays them on, so they sit on screen and apart.</summary>
 	static T Scaled<T>(T c, float size) where T : Component
 	{
+		foreach (Transform child in c.transform) child.localPosition *= size;
 		foreach (Transform child in c.transform)
 			if (child.GetComponent<UIView>() != null)
 				child.localScale = new Vector3(size, size, 1f);
@@ -180,13 +182,14 @@ public static class LevelHud
 		}
 		shop.restoreButton = Make<RestoreItemsButton>("Restore", layer, 0.9f, -0.75f);
 		shop.restoreButton.restoreButton = View<UIButtonWelvitor>("RestoreButton", shop.restoreButton, 0f, 0f, 0.2f);
-		shop.loadingPurchases = Menu(Make<LoadingPurchases>("LoadingPurchases", layer, 0f, 0f), "backButton");
+		shop.loadingPurchases = Menu(Make<LoadingPurchases>("LoadingPurchases", hud.transform, new Vector3(0f, 0f, -0.1f)), "backButton");
 		shop.weaponsBuyLayer = layer;
 		shop.gameMenuLayer = gameMenuLayer;
 		shop.gameMenuObject = gameMenu;
 		foreach (Transform t in layer.GetComponentsInChildren<Transform>())
 			if (t.GetComponent<UIElement>() != null || t.GetComponent<TextMesh>() != null)
 				(t.GetComponent<Renderer>() ?? t.gameObject.AddComponent<MeshRenderer>()).enabled = false;
+		menu.gameObject.SetActive(false);   // never started: only the screens that open the shop register its events
 		return shop;
 	}
 }

@@ -14,8 +14,8 @@ public static class LevelPrefabs
 	public static void Register()
 	{
 		effect = Effect("Effect");
-		label = Label("DamageLabel", 1.5f, 20f);
-		giftLabel = Label("GiftLabel", 4f, 1f);
+		label = DescrLabel("DamageLabel", 1.5f, 20f);
+		giftLabel = DescrLabel("GiftLabel", 4f, 1f);
 		shipPoint = Marker("ShipPoint");
 		goldPoint = Marker("GoldShipPoint");
 		bossPoint = Marker("BossShipPoint");
@@ -53,6 +53,10 @@ public static class LevelPrefabs
 		InGameUIController controller = Make<InGameUIController>("InGameUIController", ui.transform);
 		controller.tag = "InGameUIController";
 		Fill(controller);
+		// The keyboard help a tutorial opens (ShowHelpScreen) until a key is pressed.
+		controller.TutorialScreen.layer = NGUI;
+		Label("HelpText", controller.TutorialScreen.transform, 0f, 0f, "Steer your ship, sink the enemy with your cannons and keep your gold safe.\nPress any key to sail.");
+		controller.TutorialScreen.SetActive(false);
 		Engine.RegisterPrefab("InGameUI", ui);
 	}
 
@@ -75,7 +79,7 @@ public static class LevelPrefabs
 		return go;
 	}
 
-	static GameObject Label(string name, float lifeTime, float upSpeed)
+	static GameObject DescrLabel(string name, float lifeTime, float upSpeed)
 	{
 		GameObject go = Engine.CreatePrefab(name);
 		BonusDescr d = go.AddComponent<BonusDescr>();
@@ -425,7 +429,16 @@ public static class LevelPrefabs
 		target.material = MaterialType.Type.GreanMeat;
 		view.goldShipPoint = null;
 		Animation anim = Clips(entity.gameObject, "Serpent_Idle", "Serpent_Dive", "Serpent_DiveAttack", "Serpent_Attack01", "Serpent_Attack02", "Serpent_Die", "Serpent_Surface", "Serpent_DieIdle");
+		foreach (AnimationState s in anim)
+			s.clip.length = 2f;
 		entity.gameObject.AddComponent<SerpentAnimEvents>();
+		// The clips' events: the model's animations hand the serpent's state machine on.
+		ClipEvents events = entity.gameObject.AddComponent<ClipEvents>();
+		events.Add("Serpent_Attack01", 1f, "CheckHeadHit").Add("Serpent_Attack01", 2f, "SetState", SerpentStates.IDLE)
+			.Add("Serpent_Attack02", 2f, "SetState", SerpentStates.IDLE)
+			.Add("Serpent_DiveAttack", 1f, "CheckHeadHit").Add("Serpent_DiveAttack", 2f, "SetState", SerpentStates.SURFACE)
+			.Add("Serpent_Surface", 0.1f, "SetState", SerpentStates.IDLE)
+			.Add("Serpent_Die", 0f, "PlayDieSound").Add("Serpent_Die", 2f, "SetState", SerpentStates.DIE);
 		GameObject ring = Obj("SurfacedEffect", go.transform);
 		ring.AddComponent<ParticleEmitter>();
 		go.AddComponent<BlockUpdater>().delay = 5;
@@ -467,7 +480,8 @@ public static class LevelPrefabs
 		ship.hitParticle = ship.hitParticleLow = effect;
 		ship.move = go.GetComponent<ShipMove>();
 		ship.move.IsPlayerControlled = true;
-		ship.move.config.speed.min = 5f;
+		// The Player moves the hero itself; ShipMove's speed stays at its minimum, which sets the island's shore push.
+		ship.move.config.speed.min = 20f;
 		ship.move.config.acceleration = 0.5f;
 		ship.view = view;
 		ship.health = go.GetComponent<Health>();
@@ -502,13 +516,13 @@ public static class LevelPrefabs
 		weapons.Add(Special<Weapon>(go, "HumanCatapult", human));
 		weapons.Add(Special<Weapon>(go, "TheNet", Ball<Net>("Net", 5f, 30f)));
 		weapons.Add(Special<Weapon>(go, "SlowdownHarpoon", Ball<Harpoon>("Harpoon", 20f, 40f)));
-		weapons.Add(Special<Weapon>(go, "MineBarrels", Ball<MineBarrel>("MineBarrel", 100f, 0f)));
+		weapons.Add(Special<Weapon>(go, "MineBarrels", Art(Ball<MineBarrel>("MineBarrel", 100f, 0f), Vector3.one * 3f)));
 		weapons.Add(Special<Weapon>(go, "FartBomb", Ball<FartBomb>("FartBomb", 2f, 0f)));
 		GameObject mortar = Ball<Mortar>("Mortar", 80f, 25f);
 		mortar.GetComponent<Mortar>().damageRadius = 25f;
 		weapons.Add(Special<Weapon>(go, "Mortar", mortar));
 		weapons.Add(Special<Weapon>(go, "FloatingTurret", Turret()));
-		GameObject vortex = Ball<VortexMine>("VortexMine", 5f, 0f);
+		GameObject vortex = Ball<VortexMine>("VortexMine", 0f, 0f);
 		vortex.GetComponent<VortexMine>().bubbleRadius = 30f;
 		weapons.Add(Special<Weapon>(go, "VortexMine", vortex));
 		weapons.Add(Element(go, "CannonFire", CannonWeapon.BallType.Type.Fire, fire));
@@ -557,5 +571,61 @@ public static class LevelPrefabs
 		target.health = go.AddComponent<Health>();
 		Mount<FloatingTurret>(go, 0f, 0f);
 		return go;
+	}
+}
+
+/// <summary>
+/// Stand-in for the events a model's animation clips carry (Unity sends them from the clip as it plays): when a clip
+/// playing on this object's Animation passes an event's time, or ends past it, the message goes to this object.
+/// </summary>
+public class ClipEvents : MonoBehaviour
+{
+	[System.Serializable]
+	public class Event
+	{
+		public string clip, message;
+		public float time;
+		public bool withState;
+		public SerpentStates state;
+	}
+
+	public List<Event> events = new List<Event>();
+	Dictionary<string, float> started = new Dictionary<string, float>();
+	List<Event> sent = new List<Event>();
+
+	public ClipEvents Add(string clip, float time, string message)
+	{
+		events.Add(new Event { clip = clip, time = time, message = message });
+		return this;
+	}
+
+	public ClipEvents Add(string clip, float time, string message, SerpentStates state)
+	{
+		events.Add(new Event { clip = clip, time = time, message = message, withState = true, state = state });
+		return this;
+	}
+
+	void Update()
+	{
+		foreach (Event e in events)
+		{
+			float start;
+			bool was = started.TryGetValue(e.clip, out start);
+			bool playing = animation.IsPlaying(e.clip);
+			if (playing && !was)
+			{
+				started[e.clip] = start = Time.time;
+				sent.RemoveAll(x => x.clip == e.clip);
+			}
+			if ((playing || was) && !sent.Contains(e) && Time.time - start >= e.time)
+			{
+				sent.Add(e);
+				if (e.withState) gameObject.SendMessage(e.message, e.state);
+				else gameObject.SendMessage(e.message);
+			}
+		}
+		foreach (Event e in events)
+			if (!animation.IsPlaying(e.clip))
+				started.Remove(e.clip);
 	}
 }

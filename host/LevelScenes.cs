@@ -10,22 +10,24 @@ public static class LevelScenes
 	/// Waves by scene index: waves split by '|', each the ship types it spawns in turn (NewShip.ShipType values,
 	/// which index the spawner's prefabs and ShipsCounter's kinds): 0 pirate, 1 defensive and 2 fast pirate
 	/// (escorts), 3 thief, 4 combo, 5 big boss, 6 diver, 7 icebreaker, 8 dragon, 9-13 krakens (13 papa),
-	/// 15 kamikaze, 17 serpent. Each chapter brings in the enemy its loading tip names.
+	/// 15 kamikaze, 17 serpent. Each chapter brings in the enemy its loading tip names; a last wave of four or more
+	/// keeps Scenario's "three left and none in sight" shortcut from ending a level between waves.
 	/// </summary>
 	static readonly string[] waves =
 	{
-		"| 0 | 0 0", "0 | 3", "0 4 | 3 0", "0 | 3 0", "0 3 | 9", "0 0 | 3 4",   // 3-8 tutorials
-		"0 0 | 0 3 | 0 0 3", "0 3 | 1 3 0 | 0 0 6", "0 6 | 3 1 3 | 6 0 6",   // chapter 1: the diver
-		"1 3 6 | 4 0 | 6 6 3 0", "4 3 | 6 1 3 | 9 | 0 6 4", "2 3 6 | 4 4 6 | 5 0 0",
-		"0 7 | 3 1 3 | 7 0", "7 3 | 4 6 7 | 0 0 3", "1 3 7 | 7 4 | 10 | 7 0 3",   // chapter 2: the icebreaker
-		"2 3 3 | 7 7 6 | 4 0 7", "7 4 3 | 11 | 7 6 1 3", "7 7 0 | 4 3 1 | 5 7 0",
-		"0 8 | 3 1 3 | 8 0", "8 3 | 4 7 8 | 0 6 3", "1 3 8 | 8 4 | 12 | 8 0",   // chapter 3: the dragon
-		"2 3 8 | 7 6 8 | 4 4 0", "8 8 3 | 9 10 | 7 6 8", "8 4 3 | 1 3 8 | 5 8 7",
-		"0 15 | 3 1 15 | 15 0", "15 3 | 4 15 6 | 17", "1 3 15 | 17 | 8 15 7",   // chapter 4: kamikaze, serpent
-		"15 15 3 | 11 12 | 17 0", "4 15 6 | 7 8 15 | 17 | 5", "15 3 1 | 17 8 | 13 | 5 15",
-		"0 0 0 | 9 10 | 5", "2 2 3 | 4 4 3 | 5 2", "6 6 | 7 7 | 8 8", "11 12 | 13",   // extra levels
-		"15 15 15 | 17 | 5 15", "3 3 3 | 4 4 | 1 3 2 3", "5 6 7 8 | 13 | 17 5"
+		"| 0 | 0 0 0 0", "0 | 3 0 3 0", "0 4 | 3 0 4 0", "0 | 3 0 0 3", "0 3 | 9 | 0 0 3 3", "0 0 | 3 3 0 0",   // 3-8 tutorials (Tutorial1: wave 1 is its bonus chain, no ships; wave 3 asks the steering)
+		"0 0 | 0 3 | 0 0 3 0", "0 3 | 1 3 0 | 0 6 0 3", "0 6 | 3 1 3 | 6 0 6 3",   // chapter 1: the diver
+		"1 3 6 | 4 0 | 6 6 3 0", "4 3 | 6 1 3 | 9 | 0 6 4 3", "2 3 6 | 4 4 6 | 5 0 0 6",
+		"0 7 | 3 1 3 | 7 0 3 0", "7 3 | 4 6 7 | 0 0 3 7", "1 3 7 | 7 4 | 10 | 7 0 3 4",   // chapter 2: the icebreaker
+		"2 3 3 | 7 7 6 | 4 0 7 3", "7 4 3 | 11 | 7 6 1 3", "7 7 0 | 4 3 1 | 5 7 0 3",
+		"0 8 | 3 1 3 | 8 0 3 0", "8 3 | 4 7 8 | 0 6 3 8", "1 3 8 | 8 4 | 12 | 8 0 3 4",   // chapter 3: the dragon
+		"2 3 8 | 7 6 8 | 4 4 0 8", "8 8 3 | 9 10 | 7 6 8 3", "8 4 3 | 1 3 8 | 5 8 7 3",
+		"0 15 | 3 1 15 | 15 0 3 0", "15 3 | 4 15 6 | 17 0 15 3", "17 1 3 | 15 3 | 8 15 7 3",   // chapter 4: kamikaze, serpent
+		"15 15 3 | 11 12 | 17 0 15 3", "4 15 6 | 7 8 15 | 17 | 5 15 3 0", "15 3 1 | 17 8 | 13 | 5 15 3 4",
+		"0 0 0 | 9 10 | 5 0 3 0", "2 2 3 | 4 4 3 | 5 2 3 2", "6 6 | 7 7 | 8 8 6 7", "11 12 | 13 | 9 10 11 12",   // extras
+		"15 15 15 | 17 | 5 15 3 0", "3 3 3 | 4 4 | 1 3 2 3", "5 6 7 8 | 13 | 17 5 15 3"
 	};
+
 
 	/// <summary>Island layouts, 9 x 9 blocks round block (20, 20): '#' land, 'P' a golden port thieves load at.</summary>
 	static readonly string[][] islands =
@@ -102,7 +104,7 @@ public static class LevelScenes
 		world.krakenSpawner.objects = new GameObject[] { LevelPrefabs.enemies[(int)NewShip.ShipType.KRAKENPINK] };
 		world.krakenSpawner.spawnEffect = world.krakenSpawner.spawnEffectLow = LevelPrefabs.effect;
 		world.giftSpawner = Make<GiftSpawner>("GiftSpawner", world.transform);
-		world.giftSpawner.radius = 100f;
+		world.giftSpawner.radius = 50f;
 		world.giftSpawner.giftPresent = LevelPrefabs.giftPresent;
 		world.giftSpawner.giftBonus = LevelPrefabs.weaponBox;
 		world.giftSpawner.giftTextLabel = LevelPrefabs.giftLabel;

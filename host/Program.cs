@@ -1,6 +1,5 @@
 // The start: does Unity's part for a player build. Registers the scenes, loads one, then runs frames on input commands.
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -98,16 +97,24 @@ public static class Commands
 			if (Shown(go.transform)) return go;
 			if (hidden == null) hidden = go;
 		}
-		if (hidden == null) Console.WriteLine("! no active object " + path);
+		Console.WriteLine(hidden == null ? "! no active object " + path : "! " + path + " is not shown");
 		return hidden;
+	}
+
+	/// <summary>The object's point on screen through the studio UI's camera.</summary>
+	static Vector3? UIPoint(string path)
+	{
+		GameObject go = Find(path);
+		if (go != null && UIManager.current == null) Console.WriteLine("! no UI camera");
+		return go == null || UIManager.current == null ? (Vector3?)null : UIManager.current.camera.WorldToScreenPoint(go.transform.position);
 	}
 
 	/// <summary>A finger down on the object's point through the UI camera for one frame, then up.</summary>
 	static void Tap(string path)
 	{
-		GameObject go = Find(path);
-		if (go == null) return;
-		Vector3 p = UIManager.current.camera.WorldToScreenPoint(go.transform.position);
+		Vector3? at = UIPoint(path);
+		if (at == null) return;
+		Vector3 p = at.Value;
 		Input.SetMouse(p, false);
 		Input.SetTouches(new Touch(0, p, TouchPhase.Began)); Engine.Step();
 		Input.SetTouches(new Touch(0, p, TouchPhase.Ended)); Engine.Step();
@@ -117,9 +124,9 @@ public static class Commands
 	/// <summary>A finger put on the object, moved dx pixels sideways over ten frames, and lifted.</summary>
 	static void Drag(string path, float dx)
 	{
-		GameObject go = Find(path);
-		if (go == null) return;
-		Vector3 p = UIManager.current.camera.WorldToScreenPoint(go.transform.position);
+		Vector3? at = UIPoint(path);
+		if (at == null) return;
+		Vector3 p = at.Value;
 		Input.SetMouse(p, false);
 		Input.SetTouches(new Touch(0, p, TouchPhase.Began)); Engine.Step();
 		for (int i = 1; i <= 10; i++)
@@ -145,7 +152,7 @@ public static class Commands
 		Input.SetMouse(p, false); Engine.Step();
 	}
 
-	/// <summary>What a player sees: shown menus, buttons, text views and labels, in scene order.</summary>
+	/// <summary>What a player sees: shown menus, buttons, images, text views and labels on screen, in scene order.</summary>
 	public static string Screenshot()
 	{
 		StringWriter o = new StringWriter();
@@ -157,6 +164,7 @@ public static class Commands
 			if (m != null && go.GetComponentsInChildren<Renderer>().Any(r => r.enabled)) o.WriteLine("menu " + go.name);
 			UIButtonWelvitor b = go.GetComponent<UIButtonWelvitor>();
 			if (b != null) o.WriteLine("button " + go.name + (b.disabled ? " (off)" : ""));
+			else if (go.GetComponent<UIView>() != null) o.WriteLine("image " + go.name);
 			UITextView t = go.GetComponent<UITextView>();
 			if (t != null && !string.IsNullOrEmpty(t.text)) o.WriteLine("text " + t.text.Replace("\n", " | "));
 			UILabel l = go.GetComponent<UILabel>();

@@ -553,9 +553,9 @@ public class Achievements
 		//Level cleared without taking any damage
 		if(!bIsHitThisLevel)
 		{
-			// Enum ranges rely on declaration order in Loader.Level. Levels 2_x map to Untouchable,
-			// 3_x to Unbreakable and 4_x to Unbeatable; any level outside these ranges unlocks
-			// nothing.
+			// Enum ranges rely on declaration order in Loader.Level. Chapter 2 (Level7-12) maps to
+			// Untouchable, chapter 3 (Level13-18) to Unbreakable and chapter 4 to Unbeatable; any
+			// level outside these ranges unlocks nothing.
 			if(Game.selectedLevel >= Loader.Level.Level7 &&
 				Game.selectedLevel <= Loader.Level.Level12)
 				UnlockUntouchable();

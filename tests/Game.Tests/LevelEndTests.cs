@@ -1,0 +1,141 @@
+// J22, J23, J29: the end of a level through InGameUIController, played in the host's level scenes; the highscore and star rules.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class LevelEndTests
+{
+	static Scenario S { get { return Scenario.current; } }
+
+	static string Play(Loader.Level level, string script)
+	{
+		TestKit.Fresh();
+		Loader.CurrentLoadedLevel = level;
+		return TestKit.Run((int)level, script);
+	}
+
+	/// <summary>Sinks every enemy afloat, each second, as a volley would, until the win is under way.</summary>
+	static string SinkAll()
+	{
+		string o = "";
+		for (int i = 0; i < 120 && !S.IsFinished && !o.Contains("Victory!"); i++)
+		{
+			foreach (NewShip ship in Object.FindObjectsOfType(typeof(NewShip)))
+				if (!ship.GetHealth().isDead) ship.GetComponent<Target>().Strike(10000f);
+			o += TestKit.Then("wait 1\nscreen");
+		}
+		return o;
+	}
+
+	/// <summary>Sinks the hero three times, each after the last one's respawn and invincibility.</summary>
+	static string Lose()
+	{
+		string o = "";
+		for (int i = 0; i < 3; i++)
+		{
+			S.heroShip.target.Strike(10000f);
+			o += TestKit.Then("wait 1\nscreen\nwait " + (i < 2 ? 8 : 3));
+		}
+		return o + TestKit.Then("screen");
+	}
+
+	[Fact]
+	public void J22_AWinGivesBonusesGoldStarsSavesTheHighscoreOpensTheNextLevelAndContinues()
+	{
+		Play(Loader.Level.Level1, "wait 2");
+		string o = SinkAll();
+		Assert.Contains("Wave Index 3", o);
+		int score = ScoresController.current.result, gold = Profile.PlayerGoldAmount;
+		for (int i = 0; i < 200 && S.isPlaying; i++) Engine.Step();
+		int timeBonus = 5000 + 10 * (int)(S.OptimumFinishTimeSec - S.TotalPlayTime);
+		Assert.Equal(score + timeBonus + 200 * 5, ScoresController.current.result);
+		Assert.Equal(gold + 100, Profile.PlayerGoldAmount);
+		o = TestKit.Then("screen\nwait 1\nscreen\nwait 1\nscreen");
+		Assert.Contains("text Time bonus: " + timeBonus, o);
+		Assert.Contains("text Health bonus: 1000", o);
+		Assert.Contains("text You got 100 gold pieces!", o);
+
+		// The chest is counted coin by coin into the score, then the end screen shows.
+		score = ScoresController.current.result;
+		o = TestKit.Then("wait 1.1");
+		GoldChest chest = S.goldChest;
+		Assert.True(chest.countOnEnd > 0);
+		for (int i = 0; i < 40 && !S.IsFinished; i++) o += TestKit.Then("wait 1");
+		score += chest.countOnEnd * chest.scores.scores;
+		Assert.Equal(score, ScoresController.current.result);
+		o = TestKit.Then("wait 1\nscreen");
+		if (o.Contains("menu UnlockWeaponMenu")) o = TestKit.Then("tap UnlockWeaponMenu/continueButton\nwait 1\nscreen");
+		Assert.Contains("text Best: " + score + "\ntext Score: " + score + "\nmenu GameWinMenu\nbutton continueButton", o);
+		Assert.Contains("image Star2", o);
+		Assert.DoesNotContain("image Star3", o);
+		Assert.Equal(score, Highscores.level1);
+		Assert.Equal(2, StarScores.level1);
+		Assert.Equal((int)Loader.Level.Level2, Game.openLevelCH1);
+		Assert.True(Loader.IsLevelUnlocked(Loader.Level.Level2));
+		Assert.Contains("== scene 10 (Level2) loaded ==", TestKit.Then("tap GameWinMenu/continueButton\nwait 8"));
+	}
+
+	[Fact]
+	public void J23_GameOverShows_RetryReloadsTheLevel_MainMenuReturns()
+	{
+		Play(Loader.Level.Level1, "wait 2");
+		string o = Lose();
+		Assert.Contains("text Your ship has sunk!", o);
+		Assert.Contains("text Best: 0\ntext Score: 0\nmenu GameOverMenu\nbutton retryButton\nbutton mainMenuButton", o);
+		Assert.DoesNotContain("image Star1", o);
+		Assert.False(SecurePlayerPrefs.HasKey("Level 1 - Highscore") || SecurePlayerPrefs.HasKey("Level 1 - StarScore"));
+		Assert.False(Loader.IsLevelUnlocked(Loader.Level.Level2));
+
+		Assert.Contains("== scene 9 (Level1) loaded ==", TestKit.Then("tap GameOverMenu/retryButton\nwait 8"));
+		Assert.False(S.IsFinished);
+		Lose();
+		Assert.Contains("== scene 1 (MainMenu) loaded ==", TestKit.Then("tap GameOverMenu/mainMenuButton\nwait 8"));
+	}
+
+	[Fact]
+	public void J29_TheWinMenusAchievementsButtonChecksInEachEarnedAchievementOnce()
+	{
+		TestKit.Fresh();
+		Achievements.AddSailTime(700f);
+		Game.selectedLevel = Loader.Level.Level7;
+		Loader.CurrentLoadedLevel = Loader.Level.Level7;
+		TestKit.Run((int)Loader.Level.Level7, "wait 2");
+		SinkAll();
+		for (int i = 0; i < 40 && !S.IsFinished; i++) TestKit.Then("wait 1");
+		string o = TestKit.Then("wait 1\ntap GameWinMenu/heyzapButton");
+		Assert.Equal(new[] { "Heyzap checkin: Hoist the sails!", "Heyzap checkin: Untouchable!" },
+			o.Split('\n').Where(l => l.StartsWith("Heyzap")).ToArray());
+		Assert.DoesNotContain("Heyzap", TestKit.Then("tap GameWinMenu/heyzapButton"));
+	}
+
+	/// <summary>A won score replaces the saved best only when higher; a lost one never does; the end screen shows the best.</summary>
+	[Fact]
+	public void OnlyAHigherWonScoreReplacesTheSavedHighscore()
+	{
+		Play(Loader.Level.Level1, "wait 2");
+		InGameUIController ui = S.newUIController;
+		int[][] steps = { new[] { 500, 1, 500 }, new[] { 400, 1, 500 }, new[] { 900, 0, 500 }, new[] { 600, 1, 600 } };
+		foreach (int[] step in steps)
+		{
+			ui.SaveScores(step[0], step[1] == 1);
+			Assert.Equal(step[2], Highscores.level1);
+		}
+		Assert.Contains("text Best: 600", Lose());
+	}
+
+	/// <summary>In time: 2 stars, 3 above the needed health share; over time: 1, 2 above it. The stored count only rises.</summary>
+	[Fact]
+	public void StarsFollowTimeAndHealth_AndTheSavedCountOnlyRises()
+	{
+		Play(Loader.Level.Level1, "wait 2");
+		GameMenuScores scores = HUDController.current.gameMenuScores;
+		float[][] steps = { new[] { 1f, 100f, 1f }, new[] { 1f, 10f, 2f }, new[] { 0f, 100f, 2f }, new[] { 0f, 10f, 3f }, new[] { 1f, 100f, 3f } };
+		foreach (float[] step in steps)
+		{
+			S.TotalPlayTime = step[0] == 1f ? S.OptimumFinishTimeSec + 1f : 0f;
+			scores.NeededHealthPercentage = (int)step[1];
+			scores.UpdateScores(0);
+			Assert.Equal((int)step[2], StarScores.level1);
+		}
+	}
+}

@@ -1,0 +1,330 @@
+// J11-J13, J15-J21: a level played in the host's level scenes, and the rules those jobs rest on.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class LevelTests
+{
+	static Ship Hero { get { return Scenario.current.heroShip; } }
+
+	static GoldChest Chest { get { return Scenario.current.goldChest; } }
+
+	/// <summary>A level scene as the loader leaves it (Loader.LoadLevel sets the current level; the scene then loads).</summary>
+	static string Play(Loader.Level level, string script)
+	{
+		TestKit.Fresh();
+		Loader.CurrentLoadedLevel = level;
+		return TestKit.Run((int)level, script);
+	}
+
+	static string Then(string script) { return TestKit.Then(script); }
+
+	static void WaitFor(Func<bool> done, float seconds)
+	{
+		for (float t = 0f; t < seconds && !done(); t += 0.25f) Then("wait 0.25");
+		Assert.True(done());
+	}
+
+	static List<NewShip> Ships(NewShip.ShipType type)
+	{
+		return UnityEngine.Object.FindObjectsOfType(typeof(NewShip)).Cast<NewShip>().Where(s => s.type == type && !s.GetHealth().isDead).ToList();
+	}
+
+	/// <summary>A hit that sinks whatever is struck (as a volley of cannonballs would, a bit at a time).</summary>
+	static void Sink(Component c) { c.GetComponent<Target>().Strike(10000f); }
+
+	static bool OnLand(Vector3 point) { return Island.current.islandBlocks.Contains(Map.current.GetBlock(point)); }
+
+	[Fact]
+	public void J11_ALevelLoadsTheHeroSpawnsTheHudShowsAndTheWavesStart()
+	{
+		string o = Play(Loader.Level.Level1, "wait 12\nscreen");
+		Assert.Contains("== scene 9 (Level1) loaded ==", o);
+		Assert.Contains("Wave Index 1", o);
+		Assert.Same(Hero.gameObject, GameObject.FindGameObjectWithTag("Player"));
+		Assert.Equal(Hero.health.maxHealth, Hero.health.current);
+		Assert.Equal(2, Ships(NewShip.ShipType.PIRATE).Count);
+		Assert.Equal(8, ShipsCounter.ShipsTotal);
+		Assert.Equal(Chest.capacity, Chest.gold);
+		foreach (string shown in new[] { "button PauseButton", "button CannonButton", "image goldBar", "image Knob" })
+			Assert.Contains(shown, o);
+	}
+
+	[Fact]
+	public void J12_TheHeroSailsTurnsAndBoosts()
+	{
+		Play(Loader.Level.Level1, "wait 1");
+		Vector3 start = Hero.position;
+		float heading = Hero.transform.eulerAngles.y;
+		Then("axis Horizontal 1\nwait 0.5\naxis Horizontal 0");
+		Assert.InRange(Mathf.DeltaAngle(heading, Hero.transform.eulerAngles.y), 45f, 55f);
+		Then("axis Vertical 1\nwait 2");
+		Assert.InRange(Vector3.Distance(start, Hero.position), 40f, 60f);
+		float speed = Hero.move.MaxSpeed;
+		Then("button Sprint 1\nwait 1");
+		Assert.Equal(speed * 1.75f, Hero.move.MaxSpeed, 2);
+		Assert.InRange(BoostSlider.Instance.SliderValue, 0.8f, 0.9f);
+		Then("button Sprint 0\nwait 0.1");
+		Assert.Equal(speed, Hero.move.MaxSpeed);
+	}
+
+	/// <summary>The three probes ahead of the hero find land in the map grid and turn or stop it; the shore pushes it off.</summary>
+	[Theory]
+	[InlineData(0.58f)]
+	[InlineData(0.3f)]
+	[InlineData(0.8f)]
+	public void MapProbesKeepTheHeroOffLand(float turn)
+	{
+		Play(Loader.Level.Level1, "wait 1\naxis Horizontal 1\nwait " + turn + "\naxis Horizontal 0\naxis Vertical 1");
+		for (int i = 0; i < 80; i++)
+		{
+			Then("wait 0.1");
+			Assert.False(OnLand(Hero.position), "on land at " + Hero.position);
+		}
+		Assert.True(Hero.position.z > 330f);
+	}
+
+	[Fact]
+	public void J13_ACannonShotFliesAndHitsAnEnemyThroughTheMapGridForItsMaterialsDamage()
+	{
+		Play(Loader.Level.Level1, "wait 12");
+		NewShip pirate = Ships(NewShip.ShipType.PIRATE)[0];
+		pirate.transform.position = Hero.position + Hero.transform.right * 60f;
+		Then("tap CannonButton");
+		Cannonball ball = UnityEngine.Object.FindObjectsOfType(typeof(Cannonball)).Cast<Cannonball>().First(b => b.name == "Cannonball(Clone)");
+		float damage = ball.hitList.GetByMaterialType(MaterialType.Type.Ship).damage;
+		WaitFor(() => pirate.GetHealth().current < pirate.GetHealth().maxHealth, 3f);
+		Assert.Equal(0f, (pirate.GetHealth().maxHealth - pirate.GetHealth().current) % damage);
+		Assert.Equal(0f, ball.hitList.GetByMaterialType(MaterialType.Type.Ground).damage);
+	}
+
+	[Fact]
+	public void J15_WavesSpawnInTurnCountTheirShipsAndFollowOnTimeoutOrClearance()
+	{
+		string o = Play(Loader.Level.Level1, "wait 1");
+		Assert.Contains("Wave Index 1", o);
+		Assert.Equal(2, Ships(NewShip.ShipType.PIRATE).Count);
+		Assert.Equal(8, ShipsCounter.ShipsAlive);
+		Assert.DoesNotContain("Wave Index 2", Then("wait 27"));
+		o = Then("wait 3");
+		Assert.Contains("Wave Index 2", o);
+		Assert.Single(Ships(NewShip.ShipType.THIEF));
+		foreach (NewShip ship in UnityEngine.Object.FindObjectsOfType(typeof(NewShip)))
+			Sink(ship);
+		Assert.Contains("Wave Index 3", Then("wait 0.2"));
+		Assert.Equal(4, ShipsCounter.ShipsAlive);
+	}
+
+	/// <summary>Each kind, in a level whose first waves bring it, does what its code makes it do.</summary>
+	[Theory]
+	[InlineData(Loader.Level.Level1, "pirate closes in and fires")]
+	[InlineData(Loader.Level.Level2, "thief loads gold at a port")]
+	[InlineData(Loader.Level.Level4, "defensive pirate escorts a thief or fights")]
+	[InlineData(Loader.Level.Level3, "diver dives")]
+	[InlineData(Loader.Level.Level5, "combo fights or steals")]
+	[InlineData(Loader.Level.Level7, "icebreaker rams")]
+	[InlineData(Loader.Level.Level13, "dragon breathes fire")]
+	[InlineData(Loader.Level.Chapter4Level1, "kamikaze rams and blows up")]
+	[InlineData(Loader.Level.LevelExtra4, "kraken surfaces by the hero")]
+	[InlineData(Loader.Level.Chapter4Level3, "serpent breathes fire and dives")]
+	[InlineData(Loader.Level.LevelExtra7, "big boss brings its music")]
+	public void J16_EachEnemyKindAppearsAndBehavesAsItsCodeSays(Loader.Level level, string behaviour)
+	{
+		Play(level, "wait 1");
+		float health = Hero.health.current;
+		bool seen = false, fire = false, dived = false;
+		Func<bool> done;
+		switch (behaviour.Split(' ')[0])
+		{
+			case "pirate": done = () => Hero.health.current < health && Ships(NewShip.ShipType.PIRATE).Any(p => p.GetComponent<Fighter>().IsFighting); break;
+			case "thief": done = () => Chest.gold < Chest.capacity && Ships(NewShip.ShipType.THIEF).Any(t => t.GetGoods().goods > 0); break;
+			case "defensive":
+				done = () => Ships(NewShip.ShipType.PIRATEDEF).Any(p => p.GetComponent<Fighter>().IsFighting || p.GetComponent<Escorter>().enabled
+					&& Ships(NewShip.ShipType.THIEF).Any(t => Vector3.Distance(t.position, p.position) < 60f));
+				break;
+			case "diver": done = () => Ships(NewShip.ShipType.DIVER).Any(d => d.GetComponent<Diver>().IsDiving || d.GetComponent<Diver>().IsUnderwater); break;
+			case "combo": done = () => Ships(NewShip.ShipType.COMBO).Any(c => c.GetComponent<Fighter>().IsFighting || c.GetComponent<GoldStealer>().IsLoadingGold); break;
+			case "icebreaker":
+				// Its head strikes HeadDamage at once and throws the hero 30 units on.
+				done = () =>
+				{
+					bool rammed = Hero != null && Hero.health.current <= health - 60f;
+					health = Hero != null ? Hero.health.current : health;
+					return rammed;
+				};
+				break;
+			case "dragon": done = () => Ships(NewShip.ShipType.DRAGON).Any(d => d.GetComponent<Dragon>().flamethrower.emit); break;
+			case "kamikaze":
+				done = () =>
+				{
+					seen |= Ships(NewShip.ShipType.KAMIKAZE).Any(k => Vector3.Distance(k.position, Hero.position) < 80f);
+					return seen && Ships(NewShip.ShipType.KAMIKAZE).Count == 0 && Hero.health.current < health;
+				};
+				break;
+			case "kraken": done = () => UnityEngine.Object.FindObjectsOfType(typeof(Kraken)).Cast<Kraken>().Any(k => !k.IsDown && Vector3.Distance(k.position, Hero.position) < 100f); break;
+			case "serpent":
+				done = () =>
+				{
+					foreach (SerpentBot s in UnityEngine.Object.FindObjectsOfType(typeof(SerpentBot)))
+					{
+						fire |= s.flamethrower.emit;
+						dived |= s.transform.position.y < 0f;
+					}
+					return fire && dived;
+				};
+				break;
+			default: done = () => SoundManager.current.ambientSoundController.music == SoundManager.current.ambientSoundController.musics[1]; break;
+		}
+		WaitFor(done, 60f);
+	}
+
+	/// <summary>A* on the level's map: a route from one side of the island to the other goes round its closed blocks.</summary>
+	[Fact]
+	public void AStarRoutesAroundClosedBlocks()
+	{
+		Play(Loader.Level.Level1, "wait 0.1");
+		Pathfinder finder = SceneKit.Make<Pathfinder>("Finder", null, new Vector3(260f, 0f, 400f));
+		Assert.True(finder.MakeRouteTo(Map.current.GetBlock(new Vector3(540f, 0f, 400f))));
+		List<Block> route = new List<Block>();
+		float length = 0f;
+		while (finder.IsOnRoute)
+		{
+			route.Add(finder.NextBlock());
+			if (route.Count > 1) length += Vector3.Distance(route[route.Count - 2].position, route.Last().position);
+		}
+		Assert.Equal(new Vector3(540f, 0f, 400f), route.Last().position);
+		Assert.All(route, b => Assert.True(b.IsWalkable && !b.close));
+		Assert.Contains(route, b => b.x == 20);
+		Assert.InRange(length, 300f, 400f);
+	}
+
+	[Fact]
+	public void J17_ThievesTakeGold_ASunkThiefsGoldIsTakenBack_AnEmptyChestLoses()
+	{
+		Play(Loader.Level.Level2, "wait 1");
+		NewShip thief = Ships(NewShip.ShipType.THIEF)[0];
+		WaitFor(() => thief.GetGoods().goods >= 3, 60f);
+		int stolen = thief.GetGoods().goods;
+		int left = Chest.gold;
+		Vector3 sunk = thief.position;
+		Sink(thief);
+		Then("wait 0.1");
+		GoldBonus gold = UnityEngine.Object.FindObjectsOfType(typeof(GoldBonus)).Cast<GoldBonus>().OrderBy(b => Vector3.Distance(b.position, sunk)).First();
+		Hero.transform.position = gold.position;
+		WaitFor(() => Chest.gold >= left + stolen, 3f);
+
+		Chest.GoldOut(Chest.sceneGold);
+		Assert.Contains("menu GameOverMenu", Then("wait 3.5\nscreen"));
+	}
+
+	[Fact]
+	public void J18_BonusesDropAreAttractedAndTaken()
+	{
+		Play(Loader.Level.Level1, "wait 12");
+		NewShip pirate = Ships(NewShip.ShipType.PIRATE)[0];
+		pirate.transform.position = Hero.position + Hero.transform.forward * 25f;
+		Sink(pirate);
+		Then("wait 0.1");
+		Bonus drop = UnityEngine.Object.FindObjectsOfType(typeof(Bonus)).Cast<Bonus>().First(b => b.name == "ScoreBonus(Clone)");
+		int score = ScoresController.current.result;
+		WaitFor(() => drop == null, 3f);
+		Assert.Equal(score + 50, ScoresController.current.result);
+
+		// The gift spawner drops a box by the hero every 30 s: it falls, lands as a weapon box and is taken.
+		Weapon harpoon = Hero.arsenal.weapons[(int)WeaponType.Type.SlowdownHarpoon];
+		int ammo = harpoon.ammo;
+		WaitFor(() => UnityEngine.Object.FindObjectsOfType(typeof(GiftBonus)).Length > 0, 25f);
+		WaitFor(() => harpoon.ammo != ammo, 10f);
+	}
+
+	[Fact]
+	public void J19_DamageLowersHealth_ASunkHeroRespawnsInvincible_TheThirdLossEndsTheLevel()
+	{
+		Play(Loader.Level.Level1, "wait 3");
+		Hero.target.Strike(50f);
+		Assert.Equal(Hero.health.maxHealth - 50f, Hero.health.current);
+		Assert.Equal(0.75f, HUDController.current.playerHealth.healthBar.progress);
+		Ship first = Hero;
+		Sink(first);
+		Assert.Equal(2, Profile.PlayerShipAmount);
+		Then("wait 3.1");
+		Assert.NotSame(first, Hero);
+		Hero.target.Strike(50f);
+		Assert.Equal(Hero.health.maxHealth, Hero.health.current);
+		Then("wait 5.5");
+		Hero.target.Strike(50f);
+		Assert.Equal(Hero.health.maxHealth - 50f, Hero.health.current);
+		Sink(Hero);
+		Then("wait 8.7");
+		Sink(Hero);
+		Assert.DoesNotContain("menu GameOverMenu", Then("wait 1\nscreen"));
+		Assert.Contains("menu GameOverMenu", Then("wait 2.5\nscreen"));
+		Assert.True(Game.pause);
+	}
+
+	[Fact]
+	public void J20_KillsAddScoreTimesTheMultiplier_AndMessagesShow()
+	{
+		Assert.Contains("text The Kraken rises from the deep!", Play(Loader.Level.LevelExtra4, "wait 1\nscreen"));
+		Play(Loader.Level.Level1, "wait 12");
+		List<NewShip> pirates = Ships(NewShip.ShipType.PIRATE);
+		Sink(pirates[0]);
+		Assert.Contains("text  100", Then("wait 1\nscreen"));
+		ScoresController.current.AddMultiplier();
+		Sink(pirates[1]);
+		Assert.Contains("text  300", Then("wait 1\nscreen"));
+		Sink(Hero);
+		Assert.Equal(1, ScoresController.current.multiplier);
+	}
+
+	[Fact]
+	public void TheMultiplierMultipliesNewScoresUpToFour()
+	{
+		Play(Loader.Level.Level1, "wait 0.1");
+		ScoresController scores = ScoresController.current;
+		for (int i = 0; i < 5; i++) scores.AddMultiplier();
+		Assert.Equal(4, scores.multiplier);
+		scores.AddScores(100);
+		scores.ResetMultiplier();
+		scores.AddScores(100);
+		Assert.Equal(500, scores.result);
+	}
+
+	[Fact]
+	public void J21_PauseFreezesTime_ResumeOptionsRetryAndMainMenuWork()
+	{
+		string o = Play(Loader.Level.Level1, "wait 12\ntap PauseButton\nscreen");
+		Assert.True(Game.pause);
+		Assert.Contains("menu GameMenu", o);
+		Vector3 pirate = Ships(NewShip.ShipType.PIRATE)[0].position;
+		float time = Time.time;
+		Then("wait 2");
+		Assert.Equal(time, Time.time);
+		Assert.Equal(pirate, Ships(NewShip.ShipType.PIRATE)[0].position);
+		Assert.Contains("menu GameOptions", Then("tap optionsButton\nscreen"));
+		Assert.Contains("menu GameMenu", Then("tap backButton\nscreen"));
+		Then("tap resumeButton\nwait 1");
+		Assert.False(Game.pause);
+		Assert.True(Time.time > time);
+		Assert.Contains("== scene 9 (Level1) loaded ==", Then("tap PauseButton\ntap retryButton\nwait 10"));
+		Assert.Contains("== scene 1 (MainMenu) loaded ==", Then("wait 3\ntap PauseButton\ntap mainMenuButton\nwait 10"));
+	}
+
+	/// <summary>The last wave reached and every enemy sunk: the win message, then the end screen.</summary>
+	[Fact]
+	public void SinkingTheLastWaveWinsTheLevel()
+	{
+		string o = Play(Loader.Level.Level1, "wait 1");
+		for (int i = 0; i < 60 && !Scenario.current.IsFinished; i++)
+		{
+			foreach (NewShip ship in UnityEngine.Object.FindObjectsOfType(typeof(NewShip)))
+				if (!ship.GetHealth().isDead) Sink(ship);
+			o += Then("wait 1");
+		}
+		Assert.Contains("Wave Index 3", o);
+		Assert.True(Scenario.current.IsFinished);
+		Assert.True(HUDController.current.gameWinMenu.show || HUDController.current.unlockWeaponMenu.show);
+	}
+}

@@ -1,0 +1,228 @@
+// J14 special weapons and ship features, J25 weapon unlock by progress: played in the host's level scenes.
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using Xunit.Abstractions;
+
+public class WeaponTests
+{
+	readonly ITestOutputHelper log;
+	public WeaponTests(ITestOutputHelper log) { this.log = log; }
+
+	static Ship Hero { get { return Scenario.current.heroShip; } }
+
+	static Weapon Slot(WeaponType.Type type) { return Hero.arsenal.weapons[(int)type]; }
+
+	/// <summary>A new game from the first launch: the main menu's play, new game, the chapter intro, then Level1 plays.</summary>
+	static void NewGame()
+	{
+		TestKit.Fresh();
+		TestKit.Run(0, "wait 30\ntap playButton\nwait 2\ntap newGameButton\nwait 20");
+		Assert.Equal((int)Loader.Level.Level1, Application.loadedLevel);
+	}
+
+	/// <summary>A key of the keyboard's special weapon row (Fire1..4 fire the slots of the shown bank), pressed and let go.</summary>
+	static void Fire(int key)
+	{
+		TestKit.Then("button Fire" + key + " 1\nwait 0.1\nbutton Fire" + key + " 0");
+	}
+
+	static void WaitFor(Func<bool> done, float seconds, Func<string> state = null)
+	{
+		for (float t = 0f; t < seconds && !done(); t += 0.5f) TestKit.Then("wait 0.5");
+		Assert.True(done(), state == null ? "" : state());
+	}
+
+	/// <summary>A pirate sailing on the hero's stern, where the special weapons shoot (or on a side, for the broadsides).</summary>
+	static NewShip EnemyAt(Vector3 offset)
+	{
+		NewShip ship = UnityEngine.Object.FindObjectsOfType(typeof(NewShip)).Cast<NewShip>()
+			.First(s => s.type == NewShip.ShipType.PIRATE && !s.GetHealth().isDead && !s.IsHumanControlled);
+		ship.transform.position = Hero.position + offset;
+		return ship;
+	}
+
+	/// <summary>Until a weapon box is picked up (the gift spawner drops one by the hero every 30 s), nothing is bought.</summary>
+	static void TakeWeaponBox()
+	{
+		WaitFor(() => WeaponsPurchased.IsBought(WeaponType.Type.SlowdownHarpoon), 150f);
+	}
+
+	[Fact]
+	public void UnboughtWeaponOpensTheShop_ABoughtOneFiresSpendsAmmoAndHarpoonsItsTarget()
+	{
+		NewGame();
+		Assert.False(WeaponsPurchased.IsBought(WeaponType.Type.HomingRockets));
+		int ammo = Slot(WeaponType.Type.HomingRockets).ammo;
+		Fire(1);
+		Assert.True(HUDController.current.wpnPurchaseLayer.weaponsBuyLayer.show);
+		Assert.True(Game.pause);
+		Assert.Equal(ammo, Slot(WeaponType.Type.HomingRockets).ammo);
+		Assert.Empty(UnityEngine.Object.FindObjectsOfType(typeof(HomingRocket)));
+		TestKit.Then("tap BackButton\nwait 0.5\ntap resumeButton\nwait 0.5");
+		Assert.False(Game.pause);
+
+		TakeWeaponBox();
+		Weapon harpoon = Slot(WeaponType.Type.SlowdownHarpoon);
+		ammo = harpoon.ammo;
+		NewShip enemy = EnemyAt(-Hero.forward * 60f);
+		float speed = enemy.GetComponent<ShipMove>().MaxSpeed;
+		Fire(3);
+		Assert.Equal(ammo - 1, harpoon.ammo);
+		WaitFor(() => enemy.GetComponent<HarpunFeature>() != null, 3f);
+		Assert.True(enemy.GetComponent<ShipView>().barrelAnchor.activeSelf);
+		Assert.Equal(speed / 2f, enemy.GetComponent<ShipMove>().MaxSpeed);
+		WaitFor(() => enemy.GetComponent<HarpunFeature>() == null, 10f);
+		Assert.False(enemy.GetComponent<ShipView>().barrelAnchor.activeSelf);
+		Assert.Equal(speed, enemy.GetComponent<ShipMove>().MaxSpeed);
+	}
+
+	/// <summary>ChangeArsenal turns the special weapon ring to its next bank (2 4 6 3, 5 7 8 9, 10 11, 12 13 14).</summary>
+	static void NextBank()
+	{
+		TestKit.Then("button ChangeArsenal 1\nwait 0.1\nbutton ChangeArsenal 0\nwait 1");
+	}
+
+	static void Broadside()
+	{
+		TestKit.Then("button FireCannons 1\nwait 0.1\nbutton FireCannons 0");
+	}
+
+	[Fact]
+	public void StatusEffectsStartAndEnd()
+	{
+		NewGame();
+		TakeWeaponBox();
+		NextBank();
+		Fire(1);   // the net
+		NewShip enemy = EnemyAt(-Hero.forward * 60f);
+		WaitFor(() => enemy.GetComponent<NetFeature>() != null, 3f);
+		TestKit.Then("wait 0.1");
+		Assert.True(enemy.GetComponent<ShipMove>().isSnared);
+		WaitFor(() => enemy.GetComponent<NetFeature>() == null, 6f);
+		TestKit.Then("wait 0.1");
+		Assert.False(enemy.GetComponent<ShipMove>().isSnared);
+
+		NextBank();
+		Fire(2);   // the vortex mine, dropped astern
+		enemy = EnemyAt(-Hero.forward * 30f);
+		WaitFor(() => enemy.GetComponent<VacuumFeature>() != null, 2f);
+		Vector3 held = enemy.transform.position;
+		TestKit.Then("wait 1");
+		Assert.True(enemy.GetComponent<ShipMove>().IsInVortex);
+		Assert.True(Vector3.Distance(enemy.transform.position, Hero.position) < Vector3.Distance(held, Hero.position));
+		WaitFor(() => enemy.GetComponent<VacuumFeature>() == null, 12f);
+		Assert.False(enemy.GetComponent<ShipMove>().IsInVortex);
+
+		NextBank();
+		Fire(2);   // the ice cannon loads freeze balls
+		Assert.Equal(HUDController.current.cannon.iceButton.show, true);
+		enemy = EnemyAt(Hero.transform.right * 50f);
+		Broadside();
+		WaitFor(() => enemy.GetComponent<FreezeFeature>() != null, 3f);
+		TestKit.Then("wait 0.1");
+		Assert.True(enemy.GetComponent<ShipMove>().isSnared);
+		WaitFor(() => enemy.GetComponent<FreezeFeature>() == null, 6f);
+		TestKit.Then("wait 0.1");
+		Assert.False(enemy.GetComponent<ShipMove>().isSnared);
+
+		Fire(1);   // the fire cannon
+		TestKit.Then("wait 1.1");
+		enemy = EnemyAt(Hero.transform.right * 50f);
+		float health = enemy.GetHealth().current;
+		Broadside();
+		WaitFor(() => enemy.GetComponent<FireDamageFeature>() != null, 3f);
+		WaitFor(() => enemy.GetComponent<FireDamageFeature>() == null, 2f);
+		Assert.True(enemy.GetHealth().current < health);
+		WaitFor(() => HUDController.current.cannon.button.show, 11f);
+	}
+
+	[Fact]
+	public void HumanCatapultTurnsTheShipItLandsOnIntoAnAlly()
+	{
+		NewGame();
+		TakeWeaponBox();
+		Weapon catapult = Slot(WeaponType.Type.HumanCatapult);
+		int ammo = catapult.ammo;
+		NewShip enemy = EnemyAt(-Hero.forward * 30f);
+		int pirates = ShipsCounter.AlivePirates;
+		Fire(2);
+		Assert.Equal(ammo - 1, catapult.ammo);
+		WaitFor(() => enemy.GetComponent<HumanControl>() != null, 3f);
+		Assert.True(enemy.IsHumanControlled);
+		Assert.True(enemy.GetComponent<ShipTarget>().isHumanControlled);
+		Assert.Equal(pirates - 1, ShipsCounter.AlivePirates);
+		TestKit.Then("wait 3");
+		GameObject foe = enemy.GetComponent<Fighter>().Target;
+		log.WriteLine("ally targets " + (foe == null ? "none" : foe.name));
+		Assert.True(foe != null && foe != Hero.gameObject);
+	}
+
+	/// <summary>Every 2 s the hero's guns sink the enemies in sight (each hit as a cannonball strikes), until the level is won.</summary>
+	static void WinLevel()
+	{
+		HUDController hud = HUDController.current;
+		WaitFor(() =>
+		{
+			TestKit.Then("wait 1.5");
+			foreach (Target t in World.GetTargets().ToList())
+				if (t != null && t.type != NewShip.ShipType.HERO && t != Island.current.islandTarget && !t.isDead && !t.isHumanControlled)
+					t.Strike(10000f);
+			return hud.unlockWeaponMenu.show || hud.gameWinMenu.show;
+		}, 400f, () => "level " + Application.loadedLevel + " t=" + Time.time + " pause " + Game.pause + " alive " + ShipsCounter.ShipsAlive + " over " + hud.gameOverMenu.show + TestKit.Then("screen"));
+	}
+
+	static void Play(Loader.Level level)
+	{
+		Loader.LoadLevel(level);
+		WaitFor(() => Application.loadedLevel == (int)level && Scenario.current != null && Scenario.current.heroShip != null, 60f);
+	}
+
+	[Fact]
+	public void WinningLevelsUnlocksWeaponsForSale()
+	{
+		NewGame();
+		WinLevel();
+		UnlockWeaponMenu menu = HUDController.current.unlockWeaponMenu;
+		Assert.True(menu.show);
+		Assert.Equal(2, menu.WpnUnlockIndex);
+		Assert.True(menu.weaponLogos[2].show);
+		Assert.False(menu.BuyButton.show);   // the paying version gets set 1 for winning Level1
+		foreach (WeaponType.Type type in new[] { WeaponType.Type.HomingRockets, WeaponType.Type.HumanCatapult, WeaponType.Type.SlowdownHarpoon })
+			Assert.True(WeaponsPurchased.IsLevelUnlocked(type) && WeaponsPurchased.IsBought(type) && WeaponsPurchased.IsRealUnlocked(type));
+
+		var unlocks = new[] {
+			(Loader.Level.Level4, WeaponType.Type.Mortar), (Loader.Level.Level6, WeaponType.Type.ClusterBomb),
+			(Loader.Level.Level9, WeaponType.Type.TheNet), (Loader.Level.Level12, WeaponType.Type.MineBarrels),
+			(Loader.Level.Level15, WeaponType.Type.FartBomb), (Loader.Level.Chapter4Level1, WeaponType.Type.FloatingTurret),
+			(Loader.Level.Chapter4Level3, WeaponType.Type.VortexMine) };
+		foreach (var (level, type) in unlocks)
+		{
+			Play(level);
+			WinLevel();
+			menu = HUDController.current.unlockWeaponMenu;
+			Assert.True(menu.show);
+			Assert.Equal((int)type, menu.WpnUnlockIndex);
+			Assert.True(menu.weaponLogos[(int)type].show && menu.BuyButton.show);
+			Assert.True(WeaponsPurchased.IsLevelUnlocked(type));
+			Assert.False(WeaponsPurchased.IsBought(type));
+		}
+	}
+
+	[Fact]
+	public void LockAllSetsRelocksWhatIsNotPaid()
+	{
+		NewGame();
+		TakeWeaponBox();   // the box buys every weapon but pays for set 1 only weapon by weapon
+		Assert.True(WeaponsPurchased.IsSet1Purchased());
+		Assert.False(WeaponsPurchased.IsSet1RealUnlocked());
+		TestKit.Then("tap PauseButton\nwait 1\ntap retryButton");
+		WaitFor(() => Scenario.current != null && Scenario.current.heroShip != null, 30f);
+		foreach (WeaponType.Type type in new[] { WeaponType.Type.HomingRockets, WeaponType.Type.HumanCatapult, WeaponType.Type.SlowdownHarpoon })
+			Assert.False(WeaponsPurchased.IsBought(type));
+		TestKit.Then("wait 3");
+		Fire(1);
+		Assert.True(HUDController.current.wpnPurchaseLayer.weaponsBuyLayer.show);
+	}
+}
