@@ -10,20 +10,18 @@ public static class LevelHud
 	public static HUDController Build(PlayerCamera playerCamera)
 	{
 		// An orthographic camera one unit high: HUD lines sit about a unit from the centre and slide by 2 or 1.2.
-		Camera ui = Make<Camera>("UICamera", null, new Vector3(0f, -1000f, 0f));
-		ui.orthographic = true;
-		ui.orthographicSize = 1f;
-		ui.nearClipPlane = 0.1f;
+		Camera ui = Cam("UICamera", null, 1f, ~(1 << NGUI));
+		ui.transform.position = new Vector3(0f, -1000f, 0f);
 		ui.gameObject.AddComponent<UIManager>();
 		ui.gameObject.AddComponent<TouchManager>();
 		HUDController hud = Make<HUDController>("HUD", ui.transform, new Vector3(0f, 0f, 5f));
 
 		hud.topLine = Make<UILayer>("TopLine", hud, 0f, 0.85f);
-		hud.scoresText = Text("Scores", hud.topLine, -0.5f, 0f);
+		hud.scoresText = Text("Scores", hud.topLine, -0.5f, 0f, "");
 		MultiplierScoreView multiplier = Make<MultiplierScoreView>("Multiplier", hud.topLine, -0.2f, 0f);
 		multiplier.scores = View<UIButtonMultiState>("MultiplierState", multiplier, 0f, 0f, 0.1f);
-		hud.waveTimer = Text("WaveTimer", hud.topLine, 0.1f, 0f);
-		hud.playedTimeText = Text("PlayedTime", hud.topLine, 0.1f, -0.1f);
+		hud.waveTimer = Text("WaveTimer", hud.topLine, 0.1f, 0f, "");
+		hud.playedTimeText = Text("PlayedTime", hud.topLine, 0.1f, -0.1f, "");
 		hud.gold = Scaled(Fill(Make<HUDGold>("Gold", hud.topLine, 0.6f, 0f)), 0.1f);
 		hud.rightLine = Make<UILayer>("RightLine", hud, 1.2f, 0.85f);
 		hud.pauseBtn = View<UIButtonWelvitor>("PauseButton", hud.rightLine, 0f, 0f, 0.15f);
@@ -35,7 +33,6 @@ public static class LevelHud
 		hud.wheel.background = View<UIView>("Background", hud.wheel, 0f, 0f, 1f);
 		hud.wheel.wheel = View<UIView>("Knob", hud.wheel, 0f, 0f, 1f);
 		hud.wheel.touchPad = Make<UITouchPad>("TouchPad", hud.wheel.transform, new Vector3(0f, 0f, -0.1f));
-		hud.wheel.WheelMove = hud.bottomLeftLine;
 		hud.bottomRightLine = Make<UILayer>("BottomRightLine", hud, 1f, -0.7f);
 		hud.cannon = Make<HUDCannon>("Cannon", hud.bottomRightLine, 0f, 0f);
 		hud.cannon.button = View<UIButtonWelvitor>("CannonButton", hud.cannon, 0f, 0f, 0.25f);
@@ -87,13 +84,6 @@ public static class LevelHud
 		return v;
 	}
 
-	static UITextView Text(string name, Component parent, float x, float y)
-	{
-		UITextView t = Make<UITextView>(name, parent, x, y);
-		t.gameObject.AddComponent<MeshRenderer>();
-		return t;
-	}
-
 	/// <summary>Shrinks the quads Fill made for c's fields and the grid Fill lays them on, so they sit on screen and apart.</summary>
 	static T Scaled<T>(T c, float size) where T : Component
 	{
@@ -121,8 +111,7 @@ public static class LevelHud
 
 	static FadeOutMsg Message(string name, Component parent, float y)
 	{
-		Text(name, parent, 0f, y);
-		FadeOutMsg m = parent.transform.Find(name).gameObject.AddComponent<FadeOutMsg>();
+		FadeOutMsg m = Text(name, parent, 0f, y, "").gameObject.AddComponent<FadeOutMsg>();
 		m.lifeTime = 3f;
 		return m;
 	}
@@ -136,7 +125,6 @@ public static class LevelHud
 		UITouchPad pad = Make<UITouchPad>("TouchPad", area.m_touchPadsParent.transform);
 		pad.size = new Vector2(0.8f, 0.8f);
 		area.m_touchPads = new[] { pad };
-		area.m_weaponLogos = new GameObject[0];
 		Vector2[] slots = { new Vector2(0.22f, 0f), new Vector2(0f, 0.22f), new Vector2(-0.22f, 0f), new Vector2(0f, -0.22f) };
 		area.m_weaponBanks = new SpecialWeaponBank[banks.Length];
 		for (int b = 0; b < banks.Length; b++)
@@ -187,7 +175,7 @@ public static class LevelHud
 		shop.gameMenuLayer = gameMenuLayer;
 		shop.gameMenuObject = gameMenu;
 		foreach (Transform t in layer.GetComponentsInChildren<Transform>())
-			if (t.GetComponent<UIElement>() != null || t.GetComponent<TextMesh>() != null)
+			if (t.GetComponent<UIElement>() != null)
 				(t.GetComponent<Renderer>() ?? t.gameObject.AddComponent<MeshRenderer>()).enabled = false;
 		menu.gameObject.SetActive(false);   // never started: only the screens that open the shop register its events
 		return shop;

@@ -139,7 +139,6 @@ public static class LevelPrefabs
 		{
 			ball.downFactor = 1f;
 			ball.rangeSpeed = 2f;
-			ball.deviation = new Cannonball.Deviation();
 		}
 		return m;
 	}
@@ -199,7 +198,6 @@ public static class LevelPrefabs
 		view.barrelAnchor = anchor;
 		view.freezePlane = freeze;
 		view.effects = new ShipView.ShipEffects { crash = effect, crashLow = effect, hit = effect, hitLow = effect, damages = damages, gold = gold };
-		view.swinging = new ShipView.SwingingConfig();
 		view.wavering = new ShipView.WaveringConfig();
 		view.shipPoint = shipPoint.GetComponent<UILayer>();
 		view.goldShipPoint = goldPoint.GetComponent<UILayer>();

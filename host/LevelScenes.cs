@@ -59,16 +59,20 @@ public static class LevelScenes
 		scenario.OptimumFinishTimeSec = 40f * waveList.Length;
 
 		// The world camera, then the HUD, scores and sounds: the Player, the ships and the bonuses find them when they wake.
-		Camera cam = Make<Camera>("Main Camera", null, new Vector3(400f, 180f, 250f));
-		cam.tag = "MainCamera";
+		Camera cam = MainCamera();
+		cam.transform.position = new Vector3(400f, 180f, 250f);
 		cam.transform.rotation = Quaternion.Euler(60f, 0f, 0f);
-		cam.gameObject.AddComponent<AudioListener>();
 		PlayerCamera playerCamera = cam.gameObject.AddComponent<PlayerCamera>();
 		playerCamera.area = Make<CameraArea>("CameraArea", null, new Vector3(390f, 0f, 390f));
 		playerCamera.area.area = new Vector2(800f, 800f);
 		LevelHud.Build(playerCamera);
 		Make<ScoresController>("ScoresController");
-		Sounds();
+		// A second track for the big boss and the papa kraken (AmbientSoundController.ChangeMusic(1)).
+		AmbientSoundController ambient = Sounds().GetComponentInChildren<AmbientSoundController>();
+		AudioSource boss = Make<AudioSource>("BossMusic", ambient.transform);
+		boss.clip = Blank<AudioClip>("boss");
+		boss.clip.length = 120f;
+		ambient.musics.Add(boss);
 
 		Map map = Make<Map>("Map");
 		map.ports = new List<Block>();
@@ -133,7 +137,6 @@ public static class LevelScenes
 
 		ShipLight light = Make<ShipLight>("PlayerLight");
 		light.bIsPlayer = true;
-		light.Offset = new Vector3(0f, 0.5f, 0f);
 		light.firstPlane = Obj("LightPlane1", light.transform);
 		light.secondPlane = Obj("LightPlane2", light.transform);
 		foreach (GameObject plane in new[] { light.firstPlane, light.secondPlane })
@@ -142,24 +145,5 @@ public static class LevelScenes
 		Player player = Make<Player>("Player");
 		player.playerCamera = playerCamera;
 		return scenario;
-	}
-
-	static void Sounds()
-	{
-		SoundManager sound = Fill(Make<SoundManager>("SoundManager"), "ambientSoundController");
-		foreach (System.Reflection.FieldInfo f in typeof(SoundManager).GetFields())
-		{
-			AudioClip clip = f.GetValue(sound) as AudioClip;
-			if (clip != null) clip.length = 1f;
-		}
-		AmbientSoundController ambient = Make<AmbientSoundController>("AmbientSounds", sound.transform);
-		for (int i = 0; i < 2; i++)
-		{
-			AudioSource music = Make<AudioSource>("Music" + i, ambient.transform);
-			music.clip = Blank<AudioClip>("music" + i);
-			music.clip.length = 120f;
-			ambient.musics.Add(music);
-		}
-		ambient.music = ambient.musics[0];
 	}
 }

@@ -63,8 +63,9 @@ public class LevelEndTests
 		for (int i = 0; i < 40 && !S.IsFinished; i++) o += TestKit.Then("wait 1");
 		score += chest.countOnEnd * chest.scores.scores;
 		Assert.Equal(score, ScoresController.current.result);
-		o = TestKit.Then("wait 1\nscreen");
-		if (o.Contains("menu UnlockWeaponMenu")) o = TestKit.Then("tap UnlockWeaponMenu/continueButton\nwait 1\nscreen");
+		// Level1 unlocks the homing rockets first (J25), then the win menu follows.
+		Assert.Contains("menu UnlockWeaponMenu", TestKit.Then("wait 1\nscreen"));
+		o = TestKit.Then("tap UnlockWeaponMenu/continueButton\nwait 1\nscreen");
 		Assert.Contains("text Best: " + score + "\ntext Score: " + score + "\nmenu GameWinMenu\nbutton continueButton", o);
 		Assert.Contains("image Star2", o);
 		Assert.DoesNotContain("image Star3", o);

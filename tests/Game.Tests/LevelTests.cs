@@ -23,8 +23,13 @@ public class LevelTests
 
 	static void WaitFor(Func<bool> done, float seconds)
 	{
-		for (float t = 0f; t < seconds && !done(); t += 0.25f) Then("wait 0.25");
-		Assert.True(done());
+		bool met = done();
+		for (float t = 0f; t < seconds && !met; t += 0.25f)
+		{
+			Then("wait 0.25");
+			met = done();
+		}
+		Assert.True(met);
 	}
 
 	static List<NewShip> Ships(NewShip.ShipType type)
@@ -55,8 +60,24 @@ public class LevelTests
 	[Fact]
 	public void J12_TheHeroSailsTurnsAndBoosts()
 	{
-		Play(Loader.Level.Level1, "wait 1");
+		// The touch wheel (once the HUD has slid in): a finger held up and right of its centre sails the hero north-east.
+		Play(Loader.Level.Level1, "wait 10");
 		Vector3 start = Hero.position;
+		Vector2 pad = UIManager.current.camera.WorldToScreenPoint(HUDController.current.wheel.touchPad.transform.position);
+		Input.SetTouches(new Touch(0, pad, TouchPhase.Began));
+		for (int i = 0; i < 60; i++)
+		{
+			Then("wait 0.03");
+			Input.SetTouches(new Touch(0, pad + new Vector2(60f, 60f), TouchPhase.Moved));
+		}
+		Input.SetTouches(new Touch(0, pad + new Vector2(60f, 60f), TouchPhase.Ended));
+		Then("wait 0.1");
+		Input.SetTouches();
+		Assert.InRange(Hero.transform.eulerAngles.y, 30f, 60f);
+		Assert.True(Hero.position.x > start.x + 10f && Hero.position.z > start.z + 10f);
+
+		// The keyboard: Horizontal turns at 100 degrees a second, Vertical sails at up to 30 units a second, Sprint boosts.
+		start = Hero.position;
 		float heading = Hero.transform.eulerAngles.y;
 		Then("axis Horizontal 1\nwait 0.5\naxis Horizontal 0");
 		Assert.InRange(Mathf.DeltaAngle(heading, Hero.transform.eulerAngles.y), 45f, 55f);

@@ -45,21 +45,10 @@ public class TutorialTests
 			Component foe = hero == null ? null : UnityEngine.Object.FindObjectsOfType(typeof(NewShip)).Cast<NewShip>().Where(s => !s.GetHealth().isDead).Cast<Component>()
 				.Concat(UnityEngine.Object.FindObjectsOfType(typeof(Kraken)).Cast<Kraken>().Where(k => !k.health.isDead))
 				.OrderBy(f => f.GetComponent<GoldStealer>() == null).ThenBy(f => (f.transform.position - hero.position).sqrMagnitude).FirstOrDefault();
-			if (Time.frameCount % 150 == 0) System.IO.File.AppendAllText("/tmp/tut/dbg.txt", "t=" + Time.time + " hero " + (hero != null ? hero.position + " hp " + hero.health.current : "null") + " foe " + (foe != null ? foe.name + foe.transform.position + " hp " + (foe is Kraken ? ((Kraken)foe).health.current : ((NewShip)foe).GetHealth().current) : "none") + "\n");
 			if (foe == null) TestKit.Then("wait 0.03");
 			else Helm(foe.transform.position, true);
 		}
-		if (!done()) Dbg();
 		Assert.True(done());
-	}
-
-	static void Dbg()
-	{
-		var sc = Scenario.current;
-		string m = "t=" + Time.time + " hero=" + (sc.heroShip != null ? sc.heroShip.position.ToString() : "null") + " count=" + typeof(Scenario).GetField("enemiesCount", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(sc) + " wave=" + typeof(Scenario).GetField("waveIndex", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(sc) + " pause=" + Game.pause + " playing=" + sc.isPlaying + "\n";
-		foreach (NewShip s in UnityEngine.Object.FindObjectsOfType(typeof(NewShip))) m += "  " + s.name + " " + s.transform.position + " dead=" + s.GetHealth().isDead + " hp=" + s.GetHealth().current + " human=" + s.IsHumanControlled + "\n";
-		m += " over=" + HUDController.current.gameOverMenu.show + " gold=" + sc.goldChest.gold + "\n" + TestKit.Then("screen\nwait 10\nscreen");
-		System.IO.File.AppendAllText("/tmp/tut/dbg.txt", m);
 	}
 
 	static bool Won()
@@ -100,8 +89,7 @@ public class TutorialTests
 	{
 		TestKit.Fresh();
 		TestKit.Saved(("OpenLevel_TUT", (int)Loader.Level.Tutorial6));
-		string o = Play(6);
-		Assert.Contains("== scene 8 (Tutorial6) loaded ==", o);
+		Assert.Contains("== scene 8 (Tutorial6) loaded ==", Play(6));
 		Assert.Contains("label Steer your ship, sink the enemy with your cannons and keep your gold safe. | Press any key to sail.", TestKit.Then("screen"));
 		Assert.True(Game.pause);
 		Assert.DoesNotContain("label Steer your ship", TestKit.Then("key Space\nscreen"));
@@ -123,25 +111,23 @@ public class TutorialTests
 	}
 
 	[Fact]
-	public void TutorialLevel3_AllWeaponsForTheLevel_TheKrakenBringsHarpoonAmmo_WinOpensTutorial6()
+	public void TutorialLevel3_EveryWeaponShootsForTheLevel_WinOpensTutorial5_WhereTheKrakenBringsHarpoonAmmo()
 	{
 		TestKit.Fresh();
-		TestKit.Saved(("OpenLevel_TUT", (int)Loader.Level.Tutorial5));
-		Assert.Contains("== scene 7 (Tutorial5) loaded ==", Play(5));
-		TestKit.Then("key Space\nwait 8");
-		TutorialLevel3 tutorial = (TutorialLevel3)Scenario.current;
+		TestKit.Saved(("OpenLevel_TUT", (int)Loader.Level.Tutorial4));
+		Assert.Contains("== scene 6 (Tutorial4) loaded ==", Play(4));
+		string o = TestKit.Then("key Space\nwait 8\nscreen");
 		Assert.True(Scenario.current.heroShip.arsenal.weapons.All(w => w.bUnlocked));
-		string o = TestKit.Then("screen");
 		Assert.Contains("button Weapon\n", o);
 		Assert.DoesNotContain("button Buy", o);
 
+		Fight(Won, 300f);
+		Assert.Equal((int)Loader.Level.Tutorial5, Game.openLevelTUT);
+		Assert.Contains("== scene 7 (Tutorial5) loaded ==", TestKit.Then("tap continueButton\nwait 2\nkey Space"));
+		TutorialLevel3 tutorial = (TutorialLevel3)Scenario.current;
 		Fight(() => UnityEngine.Object.FindObjectOfType(typeof(Kraken)) != null, 120f);
 		TestKit.Then("wait 0.5");
 		Assert.True(tutorial.krakenText.renderer.enabled);
 		Assert.True(Scenario.current.heroShip.arsenal.weapons[(int)WeaponType.Type.SlowdownHarpoon].ammo >= 1);
-
-		Fight(Won, 300f);
-		Assert.Equal((int)Loader.Level.Tutorial6, Game.openLevelTUT);
-		Assert.Contains("== scene 8 (Tutorial6) loaded ==", TestKit.Then("tap continueButton\nwait 2"));
 	}
 }

@@ -3,13 +3,9 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 public class WeaponTests
 {
-	readonly ITestOutputHelper log;
-	public WeaponTests(ITestOutputHelper log) { this.log = log; }
-
 	static Ship Hero { get { return Scenario.current.heroShip; } }
 
 	static Weapon Slot(WeaponType.Type type) { return Hero.arsenal.weapons[(int)type]; }
@@ -28,10 +24,10 @@ public class WeaponTests
 		TestKit.Then("button Fire" + key + " 1\nwait 0.1\nbutton Fire" + key + " 0");
 	}
 
-	static void WaitFor(Func<bool> done, float seconds, Func<string> state = null)
+	static void WaitFor(Func<bool> done, float seconds)
 	{
 		for (float t = 0f; t < seconds && !done(); t += 0.5f) TestKit.Then("wait 0.5");
-		Assert.True(done(), state == null ? "" : state());
+		Assert.True(done());
 	}
 
 	/// <summary>A pirate sailing on the hero's stern, where the special weapons shoot (or on a side, for the broadsides).</summary>
@@ -43,7 +39,10 @@ public class WeaponTests
 		return ship;
 	}
 
-	/// <summary>Until a weapon box is picked up (the gift spawner drops one by the hero every 30 s), nothing is bought.</summary>
+	/// <summary>
+	/// The game's own way to "bought" inside a level: a weapon box (the level's gift spawner drops one by the hero every
+	/// 30 s) whose pickup, SpecialWeaponBonus, calls WeaponsPurchased.UnlockAllSets.
+	/// </summary>
 	static void TakeWeaponBox()
 	{
 		WaitFor(() => WeaponsPurchased.IsBought(WeaponType.Type.SlowdownHarpoon), 150f);
@@ -117,7 +116,7 @@ public class WeaponTests
 
 		NextBank();
 		Fire(2);   // the ice cannon loads freeze balls
-		Assert.Equal(HUDController.current.cannon.iceButton.show, true);
+		Assert.True(HUDController.current.cannon.iceButton.show);
 		enemy = EnemyAt(Hero.transform.right * 50f);
 		Broadside();
 		WaitFor(() => enemy.GetComponent<FreezeFeature>() != null, 3f);
@@ -154,8 +153,7 @@ public class WeaponTests
 		Assert.True(enemy.GetComponent<ShipTarget>().isHumanControlled);
 		Assert.Equal(pirates - 1, ShipsCounter.AlivePirates);
 		TestKit.Then("wait 3");
-		GameObject foe = enemy.GetComponent<Fighter>().Target;
-		log.WriteLine("ally targets " + (foe == null ? "none" : foe.name));
+		GameObject foe = enemy.GetComponent<Fighter>().Target;   // it hunts the other enemies now
 		Assert.True(foe != null && foe != Hero.gameObject);
 	}
 
@@ -170,7 +168,7 @@ public class WeaponTests
 				if (t != null && t.type != NewShip.ShipType.HERO && t != Island.current.islandTarget && !t.isDead && !t.isHumanControlled)
 					t.Strike(10000f);
 			return hud.unlockWeaponMenu.show || hud.gameWinMenu.show;
-		}, 400f, () => "level " + Application.loadedLevel + " t=" + Time.time + " pause " + Game.pause + " alive " + ShipsCounter.ShipsAlive + " over " + hud.gameOverMenu.show + TestKit.Then("screen"));
+		}, 400f);
 	}
 
 	static void Play(Loader.Level level)
@@ -179,6 +177,7 @@ public class WeaponTests
 		WaitFor(() => Application.loadedLevel == (int)level && Scenario.current != null && Scenario.current.heroShip != null, 60f);
 	}
 
+	/// <summary>Each level is won before the first weapon box lands: a box pays for every weapon, and no popup shows for a paid one.</summary>
 	[Fact]
 	public void WinningLevelsUnlocksWeaponsForSale()
 	{
@@ -214,11 +213,12 @@ public class WeaponTests
 	public void LockAllSetsRelocksWhatIsNotPaid()
 	{
 		NewGame();
-		TakeWeaponBox();   // the box buys every weapon but pays for set 1 only weapon by weapon
+		TakeWeaponBox();   // it buys set 1 weapon by weapon, but the "set 1 paid" flag that LockAllSets reads stays unset
 		Assert.True(WeaponsPurchased.IsSet1Purchased());
 		Assert.False(WeaponsPurchased.IsSet1RealUnlocked());
+		Scenario before = Scenario.current;
 		TestKit.Then("tap PauseButton\nwait 1\ntap retryButton");
-		WaitFor(() => Scenario.current != null && Scenario.current.heroShip != null, 30f);
+		WaitFor(() => Scenario.current != null && Scenario.current != before && Scenario.current.heroShip != null, 30f);
 		foreach (WeaponType.Type type in new[] { WeaponType.Type.HomingRockets, WeaponType.Type.HumanCatapult, WeaponType.Type.SlowdownHarpoon })
 			Assert.False(WeaponsPurchased.IsBought(type));
 		TestKit.Then("wait 3");
