@@ -341,13 +341,13 @@ public static class LevelPrefabs
 		return go;
 	}
 
-	static Animation Clips(GameObject go, params string[] names)
+	static Animation Clips(GameObject go, float length, params string[] names)
 	{
 		Animation a = go.AddComponent<Animation>();
 		foreach (string n in names)
 		{
 			AnimationClip clip = Blank<AnimationClip>(n);
-			clip.length = 1f;
+			clip.length = length;
 			a.AddClip(clip, n);
 		}
 		return a;
@@ -358,7 +358,7 @@ public static class LevelPrefabs
 		bool papa = kind == global::Kraken.KrakenTypes.Papa;
 		GameObject go = Engine.CreatePrefab(name);
 		GameObject entity = Art(Obj("Entity", go.transform), papa ? new Vector3(60f, 20f, 60f) : new Vector3(30f, 12f, 30f));
-		Clips(entity, "idle", "damage", "killed", "down", "up", "shoot", "hit");
+		Clips(entity, 1f, "idle", "damage", "killed", "down", "up", "shoot", "hit");
 		Weapon ball = Make<Weapon>("Mouth", go.transform, new Vector3(0f, 8f, 10f));
 		ball.transform.localRotation = Quaternion.Euler(-20f, 0f, 0f);
 		ball.mount = Ball<KrakenBall>(name + "Ball", 20f, 30f);
@@ -426,9 +426,7 @@ public static class LevelPrefabs
 		target.type = NewShip.ShipType.SERPENTINE;
 		target.material = MaterialType.Type.GreanMeat;
 		view.goldShipPoint = null;
-		Animation anim = Clips(entity.gameObject, "Serpent_Idle", "Serpent_Dive", "Serpent_DiveAttack", "Serpent_Attack01", "Serpent_Attack02", "Serpent_Die", "Serpent_Surface", "Serpent_DieIdle");
-		foreach (AnimationState s in anim)
-			s.clip.length = 2f;
+		Animation anim = Clips(entity.gameObject, 2f, "Serpent_Idle", "Serpent_Dive", "Serpent_DiveAttack", "Serpent_Attack01", "Serpent_Attack02", "Serpent_Die", "Serpent_Surface", "Serpent_DieIdle");
 		entity.gameObject.AddComponent<SerpentAnimEvents>();
 		// The clips' events: the model's animations hand the serpent's state machine on.
 		ClipEvents events = entity.gameObject.AddComponent<ClipEvents>();
@@ -440,7 +438,6 @@ public static class LevelPrefabs
 		GameObject ring = Obj("SurfacedEffect", go.transform);
 		ring.AddComponent<ParticleEmitter>();
 		go.AddComponent<BlockUpdater>().delay = 5;
-		go.AddComponent<Scores>().scores = 1000;
 		go.AddComponent<Serpent>().SerpentEntity = entity;
 		SerpentBot bot = go.AddComponent<SerpentBot>();
 		bot.flamethrower = Flames(go);

@@ -40,6 +40,8 @@ public static class Commands
 		Scenes.RegisterAll();
 		Engine.onLevelLoaded -= PrintLoad;
 		Engine.onLevelLoaded += PrintLoad;
+		// A level or tutorial started directly is current for the game, as Loader.LoadLevel would have left it.
+		if (scene > (int)Loader.Level.EmptyScene) Loader.CurrentLoadedLevel = (Loader.Level)scene;
 		Engine.LoadLevel(scene);
 	}
 

@@ -11,11 +11,10 @@ public class LevelTests
 
 	static GoldChest Chest { get { return Scenario.current.goldChest; } }
 
-	/// <summary>A level scene as the loader leaves it (Loader.LoadLevel sets the current level; the scene then loads).</summary>
+	/// <summary>The host started at a level scene on a first launch.</summary>
 	static string Play(Loader.Level level, string script)
 	{
 		TestKit.Fresh();
-		Loader.CurrentLoadedLevel = level;
 		return TestKit.Run((int)level, script);
 	}
 
