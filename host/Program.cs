@@ -40,7 +40,9 @@ public static class Commands
 		Scenes.RegisterAll();
 		Engine.onLevelLoaded -= PrintLoad;
 		Engine.onLevelLoaded += PrintLoad;
-		// A level or tutorial started directly is current for the game, as Loader.LoadLevel would have left it.
+		// Another scene is reached as a player build reaches it: the boot scene wakes the save store and the objects
+		// that outlive it, then the scene loads, current for the game as Loader.LoadLevel would have left it.
+		if (scene != 0) Engine.LoadLevel(0);
 		if (scene > (int)Loader.Level.EmptyScene) Loader.CurrentLoadedLevel = (Loader.Level)scene;
 		Engine.LoadLevel(scene);
 	}

@@ -98,6 +98,7 @@ public class LevelEndTests
 	{
 		TestKit.Fresh();
 		Achievements.AddSailTime(700f);
+		SecurePlayerPrefs.ForceReleaseTempFile();
 		Game.selectedLevel = Loader.Level.Level7;
 		Loader.CurrentLoadedLevel = Loader.Level.Level7;
 		TestKit.Run((int)Loader.Level.Level7, "wait 2");
