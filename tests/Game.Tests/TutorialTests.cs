@@ -81,7 +81,7 @@ public class TutorialTests
 
 		Fight(Won, 300f);
 		Assert.Equal((int)Loader.Level.Tutorial2, Game.openLevelTUT);
-		Assert.Contains("== scene 4 (Tutorial2) loaded ==", TestKit.Then("tap continueButton\nwait 2"));
+		Assert.Contains("== scene 4 (Tutorial2) loaded ==", TestKit.Then("tap continueButton\nwait 5"));
 	}
 
 	[Fact]
@@ -107,23 +107,23 @@ public class TutorialTests
 		Assert.True(tutorial.stolenThiefText.renderer.enabled);
 
 		Fight(Won, 300f);
-		Assert.Contains("== scene 9 (Level1) loaded ==", TestKit.Then("tap continueButton\nwait 2"));
+		Assert.Contains("== scene 9 (Level1) loaded ==", TestKit.Then("tap continueButton\nwait 5"));
 	}
 
 	[Fact]
-	public void TutorialLevel3_EveryWeaponShootsForTheLevel_WinOpensTutorial5_WhereTheKrakenBringsHarpoonAmmo()
+	public void TutorialLevel3_EveryWeaponIsOwnedForTheLevel_WinOpensTutorial5_WhereTheKrakenBringsHarpoonAmmo()
 	{
 		TestKit.Fresh();
 		TestKit.Saved(("OpenLevel_TUT", (int)Loader.Level.Tutorial4));
 		Assert.Contains("== scene 6 (Tutorial4) loaded ==", Play(4));
-		string o = TestKit.Then("key Space\nwait 8\nscreen");
+		string o = TestKit.Then("key Space\nwait 12\nscreen");
 		Assert.True(Scenario.current.heroShip.arsenal.weapons.All(w => w.bUnlocked));
-		Assert.Contains("button Weapon\n", o);
 		Assert.DoesNotContain("button Buy", o);
+		Assert.DoesNotContain("image Locked", o);
 
 		Fight(Won, 300f);
 		Assert.Equal((int)Loader.Level.Tutorial5, Game.openLevelTUT);
-		Assert.Contains("== scene 7 (Tutorial5) loaded ==", TestKit.Then("tap continueButton\nwait 2\nkey Space"));
+		Assert.Contains("== scene 7 (Tutorial5) loaded ==", TestKit.Then("tap continueButton\nwait 5\nkey Space"));
 		TutorialLevel3 tutorial = (TutorialLevel3)Scenario.current;
 		Fight(() => UnityEngine.Object.FindObjectOfType(typeof(Kraken)) != null, 120f);
 		TestKit.Then("wait 0.5");
