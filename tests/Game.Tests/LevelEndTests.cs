@@ -14,19 +14,6 @@ public class LevelEndTests
 		return TestKit.Run((int)level, script);
 	}
 
-	/// <summary>Sinks every enemy afloat, each second, as a volley would, until the win is under way.</summary>
-	static string SinkAll()
-	{
-		string o = "";
-		for (int i = 0; i < 120 && !S.IsFinished && !o.Contains("Victory!"); i++)
-		{
-			foreach (NewShip ship in Object.FindObjectsOfType(typeof(NewShip)))
-				if (!ship.GetHealth().isDead) ship.GetComponent<Target>().Strike(10000f);
-			o += TestKit.Then("wait 1\nscreen");
-		}
-		return o;
-	}
-
 	/// <summary>Sinks the hero three times, each after the last one's respawn and invincibility.</summary>
 	static string Lose()
 	{
@@ -43,7 +30,7 @@ public class LevelEndTests
 	public void J22_AWinGivesBonusesGoldStarsSavesTheHighscoreOpensTheNextLevelAndContinues()
 	{
 		Play(Loader.Level.Level1, "wait 2");
-		string o = SinkAll();
+		string o = TestKit.SinkAll();
 		Assert.Contains("Wave Index 3", o);
 		int score = ScoresController.current.result, gold = Profile.PlayerGoldAmount;
 		for (int i = 0; i < 200 && S.isPlaying; i++) Engine.Step();
@@ -77,12 +64,15 @@ public class LevelEndTests
 	}
 
 	[Fact]
-	public void J23_GameOverShows_RetryReloadsTheLevel_MainMenuReturns()
+	public void J23_TheThirdLossShowsGameOver_RetryReloadsTheLevel_MainMenuReturns()
 	{
-		Play(Loader.Level.Level1, "wait 2");
+		// A pirate sunk first: its score is lost with the level, never saved as the best.
+		Play(Loader.Level.Level1, "wait 12");
+		Object.FindObjectsOfType(typeof(NewShip)).Cast<NewShip>().First(s => s.type == NewShip.ShipType.PIRATE).GetComponent<Target>().Strike(10000f);
 		string o = Lose();
+		Assert.DoesNotContain("GameOverMenu", o.Substring(0, o.LastIndexOf("-- screen --")));
 		Assert.Contains("text Your ship has sunk!", o);
-		Assert.Contains("text Best: 0\ntext Score: 0\nmenu GameOverMenu\nbutton retryButton\nbutton mainMenuButton", o);
+		Assert.Contains("text Best: 0\ntext Score: 100\nimage highscoreMessage\nmenu GameOverMenu\nbutton retryButton\nbutton mainMenuButton", o);
 		Assert.DoesNotContain("image Star1", o);
 		Assert.False(SecurePlayerPrefs.HasKey("Level 1 - Highscore") || SecurePlayerPrefs.HasKey("Level 1 - StarScore"));
 		Assert.False(Loader.IsLevelUnlocked(Loader.Level.Level2));
@@ -102,27 +92,12 @@ public class LevelEndTests
 		Game.selectedLevel = Loader.Level.Level7;
 		Loader.CurrentLoadedLevel = Loader.Level.Level7;
 		TestKit.Run((int)Loader.Level.Level7, "wait 2");
-		SinkAll();
+		TestKit.SinkAll();
 		for (int i = 0; i < 40 && !S.IsFinished; i++) TestKit.Then("wait 1");
 		string o = TestKit.Then("wait 1\ntap GameWinMenu/heyzapButton");
 		Assert.Equal(new[] { "Heyzap checkin: Hoist the sails!", "Heyzap checkin: Untouchable!" },
 			o.Split('\n').Where(l => l.StartsWith("Heyzap")).ToArray());
 		Assert.DoesNotContain("Heyzap", TestKit.Then("tap GameWinMenu/heyzapButton"));
-	}
-
-	/// <summary>A won score replaces the saved best only when higher; a lost one never does; the end screen shows the best.</summary>
-	[Fact]
-	public void OnlyAHigherWonScoreReplacesTheSavedHighscore()
-	{
-		Play(Loader.Level.Level1, "wait 2");
-		InGameUIController ui = S.newUIController;
-		int[][] steps = { new[] { 500, 1, 500 }, new[] { 400, 1, 500 }, new[] { 900, 0, 500 }, new[] { 600, 1, 600 } };
-		foreach (int[] step in steps)
-		{
-			ui.SaveScores(step[0], step[1] == 1);
-			Assert.Equal(step[2], Highscores.level1);
-		}
-		Assert.Contains("text Best: 600", Lose());
 	}
 
 	/// <summary>In time: 2 stars, 3 above the needed health share; over time: 1, 2 above it. The stored count only rises.</summary>

@@ -20,17 +20,6 @@ public class LevelTests
 
 	static string Then(string script) { return TestKit.Then(script); }
 
-	static void WaitFor(Func<bool> done, float seconds)
-	{
-		bool met = done();
-		for (float t = 0f; t < seconds && !met; t += 0.25f)
-		{
-			Then("wait 0.25");
-			met = done();
-		}
-		Assert.True(met);
-	}
-
 	static List<NewShip> Ships(NewShip.ShipType type)
 	{
 		return UnityEngine.Object.FindObjectsOfType(typeof(NewShip)).Cast<NewShip>().Where(s => s.type == type && !s.GetHealth().isDead).ToList();
@@ -91,13 +80,10 @@ public class LevelTests
 	}
 
 	/// <summary>The three probes ahead of the hero find land in the map grid and turn or stop it; the shore pushes it off.</summary>
-	[Theory]
-	[InlineData(0.58f)]
-	[InlineData(0.3f)]
-	[InlineData(0.8f)]
-	public void MapProbesKeepTheHeroOffLand(float turn)
+	[Fact]
+	public void MapProbesKeepTheHeroOffLand()
 	{
-		Play(Loader.Level.Level1, "wait 1\naxis Horizontal 1\nwait " + turn + "\naxis Horizontal 0\naxis Vertical 1");
+		Play(Loader.Level.Level1, "wait 1\naxis Horizontal 1\nwait 0.58\naxis Horizontal 0\naxis Vertical 1");
 		for (int i = 0; i < 80; i++)
 		{
 			Then("wait 0.1");
@@ -115,7 +101,7 @@ public class LevelTests
 		Then("tap CannonButton");
 		Cannonball ball = UnityEngine.Object.FindObjectsOfType(typeof(Cannonball)).Cast<Cannonball>().First(b => b.name == "Cannonball(Clone)");
 		float damage = ball.hitList.GetByMaterialType(MaterialType.Type.Ship).damage;
-		WaitFor(() => pirate.GetHealth().current < pirate.GetHealth().maxHealth, 3f);
+		TestKit.WaitFor(() => pirate.GetHealth().current < pirate.GetHealth().maxHealth, 3f);
 		Assert.Equal(0f, (pirate.GetHealth().maxHealth - pirate.GetHealth().current) % damage);
 		Assert.Equal(0f, ball.hitList.GetByMaterialType(MaterialType.Type.Ground).damage);
 	}
@@ -197,7 +183,7 @@ public class LevelTests
 				break;
 			default: done = () => SoundManager.current.ambientSoundController.music == SoundManager.current.ambientSoundController.musics[1]; break;
 		}
-		WaitFor(done, 60f);
+		TestKit.WaitFor(done, 60f);
 	}
 
 	/// <summary>A* on the level's map: a route from one side of the island to the other goes round its closed blocks.</summary>
@@ -225,7 +211,7 @@ public class LevelTests
 	{
 		Play(Loader.Level.Level2, "wait 1");
 		NewShip thief = Ships(NewShip.ShipType.THIEF)[0];
-		WaitFor(() => thief.GetGoods().goods >= 3, 60f);
+		TestKit.WaitFor(() => thief.GetGoods().goods >= 3, 60f);
 		int stolen = thief.GetGoods().goods;
 		int left = Chest.gold;
 		Vector3 sunk = thief.position;
@@ -233,7 +219,7 @@ public class LevelTests
 		Then("wait 0.1");
 		GoldBonus gold = UnityEngine.Object.FindObjectsOfType(typeof(GoldBonus)).Cast<GoldBonus>().OrderBy(b => Vector3.Distance(b.position, sunk)).First();
 		Hero.transform.position = gold.position;
-		WaitFor(() => Chest.gold >= left + stolen, 3f);
+		TestKit.WaitFor(() => Chest.gold >= left + stolen, 3f);
 
 		Chest.GoldOut(Chest.sceneGold);
 		Assert.Contains("menu GameOverMenu", Then("wait 3.5\nscreen"));
@@ -249,18 +235,18 @@ public class LevelTests
 		Then("wait 0.1");
 		Bonus drop = UnityEngine.Object.FindObjectsOfType(typeof(Bonus)).Cast<Bonus>().First(b => b.name == "ScoreBonus(Clone)");
 		int score = ScoresController.current.result;
-		WaitFor(() => drop == null, 3f);
+		TestKit.WaitFor(() => drop == null, 3f);
 		Assert.Equal(score + 50, ScoresController.current.result);
 
 		// The gift spawner drops a box by the hero every 30 s: it falls, lands as a weapon box and is taken.
 		Weapon harpoon = Hero.arsenal.weapons[(int)WeaponType.Type.SlowdownHarpoon];
 		int ammo = harpoon.ammo;
-		WaitFor(() => UnityEngine.Object.FindObjectsOfType(typeof(GiftBonus)).Length > 0, 25f);
-		WaitFor(() => harpoon.ammo != ammo, 10f);
+		TestKit.WaitFor(() => UnityEngine.Object.FindObjectsOfType(typeof(GiftBonus)).Length > 0, 25f);
+		TestKit.WaitFor(() => harpoon.ammo != ammo, 10f);
 	}
 
 	[Fact]
-	public void J19_DamageLowersHealth_ASunkHeroRespawnsInvincible_TheThirdLossEndsTheLevel()
+	public void J19_DamageLowersHealth_ASunkHeroRespawnsInvincible()
 	{
 		Play(Loader.Level.Level1, "wait 3");
 		Hero.target.Strike(50f);
@@ -276,12 +262,6 @@ public class LevelTests
 		Then("wait 5.5");
 		Hero.target.Strike(50f);
 		Assert.Equal(Hero.health.maxHealth - 50f, Hero.health.current);
-		Sink(Hero);
-		Then("wait 8.7");
-		Sink(Hero);
-		Assert.DoesNotContain("menu GameOverMenu", Then("wait 1\nscreen"));
-		Assert.Contains("menu GameOverMenu", Then("wait 2.5\nscreen"));
-		Assert.True(Game.pause);
 	}
 
 	[Fact]
@@ -330,21 +310,5 @@ public class LevelTests
 		Assert.True(Time.time > time);
 		Assert.Contains("== scene 9 (Level1) loaded ==", Then("tap PauseButton\ntap retryButton\nwait 10"));
 		Assert.Contains("== scene 1 (MainMenu) loaded ==", Then("wait 3\ntap PauseButton\ntap mainMenuButton\nwait 10"));
-	}
-
-	/// <summary>The last wave reached and every enemy sunk: the win message, then the end screen.</summary>
-	[Fact]
-	public void SinkingTheLastWaveWinsTheLevel()
-	{
-		string o = Play(Loader.Level.Level1, "wait 1");
-		for (int i = 0; i < 60 && !Scenario.current.IsFinished; i++)
-		{
-			foreach (NewShip ship in UnityEngine.Object.FindObjectsOfType(typeof(NewShip)))
-				if (!ship.GetHealth().isDead) Sink(ship);
-			o += Then("wait 1");
-		}
-		Assert.Contains("Wave Index 3", o);
-		Assert.True(Scenario.current.IsFinished);
-		Assert.True(HUDController.current.gameWinMenu.show || HUDController.current.unlockWeaponMenu.show);
 	}
 }

@@ -45,6 +45,32 @@ public static class TestKit
 		Engine.Step();
 	}
 
+	/// <summary>Runs the game on, a quarter second at a time, until done; fails if that takes more than seconds.</summary>
+	public static void WaitFor(Func<bool> done, float seconds)
+	{
+		bool met = done();
+		for (float t = 0f; t < seconds && !met; t += 0.25f)
+		{
+			Then("wait 0.25");
+			met = done();
+		}
+		Assert.True(met);
+	}
+
+	/// <summary>Sinks every enemy afloat each second, as a volley would, until the win is under way; returns what the screen showed.</summary>
+	public static string SinkAll()
+	{
+		string o = "";
+		for (int i = 0; i < 300 && !Scenario.current.IsFinished && !o.Contains("Victory!"); i++)
+		{
+			foreach (Target t in World.GetTargets().ToList())
+				if (t != null && t.type != NewShip.ShipType.HERO && t != Island.current.islandTarget && !t.isDead && !t.isHumanControlled)
+					t.Strike(10000f);
+			o += Then("wait 1\nscreen");
+		}
+		return o;
+	}
+
 	/// <summary>More commands on the running host; returns what they printed.</summary>
 	public static string Then(string script, Action first = null)
 	{

@@ -24,12 +24,6 @@ public class WeaponTests
 		TestKit.Then("button Fire" + key + " 1\nwait 0.1\nbutton Fire" + key + " 0");
 	}
 
-	static void WaitFor(Func<bool> done, float seconds)
-	{
-		for (float t = 0f; t < seconds && !done(); t += 0.5f) TestKit.Then("wait 0.5");
-		Assert.True(done());
-	}
-
 	/// <summary>A pirate sailing on the hero's stern, where the special weapons shoot (or on a side, for the broadsides).</summary>
 	static NewShip EnemyAt(Vector3 offset)
 	{
@@ -45,7 +39,7 @@ public class WeaponTests
 	/// </summary>
 	static void TakeWeaponBox()
 	{
-		WaitFor(() => WeaponsPurchased.IsBought(WeaponType.Type.SlowdownHarpoon), 150f);
+		TestKit.WaitFor(() => WeaponsPurchased.IsBought(WeaponType.Type.SlowdownHarpoon), 150f);
 	}
 
 	[Fact]
@@ -69,10 +63,10 @@ public class WeaponTests
 		float speed = enemy.GetComponent<ShipMove>().MaxSpeed;
 		Fire(3);
 		Assert.Equal(ammo - 1, harpoon.ammo);
-		WaitFor(() => enemy.GetComponent<HarpunFeature>() != null, 3f);
+		TestKit.WaitFor(() => enemy.GetComponent<HarpunFeature>() != null, 3f);
 		Assert.True(enemy.GetComponent<ShipView>().barrelAnchor.activeSelf);
 		Assert.Equal(speed / 2f, enemy.GetComponent<ShipMove>().MaxSpeed);
-		WaitFor(() => enemy.GetComponent<HarpunFeature>() == null, 10f);
+		TestKit.WaitFor(() => enemy.GetComponent<HarpunFeature>() == null, 10f);
 		Assert.False(enemy.GetComponent<ShipView>().barrelAnchor.activeSelf);
 		Assert.Equal(speed, enemy.GetComponent<ShipMove>().MaxSpeed);
 	}
@@ -96,22 +90,22 @@ public class WeaponTests
 		NextBank();
 		Fire(1);   // the net
 		NewShip enemy = EnemyAt(-Hero.forward * 60f);
-		WaitFor(() => enemy.GetComponent<NetFeature>() != null, 3f);
+		TestKit.WaitFor(() => enemy.GetComponent<NetFeature>() != null, 3f);
 		TestKit.Then("wait 0.1");
 		Assert.True(enemy.GetComponent<ShipMove>().isSnared);
-		WaitFor(() => enemy.GetComponent<NetFeature>() == null, 6f);
+		TestKit.WaitFor(() => enemy.GetComponent<NetFeature>() == null, 6f);
 		TestKit.Then("wait 0.1");
 		Assert.False(enemy.GetComponent<ShipMove>().isSnared);
 
 		NextBank();
 		Fire(2);   // the vortex mine, dropped astern
 		enemy = EnemyAt(-Hero.forward * 30f);
-		WaitFor(() => enemy.GetComponent<VacuumFeature>() != null, 2f);
+		TestKit.WaitFor(() => enemy.GetComponent<VacuumFeature>() != null, 2f);
 		Vector3 held = enemy.transform.position;
 		TestKit.Then("wait 1");
 		Assert.True(enemy.GetComponent<ShipMove>().IsInVortex);
 		Assert.True(Vector3.Distance(enemy.transform.position, Hero.position) < Vector3.Distance(held, Hero.position));
-		WaitFor(() => enemy.GetComponent<VacuumFeature>() == null, 12f);
+		TestKit.WaitFor(() => enemy.GetComponent<VacuumFeature>() == null, 12f);
 		Assert.False(enemy.GetComponent<ShipMove>().IsInVortex);
 
 		NextBank();
@@ -119,10 +113,10 @@ public class WeaponTests
 		Assert.True(HUDController.current.cannon.iceButton.show);
 		enemy = EnemyAt(Hero.transform.right * 50f);
 		Broadside();
-		WaitFor(() => enemy.GetComponent<FreezeFeature>() != null, 3f);
+		TestKit.WaitFor(() => enemy.GetComponent<FreezeFeature>() != null, 3f);
 		TestKit.Then("wait 0.1");
 		Assert.True(enemy.GetComponent<ShipMove>().isSnared);
-		WaitFor(() => enemy.GetComponent<FreezeFeature>() == null, 6f);
+		TestKit.WaitFor(() => enemy.GetComponent<FreezeFeature>() == null, 6f);
 		TestKit.Then("wait 0.1");
 		Assert.False(enemy.GetComponent<ShipMove>().isSnared);
 
@@ -131,10 +125,10 @@ public class WeaponTests
 		enemy = EnemyAt(Hero.transform.right * 50f);
 		float health = enemy.GetHealth().current;
 		Broadside();
-		WaitFor(() => enemy.GetComponent<FireDamageFeature>() != null, 3f);
-		WaitFor(() => enemy.GetComponent<FireDamageFeature>() == null, 2f);
+		TestKit.WaitFor(() => enemy.GetComponent<FireDamageFeature>() != null, 3f);
+		TestKit.WaitFor(() => enemy.GetComponent<FireDamageFeature>() == null, 2f);
 		Assert.True(enemy.GetHealth().current < health);
-		WaitFor(() => HUDController.current.cannon.button.show, 11f);
+		TestKit.WaitFor(() => HUDController.current.cannon.button.show, 11f);
 	}
 
 	[Fact]
@@ -148,7 +142,7 @@ public class WeaponTests
 		int pirates = ShipsCounter.AlivePirates;
 		Fire(2);
 		Assert.Equal(ammo - 1, catapult.ammo);
-		WaitFor(() => enemy.GetComponent<HumanControl>() != null, 3f);
+		TestKit.WaitFor(() => enemy.GetComponent<HumanControl>() != null, 3f);
 		Assert.True(enemy.IsHumanControlled);
 		Assert.True(enemy.GetComponent<ShipTarget>().isHumanControlled);
 		Assert.Equal(pirates - 1, ShipsCounter.AlivePirates);
@@ -157,24 +151,18 @@ public class WeaponTests
 		Assert.True(foe != null && foe != Hero.gameObject);
 	}
 
-	/// <summary>Every 2 s the hero's guns sink the enemies in sight (each hit as a cannonball strikes), until the level is won.</summary>
+	/// <summary>The hero's guns sink the enemies in sight until the level is won and its end menu shows.</summary>
 	static void WinLevel()
 	{
 		HUDController hud = HUDController.current;
-		WaitFor(() =>
-		{
-			TestKit.Then("wait 1.5");
-			foreach (Target t in World.GetTargets().ToList())
-				if (t != null && t.type != NewShip.ShipType.HERO && t != Island.current.islandTarget && !t.isDead && !t.isHumanControlled)
-					t.Strike(10000f);
-			return hud.unlockWeaponMenu.show || hud.gameWinMenu.show;
-		}, 400f);
+		TestKit.SinkAll();
+		TestKit.WaitFor(() => hud.unlockWeaponMenu.show || hud.gameWinMenu.show, 60f);
 	}
 
 	static void Play(Loader.Level level)
 	{
 		Loader.LoadLevel(level);
-		WaitFor(() => Application.loadedLevel == (int)level && Scenario.current != null && Scenario.current.heroShip != null, 60f);
+		TestKit.WaitFor(() => Application.loadedLevel == (int)level && Scenario.current != null && Scenario.current.heroShip != null, 60f);
 	}
 
 	/// <summary>Each level is won before the first weapon box lands: a box pays for every weapon, and no popup shows for a paid one.</summary>
@@ -218,7 +206,7 @@ public class WeaponTests
 		Assert.False(WeaponsPurchased.IsSet1RealUnlocked());
 		Scenario before = Scenario.current;
 		TestKit.Then("tap PauseButton\nwait 1\ntap retryButton");
-		WaitFor(() => Scenario.current != null && Scenario.current != before && Scenario.current.heroShip != null, 30f);
+		TestKit.WaitFor(() => Scenario.current != null && Scenario.current != before && Scenario.current.heroShip != null, 30f);
 		foreach (WeaponType.Type type in new[] { WeaponType.Type.HomingRockets, WeaponType.Type.HumanCatapult, WeaponType.Type.SlowdownHarpoon })
 			Assert.False(WeaponsPurchased.IsBought(type));
 		TestKit.Then("wait 3");
