@@ -54,6 +54,7 @@ public static class FrontEndScenes
 	public static void MainMenu()
 	{
 		MainCamera();
+		Make<PauseOnStart>("PauseOnStart");   // pause false: a level left paused does not freeze the menu
 		Sounds();
 		Transform ui = UIRoot();
 		NguiRoot();

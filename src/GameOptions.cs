@@ -37,6 +37,11 @@ public class GameOptions : UIMenu
         {
              backButton.onClicked -= OnBackButtonClicked;
         }
+        if (joystickOnButton != null && joystickOffButton != null)
+        {
+            joystickOnButton.onClicked -= OnJoystickClicked;
+            joystickOffButton.onClicked -= OnJoystickClicked;
+        }
     }
 
     protected override void RegisterEvents()
@@ -126,6 +131,23 @@ public class GameOptions : UIMenu
         {
             backButton.onClicked += OnBackButtonClicked;
         }
+        if (joystickOnButton != null && joystickOffButton != null)
+        {
+            joystickOnButton.onClicked += OnJoystickClicked;
+            joystickOffButton.onClicked += OnJoystickClicked;
+        }
+    }
+
+    /// <summary>
+    /// As the other toggles: the shown button tells the current choice, and a click swaps it.
+    /// </summary>
+    private void OnJoystickClicked(UIElement button)
+    {
+        SoundManager.PlayOncePriority(SoundManager.Clip.Click);
+        Options.joystick = button == joystickOffButton;
+        OnJoystick();
+        joystickOnButton.show = joystickOnButton.enabled = Options.joystick;
+        joystickOffButton.show = joystickOffButton.enabled = !Options.joystick;
     }
 
     private void OnSoundVolume()

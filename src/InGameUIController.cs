@@ -8,6 +8,8 @@ public class InGameUIController : MonoBehaviour
 {
 	public GameObject TutorialScreen;
 
+	private int wonScore = -1;
+
 	public void ShowHUD()
 	{
 		HUDController.current.ShowHud();
@@ -41,13 +43,29 @@ public class InGameUIController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Only a won level records its score; Highscores keeps it only when it beats the stored best.
+	/// Only a won level records its score, once the win screen has compared it with the stored best;
+	/// Highscores keeps it only when it beats that best.
 	/// </summary>
 	public void SaveScores(int score, bool win)
 	{
 		if (win)
 		{
-			Highscores.UpdateLevelHighscore((Loader.Level)Application.loadedLevel, score, string.Empty);
+			wonScore = score;
+		}
+	}
+
+	/// <summary>
+	/// The win screen stores the level's stars as it shows (after the unlock popup, if any); then
+	/// the score is saved and the next level, or chapter, opens.
+	/// </summary>
+	void Update()
+	{
+		if (wonScore >= 0 && HUDController.current.gameWinMenu.show)
+		{
+			Loader.Level level = (Loader.Level)Application.loadedLevel;
+			Highscores.UpdateLevelHighscore(level, wonScore, string.Empty);
+			Loader.UnlockNextLevel(level);
+			wonScore = -1;
 		}
 	}
 

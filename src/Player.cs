@@ -113,7 +113,7 @@ public class Player : AObject
             // After an auto-navigation run finishes with no finger down, the ship brakes once it
             // is within 40 units of the target.
             if(!navigator.IsSailing && TouchManager.current.Count == 0
-               && ship.move.GetMoveState() != null && ship.move.GetMoveState().current != ShipMoveState.Type.idle && ship.move.GetMoveState().current != ShipMoveState.Type.Brake
+               && ship.move.GetMoveState() != null && ship.move.GetMoveState().current != ShipMoveState.Type.Stay && ship.move.GetMoveState().current != ShipMoveState.Type.Brake
                && navigator.CurrentTarget != null && Utils.IsDistanceLow(ship.transform.position, navigator.CurrentTarget.transform.position, 40))
             {
                 ship.move.Brake();

@@ -136,6 +136,7 @@ public class ProfileController : MonoBehaviour
         {
             if (SecurePlayerPrefs.DeleteProfile(selectedProfile))
             {
+                selectedProfile = SecurePlayerPrefs.SelectedProfile;
                 RefreshProfileList();
             }
         }

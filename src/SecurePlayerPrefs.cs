@@ -32,7 +32,12 @@ public static class SecurePlayerPrefs
 
 	public static bool HasChanged { get; private set; }
 
-	public static string saveFileName { get; private set; } = DEFAULT_PROFILE;
+	static string selected = DEFAULT_PROFILE;
+
+	public static string saveFileName {
+		get { return selected; }
+		private set { selected = value; }
+	}
 
 	public static string SelectedProfile {
 		get { return saveFileName; }
@@ -120,7 +125,8 @@ public static class SecurePlayerPrefs
 			return;
 		try
 		{
-			File.Move(TempPath(saveFileName), SavePath(saveFileName), true);
+			File.Delete(SavePath(saveFileName));
+			File.Move(TempPath(saveFileName), SavePath(saveFileName));
 		}
 		catch (Exception e)
 		{
@@ -255,7 +261,11 @@ public static class SecurePlayerPrefs
 
 	static string Hash(string type, string key, string value)
 	{
-		return Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes(type + "\t" + key + "\t" + value + SALT)));
+		byte[] hash = SHA256.Create().ComputeHash(Encoding.UTF8.GetBytes(type + "\t" + key + "\t" + value + SALT));
+		StringBuilder hex = new StringBuilder();
+		foreach (byte b in hash)
+			hex.Append(b.ToString("X2"));
+		return hex.ToString();
 	}
 
 	static void Raise(Action<string, string> handler, string a, string b)

@@ -118,7 +118,7 @@ public class ShipMove : AObject
 
         if (gameObject.GetComponent<Ship>() != null)
         {
-            gameObject.GetComponent<Ship>().onDestroyed += (Ship s) => rallyPoint.Destroy();
+            gameObject.GetComponent<Ship>().onDestroyed += (Ship s) => Destroy();
         }
 
 

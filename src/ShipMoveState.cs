@@ -4,7 +4,7 @@ public class ShipMoveState
     {
         Stay,
         Move,
-        Brake, idle
+        Brake
     };
 
     public ShipMoveState(Type arg)

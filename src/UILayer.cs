@@ -24,12 +24,8 @@ public class UILayer : UIElement {
 	}
 	
 	public void MoveTo(Vector2 to, float time) {
-		MoveTo((Vector3)to, time);
-	}
-	
-	public void MoveTo(Vector3 to, float time) {
 		startPosition = localPosition;
-		endPosition = home + to;
+		endPosition = home + (Vector3)to;
 		startTime = Time.realtimeSinceStartup;
 		duration = time;
 		moving = true;

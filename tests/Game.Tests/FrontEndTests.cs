@@ -164,6 +164,16 @@ public class FrontEndTests
 		Assert.Contains("button soundOffButton\nbutton musicOffButton\nbutton leftHandOnButton", o);
 		Assert.Equal(0f, Options.sound);
 		Assert.False(Options.lefthanded);
+
+		// The steering toggle, in a level's options: off, the wheel leaves the HUD; after a restart it is still off, and on brings the wheel back.
+		const string LevelOptions = "wait 12\ntap PauseButton\ntap optionsButton\nwait 1\nscreen\n";
+		const string Resume = "wait 0.5\ntap backButton\ntap resumeButton\nwait 8\nscreen";
+		o = TestKit.Run(9, LevelOptions + "tap joystickOnButton\n" + Resume);
+		Assert.Contains("button joystickOnButton", o);
+		Assert.DoesNotContain("image Knob", o.Substring(o.LastIndexOf("-- screen")));
+		o = TestKit.Run(9, LevelOptions + "tap joystickOffButton\n" + Resume);
+		Assert.Contains("button joystickOffButton", o);
+		Assert.Contains("image Knob", o.Substring(o.LastIndexOf("-- screen")));
 	}
 
 	[Fact]

@@ -27,9 +27,13 @@ public class LevelEndTests
 	}
 
 	[Fact]
-	public void J22_AWinGivesBonusesGoldStarsSavesTheHighscoreOpensTheNextLevelAndContinues()
+	public void J22_AWinGivesBonusesGoldStarsSavesTheHighscoreOpensTheNextLevelAndChapterAndContinues()
 	{
-		Play(Loader.Level.Level1, "wait 2");
+		// Chapter 1 holds 8 stars; this win brings Level1 from 1 star to 2, and the chapter to the 9 that open chapter 2.
+		TestKit.Fresh();
+		TestKit.Saved(("Level 1 - StarScore", 1), ("Level 2 - StarScore", 3), ("Level 3 - StarScore", 3), ("Level 4 - StarScore", 1));
+		Loader.CurrentLoadedLevel = Loader.Level.Level1;
+		TestKit.Run((int)Loader.Level.Level1, "wait 2");
 		string o = TestKit.SinkAll();
 		Assert.Contains("Wave Index 3", o);
 		int score = ScoresController.current.result, gold = Profile.PlayerGoldAmount;
@@ -53,7 +57,8 @@ public class LevelEndTests
 		// Level1 unlocks the homing rockets first (J25), then the win menu follows.
 		Assert.Contains("menu UnlockWeaponMenu", TestKit.Then("wait 1\nscreen"));
 		o = TestKit.Then("tap UnlockWeaponMenu/continueButton\nwait 1\nscreen");
-		Assert.Contains("text Best: " + score + "\ntext Score: " + score + "\nmenu GameWinMenu\nbutton continueButton", o);
+		Assert.Contains("text Best: 0\ntext Score: " + score + "\nimage highscoreMessage\nmenu GameWinMenu\nbutton continueButton", o);
+		Assert.Contains("Unlock chapter 2!", o);
 		Assert.Contains("image Star2", o);
 		Assert.DoesNotContain("image Star3", o);
 		Assert.Equal(score, Highscores.level1);
@@ -61,6 +66,8 @@ public class LevelEndTests
 		Assert.Equal((int)Loader.Level.Level2, Game.openLevelCH1);
 		Assert.True(Loader.IsLevelUnlocked(Loader.Level.Level2));
 		Assert.Contains("== scene 10 (Level2) loaded ==", TestKit.Then("tap GameWinMenu/continueButton\nwait 8"));
+		o = TestKit.Then("tap PauseButton\ntap mainMenuButton\nwait 8\ndrag ChapterText -400\nwait 1\ndrag ChapterText -400\nwait 1\ntap Chapter2\nwait 1\nscreen");
+		Assert.Contains("menu LevelsChapterTwo\nbutton backButton\nbutton Level1\n", o);
 	}
 
 	[Fact]
@@ -81,6 +88,7 @@ public class LevelEndTests
 		Assert.False(S.IsFinished);
 		Lose();
 		Assert.Contains("== scene 1 (MainMenu) loaded ==", TestKit.Then("tap GameOverMenu/mainMenuButton\nwait 8"));
+		Assert.Contains("menu LevelsChapterTutorial", TestKit.Then("tap Chapter0\nwait 1\nscreen"));
 	}
 
 	[Fact]

@@ -310,5 +310,8 @@ public class LevelTests
 		Assert.True(Time.time > time);
 		Assert.Contains("== scene 9 (Level1) loaded ==", Then("tap PauseButton\ntap retryButton\nwait 10"));
 		Assert.Contains("== scene 1 (MainMenu) loaded ==", Then("wait 3\ntap PauseButton\ntap mainMenuButton\nwait 10"));
+		// The menu runs unpaused: back from the chapters returns to it, and a chapter opens.
+		Assert.Contains("menu MainMenu", Then("tap backButton\nwait 3\nscreen"));
+		Assert.Contains("menu LevelsChapterTutorial", Then("tap levelsButton\nwait 2\ntap Chapter0\nwait 1\nscreen"));
 	}
 }

@@ -37,12 +37,14 @@ public class SaveTests
 		Assert.Contains("label The profile in use cannot be deleted", o);
 		Assert.DoesNotContain("Delete profile", o);
 
-		// Selecting the other one loads its values; then the first can be deleted.
-		o = TestKit.Then("press 2_Player\npress SelectButton\nwait 0.5\nscreen\npress 1_Captain\npress DeleteButton\nwait 0.5\nscreen\npress YesButton\nwait 0.5\nscreen");
+		// Selecting the other one loads its values; then the first can be deleted, and Select keeps the one in use.
+		o = TestKit.Then("press 2_Player\npress SelectButton\nwait 0.5\nscreen\npress 1_Captain\npress DeleteButton\nwait 0.5\nscreen\npress YesButton\nwait 0.5\npress SelectButton\nwait 0.5\nscreen");
 		Assert.Equal(12, Game.level);
 		Assert.Contains("label Delete profile 'Captain' ?", o);
 		Assert.EndsWith("label Player\nlabel <\n", o);
 		Assert.DoesNotContain("Captain", o.Substring(o.LastIndexOf("-- screen --")));
+		Assert.Equal("Player", SecurePlayerPrefs.SelectedProfile);
+		TestKit.Run(0, "wait 0.5");
 		Assert.Equal(new[] { "Player" }, SecurePlayerPrefs.GetProfiles());
 	}
 
