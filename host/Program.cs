@@ -156,7 +156,10 @@ public static class Commands
 		Input.SetMouse(p, false); Engine.Step();
 	}
 
-	/// <summary>What a player sees: shown menus, buttons, images, text views and labels on screen, in scene order.</summary>
+	/// <summary>
+	/// What a player sees, in scene order: shown menus, buttons, images, text views, labels and sliders on screen, 3D texts
+	/// whose renderer is on, and the ships afloat.
+	/// </summary>
 	public static string Screenshot()
 	{
 		StringWriter o = new StringWriter();
@@ -164,6 +167,9 @@ public static class Commands
 		foreach (GameObject go in Engine.SceneObjects.ToList())
 		{
 			if (go == null || !go.activeInHierarchy || !Shown(go.transform) || !OnScreen(go)) continue;
+			Vector3 p = go.transform.position;
+			if (Afloat(go)) o.WriteLine((go.GetComponent<Ship>() != null ? "hero" : go.name) + " " + Mathf.RoundToInt(p.x) + " " + Mathf.RoundToInt(p.z)
+				+ " heading " + Mathf.RoundToInt(go.transform.eulerAngles.y) % 360);
 			UIMenu m = go.GetComponent<UIMenu>();
 			if (m != null && go.GetComponentsInChildren<Renderer>().Any(r => r.enabled)) o.WriteLine("menu " + go.name);
 			UIButtonWelvitor b = go.GetComponent<UIButtonWelvitor>();
@@ -173,17 +179,39 @@ public static class Commands
 			if (t != null && !string.IsNullOrEmpty(t.text)) o.WriteLine("text " + t.text.Replace("\n", " | "));
 			UILabel l = go.GetComponent<UILabel>();
 			if (l != null && l.enabled && !string.IsNullOrEmpty(l.text)) o.WriteLine("label " + l.text.Replace("\n", " | "));
+			UISlider s = go.GetComponent<UISlider>();
+			if (s != null) o.WriteLine("slider " + go.name + " " + s.sliderValue.ToString("0.##", CultureInfo.InvariantCulture));
+			TextMesh t3 = go.GetComponent<TextMesh>();
+			if (t3 != null && t == null && t3.renderer != null && t3.renderer.enabled && !string.IsNullOrEmpty(t3.text)) o.WriteLine("text3d " + t3.text.Replace("\n", " | "));
 		}
 		return o.ToString();
 	}
 
-	/// <summary>Inside the screen, seen through the camera that draws its layer (NGUI's or the studio UI's).</summary>
+	/// <summary>
+	/// Inside the screen, seen through the camera that draws its layer (NGUI's, or the studio UI's for its elements and
+	/// what they hold); the sea is not clipped to the world camera's view.
+	/// </summary>
 	static bool OnScreen(GameObject go)
 	{
-		Camera c = go.layer == SceneKit.NGUI ? UICamera.mainCamera : UIManager.current != null ? UIManager.current.camera : null;
+		Camera c = go.layer == SceneKit.NGUI ? UICamera.mainCamera : UIManager.current != null && InUI(go.transform) ? UIManager.current.camera : null;
 		if (c == null) return true;
 		Vector3 p = c.WorldToScreenPoint(go.transform.position);
 		return p.x >= 0f && p.x <= Screen.width && p.y >= 0f && p.y <= Screen.height;
+	}
+
+	static bool InUI(Transform t)
+	{
+		for (; t != null; t = t.parent)
+			if (t.GetComponent<UIElement>() != null) return true;
+		return false;
+	}
+
+	/// <summary>The hero or an enemy (ship, kraken or serpent) on the sea: not sunk (inactive), not under the water (below it, or a kraken down).</summary>
+	static bool Afloat(GameObject go)
+	{
+		Kraken k = go.GetComponent<Kraken>();
+		return (go.GetComponent<Ship>() != null || go.GetComponent<NewShip>() != null || k != null || go.GetComponent<SerpentBot>() != null)
+			&& go.transform.position.y >= 0f && (k == null || !k.IsDown);
 	}
 
 	/// <summary>Shown unless this UI element or one above it is hidden.</summary>

@@ -30,6 +30,19 @@ public class LevelTests
 
 	static bool OnLand(Vector3 point) { return Island.current.islandBlocks.Contains(Map.current.GetBlock(point)); }
 
+	/// <summary>The screen's lines for the hero afloat ("hero X Z heading H") or the enemies ("NAME X Z heading H").</summary>
+	static string[] Afloat(bool hero)
+	{
+		return Then("screen").Split('\n').Where(l => l.Contains(" heading ") && l.StartsWith("hero ") == hero).ToArray();
+	}
+
+	/// <summary>The hero's x, z and heading, as the screen shows them.</summary>
+	static int[] HeroOnScreen()
+	{
+		string[] w = Afloat(true).Single().Split(' ');
+		return new[] { int.Parse(w[1]), int.Parse(w[2]), int.Parse(w[4]) };
+	}
+
 	[Fact]
 	public void J11_ALevelLoadsTheHeroSpawnsTheHudShowsAndTheWavesStart()
 	{
@@ -50,7 +63,7 @@ public class LevelTests
 	{
 		// The touch wheel (once the HUD has slid in): a finger held up and right of its centre sails the hero north-east.
 		Play(Loader.Level.Level1, "wait 10");
-		Vector3 start = Hero.position;
+		int[] start = HeroOnScreen();
 		Vector2 pad = UIManager.current.camera.WorldToScreenPoint(HUDController.current.wheel.touchPad.transform.position);
 		Input.SetTouches(new Touch(0, pad, TouchPhase.Began));
 		for (int i = 0; i < 60; i++)
@@ -61,20 +74,21 @@ public class LevelTests
 		Input.SetTouches(new Touch(0, pad + new Vector2(60f, 60f), TouchPhase.Ended));
 		Then("wait 0.1");
 		Input.SetTouches();
-		Assert.InRange(Hero.transform.eulerAngles.y, 30f, 60f);
-		Assert.True(Hero.position.x > start.x + 10f && Hero.position.z > start.z + 10f);
+		int[] at = HeroOnScreen();
+		Assert.InRange(at[2], 30, 60);
+		Assert.True(at[0] > start[0] + 10 && at[1] > start[1] + 10);
 
 		// The keyboard: Horizontal turns at 100 degrees a second, Vertical sails at up to 30 units a second, Sprint boosts.
-		start = Hero.position;
-		float heading = Hero.transform.eulerAngles.y;
+		start = at;
 		Then("axis Horizontal 1\nwait 0.5\naxis Horizontal 0");
-		Assert.InRange(Mathf.DeltaAngle(heading, Hero.transform.eulerAngles.y), 45f, 55f);
+		Assert.InRange(Mathf.DeltaAngle(start[2], HeroOnScreen()[2]), 44f, 56f);
 		Then("axis Vertical 1\nwait 2");
-		Assert.InRange(Vector3.Distance(start, Hero.position), 40f, 60f);
+		at = HeroOnScreen();
+		Assert.InRange(new Vector2(at[0] - start[0], at[1] - start[1]).magnitude, 40f, 60f);
 		float speed = Hero.move.MaxSpeed;
-		Then("button Sprint 1\nwait 1");
+		Assert.Contains("slider BoostSlider 1\n", Then("screen"));
+		Assert.Matches(@"slider BoostSlider 0\.8\d?\n", Then("button Sprint 1\nwait 1\nscreen"));
 		Assert.Equal(speed * 1.75f, Hero.move.MaxSpeed, 2);
-		Assert.InRange(BoostSlider.Instance.SliderValue, 0.8f, 0.9f);
 		Then("button Sprint 0\nwait 0.1");
 		Assert.Equal(speed, Hero.move.MaxSpeed);
 	}
@@ -84,12 +98,14 @@ public class LevelTests
 	public void MapProbesKeepTheHeroOffLand()
 	{
 		Play(Loader.Level.Level1, "wait 1\naxis Horizontal 1\nwait 0.58\naxis Horizontal 0\naxis Vertical 1");
+		int[] at = null;
 		for (int i = 0; i < 80; i++)
 		{
 			Then("wait 0.1");
-			Assert.False(OnLand(Hero.position), "on land at " + Hero.position);
+			at = HeroOnScreen();
+			Assert.False(OnLand(new Vector3(at[0], 0f, at[1])), "on land at " + at[0] + " " + at[1]);
 		}
-		Assert.True(Hero.position.z > 330f);
+		Assert.True(at[1] > 330);
 	}
 
 	[Fact]
@@ -139,6 +155,7 @@ public class LevelTests
 	public void J16_EachEnemyKindAppearsAndBehavesAsItsCodeSays(Loader.Level level, string behaviour)
 	{
 		Play(level, "wait 1");
+		string[] sea = Afloat(false);
 		float health = Hero.health.current;
 		bool seen = false, fire = false, dived = false;
 		Func<bool> done;
@@ -184,6 +201,7 @@ public class LevelTests
 			default: done = () => SoundManager.current.ambientSoundController.music == SoundManager.current.ambientSoundController.musics[1]; break;
 		}
 		TestKit.WaitFor(done, 60f);
+		Assert.NotEqual(sea, Afloat(false));
 	}
 
 	/// <summary>A* on the level's map: a route from one side of the island to the other goes round its closed blocks.</summary>
