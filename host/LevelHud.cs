@@ -136,12 +136,14 @@ public static class LevelHud
 			area.m_weaponBanks[b] = bank;
 			for (int k = 0; k < banks[b].Length; k++)
 			{
-				SpecialWeaponButton slot = Make<SpecialWeaponButton>(((WeaponType.Type)banks[b][k]).ToString(), layer, slots[k].x, slots[k].y);
+				// The slot at the bank's centre, its views at their place (TutorialLevel3 copies the Weapon's to its highlight).
+				Vector2 at = slots[k];
+				SpecialWeaponButton slot = Make<SpecialWeaponButton>(((WeaponType.Type)banks[b][k]).ToString(), layer, 0f, 0f);
 				slot.m_weaponType = (WeaponType.Type)banks[b][k];
-				slot.m_weaponButton = View<UIButtonWelvitor>("Weapon", slot, 0f, 0f, 0.15f);
-				slot.m_buyButton = View<UIButtonWelvitor>("Buy", slot, 0f, 0f, 0.15f);
-				slot.m_weaponLockedIcon = View<UIView>("Locked", slot, 0f, 0f, 0.15f);
-				slot.m_ammoCountView = Make<TextMesh>("Ammo", slot, 0.08f, -0.08f);
+				slot.m_weaponButton = View<UIButtonWelvitor>("Weapon", slot, at.x, at.y, 0.15f);
+				slot.m_buyButton = View<UIButtonWelvitor>("Buy", slot, at.x, at.y, 0.15f);
+				slot.m_weaponLockedIcon = View<UIView>("Locked", slot, at.x, at.y, 0.15f);
+				slot.m_ammoCountView = Make<TextMesh>("Ammo", slot, at.x + 0.08f, at.y - 0.08f);
 				slot.m_ammoCountView.gameObject.AddComponent<MeshRenderer>();
 				bank.m_weaponButtons[k] = slot;
 			}

@@ -38,6 +38,8 @@ public class TutorialLevel3 : Scenario
     float timeToDissapear = 1.0f;
     int maxTimeRotate = 8;
 
+    int spawnedWave;
+
 	void Start()
 	{
 		RenderSettings.fog = false;
@@ -86,7 +88,7 @@ public class TutorialLevel3 : Scenario
 			TotalPlayTime += Time.deltaTime;
 		}
 		// This checks to see if it is time to spawn the next wave, and spawns it accordingly
-		SpawnNextWave();
+		if (isPlaying && waveIndex > spawnedWave && waveIndex <= wavesCount) SpawnWave(spawnedWave = waveIndex);
 
 		if (kraken != null && !kraken.health.isDead && !kraken.IsDown)
 		{

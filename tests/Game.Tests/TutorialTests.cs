@@ -1,5 +1,6 @@
 // J24 tutorials: each tutorial level class played in its scene from the tutorial chapter, to the next tutorial.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -120,14 +121,28 @@ public class TutorialTests
 		Assert.True(Scenario.current.heroShip.arsenal.weapons.All(w => w.bUnlocked));
 		Assert.DoesNotContain("button Buy", o);
 		Assert.DoesNotContain("image Locked", o);
+		// Waves 1-2: the highlight flashes over one weapon button after another.
+		TutorialLevel3 tutorial = (TutorialLevel3)Scenario.current;
+		HashSet<int> over = new HashSet<int>();
+		for (float t = 0f; t < 4f; t += 0.05f)
+		{
+			TestKit.Then("wait 0.05");
+			if (tutorial.highlightView.show)
+				over.Add(tutorial.btnList.FindIndex(b => (b.transform.position - tutorial.highlightView.transform.position).magnitude < 0.001f));
+		}
+		Assert.True(over.Count >= 2 && !over.Contains(-1));
 
 		Fight(Won, 300f);
 		Assert.Equal((int)Loader.Level.Tutorial5, Game.openLevelTUT);
 		Assert.Contains("== scene 7 (Tutorial5) loaded ==", TestKit.Then("tap continueButton\nwait 5\nkey Space"));
-		TutorialLevel3 tutorial = (TutorialLevel3)Scenario.current;
+		tutorial = (TutorialLevel3)Scenario.current;
 		Fight(() => UnityEngine.Object.FindObjectOfType(typeof(Kraken)) != null, 120f);
 		TestKit.Then("wait 0.5");
 		Assert.True(tutorial.krakenText.renderer.enabled);
 		Assert.True(Scenario.current.heroShip.arsenal.weapons[(int)WeaponType.Type.SlowdownHarpoon].ammo >= 1);
+		// From wave 3 the highlight is off.
+		Fight(() => Scenario.current.waves[2].IsWaveStarted(), 120f);
+		TestKit.Then("wait 2");
+		Assert.False(tutorial.highlightView.show || tutorial.IsInvoking("HighlightGraphics"));
 	}
 }
