@@ -7,23 +7,21 @@ public static class LevelPrefabs
 {
 	/// <summary>The wave spawners' prefabs, indexed by NewShip.ShipType (the numbers the waves list).</summary>
 	public static GameObject[] enemies;
-	public static GameObject hero, giftPresent, weaponBox, giftLabel, effect;
+	public static GameObject hero, effect;
 
-	static GameObject label, goldBonus, scoreBonus, shipPoint, goldPoint, bossPoint, krakenPoint, enemyBall, heroBall;
+	static GameObject label, bonusLabel, goldBonus, scoreBonus, shipPoint, goldPoint, bossPoint, krakenPoint, enemyBall, heroBall;
 
 	public static void Register()
 	{
 		effect = Effect("Effect");
 		label = DescrLabel("DamageLabel", 1.5f, 20f);
-		giftLabel = DescrLabel("GiftLabel", 4f, 1f);
+		bonusLabel = DescrLabel("BonusLabel", 4f, 1f);
 		shipPoint = Marker("ShipPoint");
 		goldPoint = Marker("GoldShipPoint");
 		bossPoint = Marker("BossShipPoint");
 		krakenPoint = Marker("KrakenPoint");
 		goldBonus = Bonus<GoldBonus>("GoldBonus", 0, 15f);
 		scoreBonus = Bonus<Bonus>("ScoreBonus", 50, 10f);
-		weaponBox = Bonus<SpecialWeaponBonus>("WeaponBox", 100, 15f);
-		giftPresent = Art(Engine.CreatePrefab("GiftPresent"), new Vector3(6f, 6f, 6f));
 
 		// Enemy barrels are level (their aim is a ray at the hero's hull), so their balls fly faster and flatter.
 		enemyBall = Ball<Cannonball>("EnemyCannonball", 8f, 60f);
@@ -106,7 +104,7 @@ public static class LevelPrefabs
 		T b = go.AddComponent<T>();
 		b.lifeTime = lifeTime;
 		b.takeEffect = effect;
-		b.bonusDescr = giftLabel;
+		b.bonusDescr = bonusLabel;
 		if (scores > 0)
 		{
 			b.scores = go.AddComponent<Scores>();
@@ -289,7 +287,6 @@ public static class LevelPrefabs
 		GameObject go = Enemy("BigBoss", NewShip.ShipType.BIGBOSS, 12f, 600f, 1000);
 		go.GetComponent<NewShip>().bIsBigBossPirate = true;
 		go.GetComponent<ShipView>().bossShipPoint = bossPoint.GetComponent<UILayer>();
-		go.GetComponent<ShipGoods>().bonuses = new GameObject[] { weaponBox };
 		go.GetComponent<ShipArsenal>().ChangeWeaponsCoolDown(0.6f);
 		AddFighter(go, 60f);
 		return go;
@@ -390,7 +387,7 @@ public static class LevelPrefabs
 		move.moveSpeed = papa ? 4f : 6f;
 		move.rotateSpeed = 60f;
 		Goods goods = go.AddComponent<Goods>();
-		goods.bonuses = new GameObject[] { weaponBox };
+		goods.bonuses = new GameObject[] { scoreBonus };
 		KrakenScores scores = go.AddComponent<KrakenScores>();
 		scores.scores = papa ? 2000 : 500;
 		KrakenPhysics physics = go.AddComponent<KrakenPhysics>();

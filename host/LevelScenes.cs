@@ -107,15 +107,6 @@ public static class LevelScenes
 		world.krakenSpawner.radius = 50f;
 		world.krakenSpawner.objects = new GameObject[] { LevelPrefabs.enemies[(int)NewShip.ShipType.KRAKENPINK] };
 		world.krakenSpawner.spawnEffect = world.krakenSpawner.spawnEffectLow = LevelPrefabs.effect;
-		world.giftSpawner = Make<GiftSpawner>("GiftSpawner", world.transform);
-		world.giftSpawner.radius = 50f;
-		world.giftSpawner.giftPresent = LevelPrefabs.giftPresent;
-		world.giftSpawner.giftBonus = LevelPrefabs.weaponBox;
-		world.giftSpawner.giftTextLabel = LevelPrefabs.giftLabel;
-		world.giftSpawner.objects = new GameObject[0];
-		world.giftSpawner.repeat = true;
-		world.giftSpawner.spawnInterval = 30f;
-		world.giftSpawner.dropSpeed = 10f;
 
 		Spawner spawner = Make<Spawner>("Spawner", world.transform);
 		spawner.radius = 340f;

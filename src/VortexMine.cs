@@ -2,11 +2,28 @@ using UnityEngine;
 
 /// <summary>
 /// Special weapon: a whirlpool that stays where it is dropped for lifeTime seconds and holds every
-/// enemy ship inside bubbleRadius, drawing it to the centre and damaging it while it lasts.
+/// enemy ship inside bubbleRadius (ShipMove and VacuumFeature keep it there) and damages it while it
+/// lasts. Its unlock flags are its own, not the fart bomb's.
 /// </summary>
 public class VortexMine : FartBomb
 {
-	public float pullSpeed = 5f;
+	private const string VORTEXUNLOCK = "Vortex_Unlock";
+
+	public override bool bUnlocked
+	{
+		get { return SecurePlayerPrefs.HasKey(VORTEXUNLOCK) && SecurePlayerPrefs.GetInt(VORTEXUNLOCK) == 1; }
+		set { SecurePlayerPrefs.SetInt(VORTEXUNLOCK, value ? 1 : 0); }
+	}
+
+	public override bool isUnlocked()
+	{
+		return WeaponsPurchased.IsBought(WeaponType.Type.VortexMine);
+	}
+
+	public override bool isLevelUnlocked()
+	{
+		return isUnlocked() && bUnlocked;
+	}
 
 	public override bool isBought()
 	{
@@ -15,6 +32,7 @@ public class VortexMine : FartBomb
 
 	public override void UnlockWeapon()
 	{
+		bUnlocked = true;
 		WeaponsPurchased.LevelUnlockWeapon(WeaponType.Type.VortexMine);
 	}
 
@@ -30,8 +48,6 @@ public class VortexMine : FartBomb
 			}
 			// The hold ends with the whirlpool.
 			feature.SetLifeTime(lifeTime);
-			Vector3 centre = new Vector3(position.x, target.transform.position.y, position.z);
-			target.transform.position = Vector3.MoveTowards(target.transform.position, centre, pullSpeed * Time.deltaTime);
 		}
 
 		base.Implement(target, hitState, point);

@@ -237,12 +237,6 @@ public class LevelTests
 		int score = ScoresController.current.result;
 		TestKit.WaitFor(() => drop == null, 3f);
 		Assert.Equal(score + 50, ScoresController.current.result);
-
-		// The gift spawner drops a box by the hero every 30 s: it falls, lands as a weapon box and is taken.
-		Weapon harpoon = Hero.arsenal.weapons[(int)WeaponType.Type.SlowdownHarpoon];
-		int ammo = harpoon.ammo;
-		TestKit.WaitFor(() => UnityEngine.Object.FindObjectsOfType(typeof(GiftBonus)).Length > 0, 25f);
-		TestKit.WaitFor(() => harpoon.ammo != ammo, 10f);
 	}
 
 	[Fact]

@@ -28,16 +28,16 @@ public class ShopTests
 	{
 		TestKit.Fresh();
 		TestKit.Saved(("OpenLevel_CH1", 13), ("Homing level unlock", 1), ("Mortar level unlock", 1));
-		Gold(800);
 		string o = TestKit.Run(0, ToMenu + "tap buyButton\nwait 2\nscreen\ntap BuyMORTAR\nwait 1\nscreen");
 		Assert.Contains("button BuySET1\nimage dollarSign\nbutton BuyNET\nimage lockedIcon\n", o);
+		// The buy is not paid: the mortar is still for sale.
 		Assert.Contains("button BuyMORTAR\nimage dollarSign\nbutton BuyVORTEX\nimage lockedIcon\n", o.Substring(o.LastIndexOf("-- screen")));
-		Assert.False(WeaponsPurchased.IsBought(WeaponType.Type.Mortar) || WeaponsPurchased.IsRealUnlocked(WeaponType.Type.Mortar));
 
-		// Owned: the mortar bought with gold.
-		o = TestKit.Then("tap backButton\nwait 3\n" + BuyPack + "tap BackButton\nwait 3\ntap buyButton\nwait 2\nscreen");
-		Assert.Contains("button BuyMORTAR\nimage purchasedStamp\n", o);
-		Assert.Contains("button BuySET1\nimage dollarSign\n", o);
+		// Owned: set 1, restored as the game restores a purchase.
+		Payment.SimulateRestoredForTest(AppInfo.AppPurchaseStringSet1);
+		o = TestKit.Then("tap RestoreItems\nwait 3\ntap buyButton\nwait 2\nscreen");
+		Assert.Contains("button BuySET1\nimage purchasedStamp\nbutton BuyNET\nimage lockedIcon\n", o);
+		Assert.Contains("button BuyMORTAR\nimage dollarSign\n", o);
 	}
 
 	[Fact]

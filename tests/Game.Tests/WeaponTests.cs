@@ -24,51 +24,102 @@ public class WeaponTests
 		TestKit.Then("button Fire" + key + " 1\nwait 0.1\nbutton Fire" + key + " 0");
 	}
 
-	/// <summary>A pirate sailing on the hero's stern, where the special weapons shoot (or on a side, for the broadsides).</summary>
+	/// <summary>
+	/// The soundest enemy ship afloat (the next wave's, if need be), put at offset from the hero: astern, where the special
+	/// weapons shoot, or on a side, for the broadsides.
+	/// </summary>
 	static NewShip EnemyAt(Vector3 offset)
 	{
-		NewShip ship = UnityEngine.Object.FindObjectsOfType(typeof(NewShip)).Cast<NewShip>()
-			.First(s => s.type == NewShip.ShipType.PIRATE && !s.GetHealth().isDead && !s.IsHumanControlled);
+		NewShip ship = null;
+		TestKit.WaitFor(() => (ship = UnityEngine.Object.FindObjectsOfType(typeof(NewShip)).Cast<NewShip>()
+			.Where(s => !s.GetHealth().isDead && !s.IsHumanControlled).OrderByDescending(s => s.GetHealth().current).FirstOrDefault()) != null, 30f);
 		ship.transform.position = Hero.position + offset;
 		return ship;
 	}
 
 	/// <summary>
-	/// The game's own way to "bought" inside a level: a weapon box (the level's gift spawner drops one by the hero every
-	/// 30 s) whose pickup, SpecialWeaponBonus, calls WeaponsPurchased.UnlockAllSets.
+	/// Owned as the game grants a restored purchase: the billing stand-in is told these products were bought, and the
+	/// shop that an unbought weapon opened restores them (RestoreIAP) and closes into the pause menu; play resumes.
 	/// </summary>
-	static void TakeWeaponBox()
+	static void Restore(params string[] products)
 	{
-		TestKit.WaitFor(() => WeaponsPurchased.IsBought(WeaponType.Type.SlowdownHarpoon), 150f);
+		Assert.True(HUDController.current.wpnPurchaseLayer.weaponsBuyLayer.show);
+		foreach (string id in products) Payment.SimulateRestoredForTest(id);
+		TestKit.Then("tap RestoreButton\nwait 1\ntap bgButton\nwait 0.5\ntap resumeButton\nwait 0.5");
+		Assert.False(Game.pause);
+	}
+
+	/// <summary>Level1 of a new game, whose shop (opened by the unbought homing rockets) restores the products.</summary>
+	static void NewGameRestoring(params string[] products)
+	{
+		NewGame();
+		Fire(1);
+		Restore(products);
+	}
+
+	/// <summary>
+	/// The shown bank's key fires the weapon: one round is spent. Once there is a spot (where a shot comes down, or by a
+	/// mine about to blast), an enemy is kept on it until it is struck.
+	/// </summary>
+	static NewShip Strike(int key, WeaponType.Type type, Func<Vector3?> spot)
+	{
+		Weapon weapon = Slot(type);
+		int ammo = weapon.ammo;
+		Fire(key);
+		Assert.Equal(ammo - 1, weapon.ammo);
+		Vector3? at = null;
+		TestKit.WaitFor(() => (at = spot()) != null, 12f);
+		NewShip enemy = EnemyAt(at.Value - Hero.position);
+		float health = enemy.GetHealth().current;
+		TestKit.WaitFor(() =>
+		{
+			enemy.transform.position = at.Value;
+			return enemy.GetHealth().current < health;
+		}, 10f);
+		return enemy;
+	}
+
+	static Func<Vector3?> Astern(float distance)
+	{
+		return () => Hero.position - Hero.forward * distance;
+	}
+
+	/// <summary>On the water under the first shot of this kind that is ready.</summary>
+	static Func<Vector3?> Under<T>(Func<T, bool> ready) where T : Mount
+	{
+		return () => UnityEngine.Object.FindObjectsOfType(typeof(T)).Cast<T>().Where(ready)
+			.Select(m => (Vector3?)new Vector3(m.position.x, 0f, m.position.z)).FirstOrDefault();
 	}
 
 	[Fact]
-	public void UnboughtWeaponOpensTheShop_ABoughtOneFiresSpendsAmmoAndHarpoonsItsTarget()
+	public void UnboughtWeaponOpensTheShop_RestoredOnesFireSpendAmmoAndStrike()
 	{
 		NewGame();
 		Assert.False(WeaponsPurchased.IsBought(WeaponType.Type.HomingRockets));
 		int ammo = Slot(WeaponType.Type.HomingRockets).ammo;
 		Fire(1);
-		Assert.True(HUDController.current.wpnPurchaseLayer.weaponsBuyLayer.show);
 		Assert.True(Game.pause);
 		Assert.Equal(ammo, Slot(WeaponType.Type.HomingRockets).ammo);
 		Assert.Empty(UnityEngine.Object.FindObjectsOfType(typeof(HomingRocket)));
-		TestKit.Then("tap BackButton\nwait 0.5\ntap resumeButton\nwait 0.5");
-		Assert.False(Game.pause);
+		Restore(AppInfo.AppPurchaseStringSet1, AppInfo.AppPurchaseStringCluster, AppInfo.AppPurchaseStringMine,
+			AppInfo.AppPurchaseStringFartBomb, AppInfo.AppPurchaseStringMortar, AppInfo.AppPurchaseStringTurret);
 
-		TakeWeaponBox();
-		Weapon harpoon = Slot(WeaponType.Type.SlowdownHarpoon);
-		ammo = harpoon.ammo;
-		NewShip enemy = EnemyAt(-Hero.forward * 60f);
-		float speed = enemy.GetComponent<ShipMove>().MaxSpeed;
-		Fire(3);
-		Assert.Equal(ammo - 1, harpoon.ammo);
+		NewShip enemy = Strike(3, WeaponType.Type.SlowdownHarpoon, Astern(60f));
 		TestKit.WaitFor(() => enemy.GetComponent<HarpunFeature>() != null, 3f);
 		Assert.True(enemy.GetComponent<ShipView>().barrelAnchor.activeSelf);
-		Assert.Equal(speed / 2f, enemy.GetComponent<ShipMove>().MaxSpeed);
+		float slowed = enemy.GetComponent<ShipMove>().MaxSpeed;
 		TestKit.WaitFor(() => enemy.GetComponent<HarpunFeature>() == null, 10f);
 		Assert.False(enemy.GetComponent<ShipView>().barrelAnchor.activeSelf);
-		Assert.Equal(speed, enemy.GetComponent<ShipMove>().MaxSpeed);
+		Assert.Equal(slowed * 2f, enemy.GetComponent<ShipMove>().MaxSpeed);
+		Strike(1, WeaponType.Type.HomingRockets, Astern(60f));
+		Strike(4, WeaponType.Type.ClusterBomb, Under<Fireball>(f => f.position.y < 4f));
+
+		NextBank();
+		Strike(2, WeaponType.Type.MineBarrels, Under<MineBarrel>(m => m.lifeTime < 1f));
+		Strike(3, WeaponType.Type.FartBomb, Under<FartBomb>(f => true));
+		Strike(4, WeaponType.Type.Mortar, Under<Mortar>(m => m.position.y < 4f));
+		NextBank();
+		Strike(1, WeaponType.Type.FloatingTurret, Astern(30f));
 	}
 
 	/// <summary>ChangeArsenal turns the special weapon ring to its next bank (2 4 6 3, 5 7 8 9, 10 11, 12 13 14).</summary>
@@ -85,11 +136,9 @@ public class WeaponTests
 	[Fact]
 	public void StatusEffectsStartAndEnd()
 	{
-		NewGame();
-		TakeWeaponBox();
+		NewGameRestoring(AppInfo.AppPurchaseStringNet, AppInfo.AppPurchaseStringVortex);
 		NextBank();
-		Fire(1);   // the net
-		NewShip enemy = EnemyAt(-Hero.forward * 60f);
+		NewShip enemy = Strike(1, WeaponType.Type.TheNet, Astern(60f));
 		TestKit.WaitFor(() => enemy.GetComponent<NetFeature>() != null, 3f);
 		TestKit.Then("wait 0.1");
 		Assert.True(enemy.GetComponent<ShipMove>().isSnared);
@@ -98,13 +147,16 @@ public class WeaponTests
 		Assert.False(enemy.GetComponent<ShipMove>().isSnared);
 
 		NextBank();
+		Weapon vortex = Slot(WeaponType.Type.VortexMine);
+		int ammo = vortex.ammo;
 		Fire(2);   // the vortex mine, dropped astern
+		Assert.Equal(ammo - 1, vortex.ammo);
 		enemy = EnemyAt(-Hero.forward * 30f);
 		TestKit.WaitFor(() => enemy.GetComponent<VacuumFeature>() != null, 2f);
 		Vector3 held = enemy.transform.position;
 		TestKit.Then("wait 1");
 		Assert.True(enemy.GetComponent<ShipMove>().IsInVortex);
-		Assert.True(Vector3.Distance(enemy.transform.position, Hero.position) < Vector3.Distance(held, Hero.position));
+		Assert.Equal(held, enemy.transform.position);   // ShipMove holds it where the whirlpool caught it
 		TestKit.WaitFor(() => enemy.GetComponent<VacuumFeature>() == null, 12f);
 		Assert.False(enemy.GetComponent<ShipMove>().IsInVortex);
 
@@ -134,8 +186,7 @@ public class WeaponTests
 	[Fact]
 	public void HumanCatapultTurnsTheShipItLandsOnIntoAnAlly()
 	{
-		NewGame();
-		TakeWeaponBox();
+		NewGameRestoring(AppInfo.AppPurchaseStringSet1);
 		Weapon catapult = Slot(WeaponType.Type.HumanCatapult);
 		int ammo = catapult.ammo;
 		NewShip enemy = EnemyAt(-Hero.forward * 30f);
@@ -146,9 +197,9 @@ public class WeaponTests
 		Assert.True(enemy.IsHumanControlled);
 		Assert.True(enemy.GetComponent<ShipTarget>().isHumanControlled);
 		Assert.Equal(pirates - 1, ShipsCounter.AlivePirates);
-		TestKit.Then("wait 3");
-		GameObject foe = enemy.GetComponent<Fighter>().Target;   // it hunts the other enemies now
-		Assert.True(foe != null && foe != Hero.gameObject);
+		// It turns on the nearest enemy other than itself, once one is nearer to it than the hero.
+		NewShip other = EnemyAt(enemy.position - Hero.position + enemy.transform.right * 15f);
+		TestKit.WaitFor(() => enemy.GetComponent<Fighter>().Target == other.gameObject, 3f);
 	}
 
 	/// <summary>The hero's guns sink the enemies in sight until the level is won and its end menu shows.</summary>
@@ -165,7 +216,7 @@ public class WeaponTests
 		TestKit.WaitFor(() => Application.loadedLevel == (int)level && Scenario.current != null && Scenario.current.heroShip != null, 60f);
 	}
 
-	/// <summary>Each level is won before the first weapon box lands: a box pays for every weapon, and no popup shows for a paid one.</summary>
+	/// <summary>Winning Level1 gives set 1 (the paying version's BuySet1); each later unlock is offered for sale, not given.</summary>
 	[Fact]
 	public void WinningLevelsUnlocksWeaponsForSale()
 	{
@@ -197,18 +248,21 @@ public class WeaponTests
 		}
 	}
 
+	/// <summary>
+	/// Tutorial4 unlocks every weapon (TutorialLevel3.UnlockWeapons: UnlockAllSets writes each weapon's buy and paid flags,
+	/// but not set 1's own); the next level's LockAllSets judges set 1 by that flag and takes it back.
+	/// </summary>
 	[Fact]
-	public void LockAllSetsRelocksWhatIsNotPaid()
+	public void LockAllSetsTakesBackSet1WithoutItsPaidFlag()
 	{
-		NewGame();
-		TakeWeaponBox();   // it buys set 1 weapon by weapon, but the "set 1 paid" flag that LockAllSets reads stays unset
+		TestKit.Fresh();
+		TestKit.Run((int)Loader.Level.Tutorial4, "wait 3\nkey Space\nwait 3");
 		Assert.True(WeaponsPurchased.IsSet1Purchased());
 		Assert.False(WeaponsPurchased.IsSet1RealUnlocked());
-		Scenario before = Scenario.current;
-		TestKit.Then("tap PauseButton\nwait 1\ntap retryButton");
-		TestKit.WaitFor(() => Scenario.current != null && Scenario.current != before && Scenario.current.heroShip != null, 30f);
+		Play(Loader.Level.Level1);
 		foreach (WeaponType.Type type in new[] { WeaponType.Type.HomingRockets, WeaponType.Type.HumanCatapult, WeaponType.Type.SlowdownHarpoon })
 			Assert.False(WeaponsPurchased.IsBought(type));
+		Assert.True(WeaponsPurchased.IsBought(WeaponType.Type.TheNet));   // its own paid flag keeps it
 		TestKit.Then("wait 3");
 		Fire(1);
 		Assert.True(HUDController.current.wpnPurchaseLayer.weaponsBuyLayer.show);
