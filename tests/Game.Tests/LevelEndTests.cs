@@ -7,9 +7,10 @@ public class LevelEndTests
 {
 	static Scenario S { get { return Scenario.current; } }
 
-	static string Play(Loader.Level level, string script)
+	static string Play(Loader.Level level, string script, params (string key, int value)[] saved)
 	{
 		TestKit.Fresh();
+		TestKit.Saved(saved);
 		Loader.CurrentLoadedLevel = level;
 		return TestKit.Run((int)level, script);
 	}
@@ -30,10 +31,7 @@ public class LevelEndTests
 	public void J22_AWinGivesBonusesGoldStarsSavesTheHighscoreOpensTheNextLevelAndChapterAndContinues()
 	{
 		// Chapter 1 holds 8 stars; this win brings Level1 from 1 star to 2, and the chapter to the 9 that open chapter 2.
-		TestKit.Fresh();
-		TestKit.Saved(("Level 1 - StarScore", 1), ("Level 2 - StarScore", 3), ("Level 3 - StarScore", 3), ("Level 4 - StarScore", 1));
-		Loader.CurrentLoadedLevel = Loader.Level.Level1;
-		TestKit.Run((int)Loader.Level.Level1, "wait 2");
+		Play(Loader.Level.Level1, "wait 2", ("Level 1 - StarScore", 1), ("Level 2 - StarScore", 3), ("Level 3 - StarScore", 3), ("Level 4 - StarScore", 1));
 		string o = TestKit.SinkAll();
 		Assert.Contains("Wave Index 3", o);
 		int score = ScoresController.current.result, gold = Profile.PlayerGoldAmount;
