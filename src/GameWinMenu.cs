@@ -76,8 +76,8 @@ public class GameWinMenu : UIMenu {
     /// <summary>
     /// Maps the loaded scene index to the chapter's open-level value, which is the scene index of
     /// the next level. For example, winning Level1 sets openLevelCH1 to 10. Levels without a case,
-    /// such as Tutorial6, Level18, Chapter4Level6 and the extra levels, leave every open-level
-    /// value unchanged.
+    /// such as Tutorial6, Chapter4Level6 and the extra levels, leave every open-level value
+    /// unchanged.
     /// </summary>
     void UnlockNextLevel() {
         // The cast assumes the Loader.Level values equal the build scene indices that
@@ -148,6 +148,9 @@ public class GameWinMenu : UIMenu {
                 break;
             case Loader.Level.Level17:
                 Game.openLevelCH3 = 26;
+                break;
+            case Loader.Level.Level18:
+                Game.openLevelCH3 = 27;
                 break;
             case Loader.Level.Chapter4Level1:
                 Game.openLevelCH4 = 28;
@@ -290,8 +293,7 @@ public class GameWinMenu : UIMenu {
                 Loader.LoadLevel(26);
                 continueButton.onClicked -= OnContinueButtonClicked;
                 break;
-            // Level18 sets openLevelCH3 here, but UnlockNextLevel has no case for it, so chapter
-            // three's last unlock only happens when Continue is pressed.
+            // Level18 stores a chapter 4 index in the chapter 3 counter, as UnlockNextLevel does.
             case Loader.Level.Level18:
                 Game.openLevelCH3 = 27;
                 Loader.LoadLevel(27);

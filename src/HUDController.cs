@@ -217,7 +217,7 @@ public class HUDController : MonoBehaviour
 			this.unlockWeaponMenu.SetText(Language.Get("str_msg_unlock_NET_1"), Language.Get("str_msg_unlock_NET_2"));
 			break;
 		case Loader.Level.Level12:
-			if (Game.openLevelCH1 <= 20)
+			if (Game.openLevelCH2 <= 20)
 			{
 				unlocked = this.UnlockWeapon(WeaponType.Type.MineBarrels);
 			}

@@ -26,8 +26,8 @@ public class LevelsChapterOne : UIMenu
             {
                 level1Button.GetComponent<LevelStars>().UpdateStars();
             }
-            // Forces progress to 9 every time the menu opens, which is below the 10 needed for
-            // level 2, so levels 2 to 6 stay locked unless IMCHEATING is set.
+            // Raises progress to 9 (level 1 open) if it is lower; the setter ignores a lower
+            // value, so levels already unlocked stay open.
             Game.openLevelCH1 = 9;
             //always open
             level1Button.onClicked += OnLevel1ButtonClicked;

@@ -354,6 +354,9 @@ public class Loader {
         case Loader.Level.Level16:
             Game.openLevelCH3 = (int)Loader.Level.Level17;
             break;
+        case Loader.Level.Level17:
+            Game.openLevelCH3 = (int)Loader.Level.Level18;
+            break;
         case Loader.Level.Chapter4Level1:
             Game.openLevelCH4 = (int)Loader.Level.Chapter4Level2;
             break;

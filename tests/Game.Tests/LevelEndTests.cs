@@ -69,6 +69,16 @@ public class LevelEndTests
 	}
 
 	[Fact]
+	public void J22_WinningChapterThreesLastLevelKeepsItsProgressWhenLeftByTheMainMenu()
+	{
+		Play(Loader.Level.Level18, "wait 2", ("OpenLevel_CH3", (int)Loader.Level.Level18));
+		TestKit.SinkAll();
+		TestKit.WaitFor(() => HUDController.current.gameWinMenu.show, 60f);
+		Assert.Contains("== scene 1 (MainMenu) loaded ==", TestKit.Then("tap GameWinMenu/mainMenuButton\nwait 8"));
+		Assert.Equal((int)Loader.Level.Chapter4Level1, Game.openLevelCH3);
+	}
+
+	[Fact]
 	public void J23_TheThirdLossShowsGameOver_RetryReloadsTheLevel_MainMenuReturns()
 	{
 		// A pirate sunk first: its score is lost with the level, never saved as the best.
