@@ -170,10 +170,9 @@ public abstract class Astar
                     {
                         neighborNodeInOpen.G = num;
                         neighborNodeInOpen.F = num + neighborNodeInOpen.H;
-                        // Parent is set to the freshly built neighborNode, whose own Parent is
-                        // currentNode; the reconstructed route therefore lists this block twice in
-                        // a row.
-                        neighborNodeInOpen.Parent = neighborNode;
+                        // The cheaper path reaches this block from currentNode, so it becomes the
+                        // parent.
+                        neighborNodeInOpen.Parent = currentNode;
                     }
                 }
             }
@@ -243,7 +242,7 @@ public abstract class Astar
                     {
                         neighborNodeInOpen.G = num;
                         neighborNodeInOpen.F = num + neighborNodeInOpen.H;
-                        neighborNodeInOpen.Parent = neighborNode;
+                        neighborNodeInOpen.Parent = currentNode;
                         sort = true;
                     }
                 }

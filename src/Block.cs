@@ -74,15 +74,15 @@ public class Block : AObject, IBlock {
 	// Методы алгоритма "Астар".
 	public int x {
 		get {
-			// 0.05 equals 1/20 and maps world units to the grid index for 20-unit cells, for
-			// example x = 60 gives index 3; other block sizes do not change this factor.
-			return Mathf.RoundToInt(position.x*0.05f);
+			// Dividing by the block size maps world units to the grid index, for example x = 60
+			// gives index 3 for 20-unit cells.
+			return Mathf.RoundToInt(position.x/blockSize);
 		}
 	}
 
 	public int y {
 		get {
-			return Mathf.RoundToInt(position.z*0.05f);
+			return Mathf.RoundToInt(position.z/blockSize);
 		}
 	}
 	

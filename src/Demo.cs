@@ -24,6 +24,13 @@ public class Demo : MonoBehaviour
     {
         UpdateScore();
         player.onDestroyed += OnPlayerDestroyed;
+        foreach (Ship ship in FindObjectsOfType(typeof(Ship)))
+        {
+            if (ship != player)
+            {
+                RegisterShipEvent(ship);
+            }
+        }
     }
     
     private void RegisterShipEvent(Ship arg)

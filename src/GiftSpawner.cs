@@ -38,8 +38,8 @@ public class GiftSpawner : Area
     private void Spawner()
     {
         Block block = null;
-        // Tries random points on a circle at 0.3 × radius around the hero until one lands on a
-        // walkable block. Going off the map aborts this drop, and the timer is not reset, so the
+        // Tries a random point on a circle at 0.3 × radius around the hero. Going off the map or
+        // onto a block that is not walkable aborts this drop, and the timer is not reset, so the
         // next frame tries again.
         do
         {
@@ -47,7 +47,7 @@ public class GiftSpawner : Area
             // The y of the offset comes from this area's position, not from zero.
             var pos = Scenario.current.heroShip.transform.position + ((0.3f * radius) * new Vector3(randvec.x, position.y, randvec.y));
             block = Map.current.GetBlock(pos);
-            if (block == null)
+            if (block == null || !block.IsWalkable)
             {
                 return;
             }

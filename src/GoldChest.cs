@@ -165,6 +165,8 @@ public class GoldChest : AObject
         countOnEnd = count;
         countGold = true;
         SoundManager.PlayLoop(SoundManager.Clip.GoldBonusSound);
+        // An empty chest has nothing to count, so the end of counting is signalled at once.
+        OnUpdated();
     }
     
     private void OnGoldOut()

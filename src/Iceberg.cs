@@ -23,8 +23,8 @@ public class Iceberg : MonoBehaviour
         Block currentCollisionBlock = Map.current.GetBlock(this.transform.position);
         Block[] currentCollisionBlocks = Map.current.AllAdjacentBlocks(currentCollisionBlock);
 
-        // Blocks under the iceberg become closed island blocks; they are added to islandBlocks
-        // again each frame, so duplicates pile up.
+        // Blocks under the iceberg become closed island blocks; each is added to islandBlocks
+        // once while it stays covered.
         foreach (Block b in currentCollisionBlocks)
         {
             if (Scenario.current.heroShip != null)
@@ -36,7 +36,8 @@ public class Iceberg : MonoBehaviour
             b.target = Island.current.GetTarget();
 
             new List<Block>();
-            Island.current.islandBlocks.Add(b);
+            if (!Island.current.islandBlocks.Contains(b))
+                Island.current.islandBlocks.Add(b);
         }
 
 
@@ -51,32 +52,27 @@ public class Iceberg : MonoBehaviour
         this.lastCollisionBlock = currentCollisionBlock;
 
         foreach (Block b in currentCollisionBlocks)
-            this.lastCollisionBlocks.Add(b);
+            if (!this.lastCollisionBlocks.Contains(b))
+                this.lastCollisionBlocks.Add(b);
 
     }
 
     private void RemoveCollision(Block NewCollisionBlock, ref Block[] NewCollisionBlocks)
     {
-        foreach (Block newBBlock in NewCollisionBlocks)
+        foreach (Block tempLastCollisionBlock in this.lastCollisionBlocks.ToArray())
         {
             bool searchTarget = false;
-            Block tempLastCollisionBlock = null;
 
-            // Only the last non-matching old block seen is released per new block, so one pass may
-            // not free every block left behind.
-            foreach (Block oldBBlock in this.lastCollisionBlocks)
+            // Every old block that is not among the new ones is left behind and released.
+            foreach (Block newBBlock in NewCollisionBlocks)
             {
-                if (newBBlock == oldBBlock)
+                if (newBBlock == tempLastCollisionBlock)
                 {
                     searchTarget = true;
                 }
-                else
-                {
-                    tempLastCollisionBlock = oldBBlock;
-                }
             }
 
-            if (!searchTarget && tempLastCollisionBlock != null)
+            if (!searchTarget)
             {
                 tempLastCollisionBlock.TagForOpen();
                 tempLastCollisionBlock.OpenBlock();

@@ -14,8 +14,8 @@ public class Map : AObject
 	public const string GOLD_PORT = "GoldPort";
 	public const float BLOCK_SIZE = 20f;
 	/// <summary>
-	/// This is 0.05, the same scale Block.x and Block.y use to turn world coordinates into grid
-	/// indices.
+	/// This is 0.05, the same scale Block.x and Block.y use for the map's 20-unit blocks to turn
+	/// world coordinates into grid indices.
 	/// </summary>
 	public const float BLOCK_PROPORTION = 1/BLOCK_SIZE;	// < 1
 	public bool Occupied {get; set;}
@@ -221,7 +221,7 @@ public class Map : AObject
 		while(num <= dist)
 		{
 			Vector3 candidatePoint = secondPoint + x*dir;
-			num = (secondPoint - candidatePoint).sqrMagnitude;
+			num = x*x;
 			Block block = GetBlock(candidatePoint);
 			if(block != null && !block.close)
 			{
@@ -245,15 +245,15 @@ public class Map : AObject
 		float num = 0;
 		float step = BLOCK_SIZE;
 		float x = step;
-		// Sampling is one block apart, starting one block past the start; the loop continues until
-		// the sample is farther from the end than the start was, so the samples run one step
-		// beyond the end point.
+		// Sampling is one block apart, starting one block past the start; only samples no farther
+		// from the start than the end point are checked, and the loop stops at the first sample
+		// past it.
 		while(num <= dist)
 		{
 			Vector3 point = vStartpoint + x*dir;
-			num = (vEndPoint - point).sqrMagnitude;	// Текущий отрезок.
+			num = x*x;	// Текущий отрезок.
 			Block block = GetBlock(point);			// Текущий блок.
-			if(block != null && block.close && block.target != miss)	// Нулевой block или близкий и объект не миса
+			if(num <= dist && block != null && block.close && block.target != miss)	// Нулевой block или близкий и объект не миса
 			{
 				return false;
 			}

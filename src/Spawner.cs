@@ -21,7 +21,7 @@ public class Spawner : Area
             // A normalized point from the unit circle, so the spawn lands on the ring of radius,
             // not inside it.
             Vector2 norm = UnityEngine.Random.insideUnitCircle.normalized;
-            Vector3 position = this.position + new Vector3(norm.x, this.position.y, norm.y) * radius;
+            Vector3 position = this.position + new Vector3(norm.x, 0, norm.y) * radius;
            
             Quaternion rotation = Quaternion.Euler(Vector3.down * Vector3.Angle(Vector3.forward, position));
 

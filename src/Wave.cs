@@ -44,7 +44,10 @@ public class Wave : MonoBehaviour
 			// The wave also ends early when nothing it spawned is left and the scenario reports no
 			// living enemies.
 			if( timePassed >= duration || (nrEnemies == 0 && !Scenario.current.areEnemiesAlive) )
+			{
+				timePassed = duration;
 				OnTimeOut ( this);
+			}
 		}
 	}
 

@@ -68,6 +68,17 @@ public class LevelEndTests
 		Assert.Contains("menu LevelsChapterTwo\nbutton backButton\nbutton Level1\n", o);
 	}
 
+	/// <summary>Thieves have carried off every coin but the level is won: the count of the empty chest ends at once.</summary>
+	[Fact]
+	public void J22_AWinWithAnEmptyChestShowsTheEndScreen()
+	{
+		Play(Loader.Level.Level1, "wait 2");
+		S.goldChest.PickUp(S.goldChest.gold);
+		TestKit.SinkAll();
+		for (int i = 0; i < 40 && !S.IsFinished; i++) TestKit.Then("wait 1");
+		Assert.Contains("menu UnlockWeaponMenu", TestKit.Then("wait 1\nscreen"));
+	}
+
 	[Fact]
 	public void J23_TheThirdLossShowsGameOver_RetryReloadsTheLevel_MainMenuReturns()
 	{

@@ -222,6 +222,13 @@ public class LevelTests
 		Assert.All(route, b => Assert.True(b.IsWalkable && !b.close));
 		Assert.Contains(route, b => b.x == 20);
 		Assert.InRange(length, 300f, 400f);
+
+		// Across the island's corner cheaper ways to open blocks are found: each links to the block it came from, so
+		// no block is listed twice in a row.
+		finder = SceneKit.Make<Pathfinder>("Finder2", null, new Vector3(200f, 0f, 200f));
+		Assert.True(finder.MakeRouteTo(Map.current.GetBlock(new Vector3(600f, 0f, 600f))));
+		for (Block last = finder.NextBlock(), next; finder.IsOnRoute; last = next)
+			Assert.NotSame(last, next = finder.NextBlock());
 	}
 
 	[Fact]
