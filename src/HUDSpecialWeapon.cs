@@ -195,8 +195,8 @@ public class HUDSpecialWeapon : AObject
             // while bAreBuyButtons is true, so the disabling itself happens once.
             if(disableTimer >= maxDisableTime)
             {
-                bAreBuyButtons = false;
                 DisableButtons();
+                bAreBuyButtons = false;
             }
         }
 

@@ -98,6 +98,7 @@ public sealed class MemoryWatcher : MonoBehaviour
 			strOut+=nIndex+":"+KVP.Key+" registers:"+KVP.Value+"\n";
 		}
 		
+		Debug.Log(strOut);
 	}
 	
 	

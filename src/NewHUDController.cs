@@ -319,6 +319,11 @@ public class NewHUDController : MonoBehaviour
         ScoresController.current.onUpdated += OnScoresUpdated;
 	}
 
+    private void OnDestroy()
+    {
+        Options.onLefthanded -= MoveHud;
+    }
+
     public void ResetWeaponLogos()
     {
         swCannon.ResetWeaponLogos();

@@ -173,6 +173,7 @@ public class SpecialWeaponArea : MonoBehaviour
 	public void TouchBegan(UITouchPad obj, Vector2 point)
 	{		
 		m_touchStart = point;
+		m_dragDirection = Vector2.zero;
 	}
 	
 	public void TouchMoved(UITouchPad obj, Vector2 point)

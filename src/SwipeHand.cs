@@ -112,7 +112,10 @@ public class SwipeHand : MonoBehaviour
 
 		bActivated = true;
 
-		// Without a hero ship the old points are reused and the object is not repositioned.
+		nextPointIndex = 1;
+
+		// Without a hero ship the old points are swept again from where the hand is; it is not
+		// repositioned.
 		if (Scenario.current.heroShip != null)
 		{
 			pointList[0] = Scenario.current.heroShip.transform.position;
@@ -121,8 +124,6 @@ public class SwipeHand : MonoBehaviour
 			
 			Vector3 forward = (targetPosition - pointList[0]).normalized;
 			Vector3 right = Vector3.Cross(forward, Vector3.up);
-
-			nextPointIndex = 1;
 			
 			currentVelocity = forward;
 			

@@ -54,7 +54,7 @@ public class TestUIController : MonoBehaviour {
         if (min == up) {
             Vector3 local = objectScreenPos + new Vector3(0,up,0);
             Vector3 local2 = cam.ScreenToWorldPoint(local);
-            moveTo = bounds.center + local;
+            moveTo = go.transform.InverseTransformPoint(bounds.center + local2);
 		}
         if (min == down) {
             Vector3 local = cam.ScreenToWorldPoint(objectScreenPos + new Vector3(0,-down,0));

@@ -224,9 +224,10 @@ public class TutorialLevel1 : Scenario
         Vector3 position = heroShip.transform.position + new Vector3(norm.x, 0, norm.y) * radius;
 
         bool succes = false;
-        // Loops until a walkable block inside the screen is found on the ring, so it never returns
-        // if none exists.
-        while (!succes)
+        // Tries the ring until a walkable block inside the screen is found; if none turns up in
+        // 1000 tries the box is put at the hero, where it is taken at once.
+        int tries = 1000;
+        while (!succes && tries-- > 0)
         {
             norm = UnityEngine.Random.insideUnitCircle.normalized;
             position = heroShip.transform.position + new Vector3(norm.x, 0, norm.y) * radius;
@@ -242,6 +243,7 @@ public class TutorialLevel1 : Scenario
 
             }
         }
+        if (!succes) position = heroShip.transform.position;
         if(bClickBonus)
             return (PlayerBonus)Instantiate(bonusClick, position, Quaternion.identity);
         

@@ -148,8 +148,9 @@ public class TutorialLevel3 : Scenario
         foreach (Weapon wpn in heroShip.arsenal.weapons)
         {
             // Relies on wpnUnlockedStatus holding one entry per weapon in the same order, as
-            // recorded by UnlockWeapons.
-            wpn.bUnlocked = wpnUnlockedStatus[index];
+            // recorded by UnlockWeapons; before StartGame has run it nothing is recorded, and
+            // nothing is restored.
+            if (index < wpnUnlockedStatus.Count) wpn.bUnlocked = wpnUnlockedStatus[index];
             ++index;
         }
     }

@@ -122,6 +122,18 @@ public class WeaponTests
 		Strike(1, WeaponType.Type.FloatingTurret, Astern(30f));
 	}
 
+	/// <summary>A drag turns the ring to the last bank and back; the tap after it still presses the slot it lands on.</summary>
+	[Fact]
+	public void TapAfterADragThatTurnedTheRingPressesItsSlot()
+	{
+		NewGame();
+		SpecialWeaponBank[] banks = HUDController.current.specialWeapons.m_weaponBanks;
+		TestKit.Then("drag SpecialWeapons/TouchPads/TouchPad 80\nwait 1");
+		Assert.True(banks[banks.Length - 1].m_uiLayer.show);
+		TestKit.Then("drag SpecialWeapons/TouchPads/TouchPad -80\nwait 1\ntap Bank0/HomingRockets/Buy\nwait 0.5");
+		Assert.True(HUDController.current.wpnPurchaseLayer.weaponsBuyLayer.show);   // the unbought rockets open the shop
+	}
+
 	/// <summary>ChangeArsenal turns the special weapon ring to its next bank (2 4 6 3, 5 7 8 9, 10 11, 12 13 14).</summary>
 	static void NextBank()
 	{
