@@ -257,9 +257,12 @@ public class Dragon : MonoBehaviour
 								// 2, so a near miss shows fire without harm.
 								if(shipItem.Contains(target, Block.SIZE * 2.25f))
 								{
-									flamethrower.emit = true;
-									flamethrower.renderer.enabled = true;
-									Invoke("StopBreathing", 2.0f);
+									if(!flamethrower.emit)
+									{
+										flamethrower.emit = true;
+										flamethrower.renderer.enabled = true;
+										Invoke("StopBreathing", 2.0f);
+									}
 									
 									if(shipItem.Contains(target, Block.SIZE * 2.0f))
 									{

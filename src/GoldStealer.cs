@@ -79,7 +79,7 @@ public class GoldStealer : MonoBehaviour {
 		}
 		set
 		{
-			loaded = true;
+			loaded = value;
 		}
 	}
 	
@@ -256,7 +256,7 @@ public class GoldStealer : MonoBehaviour {
 		if (goldenPorts.Count > 0)
 		{
 			Block nearestPort = goldenPorts[0];
-			float distance = (selfPos - nearestPort.position).sqrMagnitude;
+			float distance = float.MaxValue;
 			foreach (Block port in goldenPorts)
 			{
 				float newDistance = (selfPos - port.position).sqrMagnitude;

@@ -53,7 +53,7 @@ public class IceBreaker : MonoBehaviour
 
 
 	private static bool[] bOccupiedTargetSlot = new bool[16];
-	private int iSelectedTargetSlot = 0;
+	private int iSelectedTargetSlot = -1;
 	private void Start ()
 	{
 		if (Scenario.current.heroShip != null)
@@ -294,5 +294,17 @@ public class IceBreaker : MonoBehaviour
 	{
 		newShip.onDest -= ReleaseTarget;
 		bOccupiedTargetSlot[iSelectedTargetSlot] = false;
+		iSelectedTargetSlot = -1;
+	}
+
+	/// <summary>
+	/// A ship still afloat when its scene is left frees its slot too, as the slots outlive the scene.
+	/// </summary>
+	void OnDestroy()
+	{
+		if (iSelectedTargetSlot >= 0)
+		{
+			ReleaseTarget(newShip);
+		}
 	}
 }

@@ -405,9 +405,6 @@ public class NewShip : AObject
                         bd.Init("-" + (int) accumulatedDamage);
                     }
                 }
-                // The summed damage is dealt a second time here on top of the per-hit damage
-                // above.
-                health.Damage(accumulatedDamage);
                 view.ShowDamage(health.healthState);
 
                 SoundManager.PlayOnce(hitSound);

@@ -313,7 +313,7 @@ public class ShipMove : AObject
 	        if (block.IsWalkable)
 	        {
 	            Move(gameObject.transform.position + forward * 20 * 2.5f);
-	            if (GetComponent<Ship>() != null)
+	            if (MayMove && GetComponent<Ship>() != null)
 	            {
 	                // Only ships with a Ship component use the Brake state, which finishes closer
 	                // to the target than Move does.

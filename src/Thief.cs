@@ -205,6 +205,7 @@ public class Thief : Pirate
 		{
 			loading = true;
 			loaded = true;
+			Loading();
 		}
 		else
 			loading = false;

@@ -204,6 +204,19 @@ public class LevelTests
 		Assert.NotEqual(sea, Afloat(false));
 	}
 
+	/// <summary>Icebreakers left afloat by retries free their places round the hero: later ones still set up.</summary>
+	[Fact]
+	public void J16_IcebreakersAfloatAtARetryFreeTheirSlots()
+	{
+		Play(Loader.Level.Level7, "wait 5");
+		string o = "";
+		for (int i = 0; i < 17; i++)
+			o += Then("tap PauseButton\ntap retryButton\nwait 8");
+		Assert.Equal(17, o.Split("Level7) loaded").Length - 1);
+		Assert.Single(Ships(NewShip.ShipType.ICEBREAKER));
+		Assert.DoesNotContain("at IceBreaker.Start", o);
+	}
+
 	/// <summary>A* on the level's map: a route from one side of the island to the other goes round its closed blocks.</summary>
 	[Fact]
 	public void AStarRoutesAroundClosedBlocks()
@@ -243,6 +256,24 @@ public class LevelTests
 		Assert.Contains("menu GameOverMenu", Then("wait 3.5\nscreen"));
 	}
 
+	/// <summary>A thief that comes in by the first golden port, already held by another thief, sails for a free one.</summary>
+	[Fact]
+	public void J17_AThiefTakesAFreePort_NotOneAnotherThiefHolds()
+	{
+		Play(Loader.Level.Level2, "wait 1");
+		Block first = Map.current.AllPorts[0];
+		GoldStealer[] thieves = new GoldStealer[2];
+		for (int i = 0; i < 2; i++)
+		{
+			thieves[i] = Scenario.current.waves[0].spawner.SpawnShip((int)NewShip.ShipType.THIEF).GetComponent<GoldStealer>();
+			thieves[i].transform.position = first.position;
+			Then("wait 0.1");
+		}
+		Assert.True(first.IsPortReserved);
+		Assert.NotSame(first, thieves[1].TargetGoldenPort);
+		Assert.True(thieves[1].TargetGoldenPort.IsPortReserved);
+	}
+
 	[Fact]
 	public void J18_BonusesDropAreAttractedAndTaken()
 	{
@@ -264,6 +295,10 @@ public class LevelTests
 		Hero.target.Strike(50f);
 		Assert.Equal(Hero.health.maxHealth - 50f, Hero.health.current);
 		Assert.Equal(0.75f, HUDController.current.playerHealth.healthBar.progress);
+		// An enemy hit after its one-second damage label is due loses that hit's damage once.
+		NewShip pirate = Ships(NewShip.ShipType.PIRATE)[0];
+		pirate.GetComponent<Target>().Strike(30f);
+		Assert.Equal(pirate.GetHealth().maxHealth - 30f, pirate.GetHealth().current);
 		Ship first = Hero;
 		Sink(first);
 		Assert.Equal(2, Profile.PlayerShipAmount);
