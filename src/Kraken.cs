@@ -251,6 +251,7 @@ public class Kraken : AObject
             }
             else
             {
+                this.HitBlocks = new Block[] { blockToDestroy };
                 blockToDestroy.TagForKraken();
             }
         }

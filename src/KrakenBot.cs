@@ -129,7 +129,8 @@ public class KrakenBot : Bot
             Vector3 col = target.transform.position + new Vector3(dir.x, position.y, dir.y)*(re*distanceRadius);
             bool foundPoint = false;
             // Keeps sampling until a point fits. After ten tries the rules relax and the ring
-            // grows by 20 each try, so the loop can end even near land.
+            // grows by 20 each try, so the loop can end even near land; a point off the map
+            // starts the ring again from the area's radius.
             while (foundPoint == false)
             {
                 Block startBlock;
@@ -203,11 +204,11 @@ public class KrakenBot : Bot
                                     }
                                 }
 
-                                // Checked inside the loop, so the search can end after the first
-                                // neighbour that passes, before the rest are examined.
-                                if (foundAllBlocks)
+                                // Checked inside the loop: the first neighbour that fails ends the
+                                // search here, and the spot is taken only once all of them pass.
+                                foundPoint = foundAllBlocks;
+                                if (!foundAllBlocks)
                                 {
-                                    foundPoint = true;
                                     break;
                                 }
                             }
@@ -217,7 +218,7 @@ public class KrakenBot : Bot
                 if (timer >= 10)
                 {
                     relax = true;
-                    re += 20;
+                    re = startBlock != null ? re + 20 : area.radius;
                 }
                 timer++;
             }

@@ -42,7 +42,7 @@ public class KrakenView : AObject {
 
     void Start() {
         // Starting past the last index lets the first threshold crossed play a sound.
-        lastDamageIdx = damageSounds.Length;
+        lastDamageIdx = damageSounds.Length + 1;
         krakenEntity.animation.PlayQueued("idle");
 
         bIsDead = false;

@@ -74,6 +74,7 @@ public class SerpentBot : MonoBehaviour
 		ChangeAnimation(SerpentStates.IDLE);
 
 		health = GetComponent<Health>();
+        ringEmitter = surfacedEffect.particleEmitter;
         surfacedEffect.particleEmitter.emit = true;
 
         // Hit event registration
@@ -223,16 +224,19 @@ public class SerpentBot : MonoBehaviour
 		/// find a random block near the hero to emerge.
 		Block b = Map.current.GetBlock(Random.Range(iMargin, Map.current.rows-iMargin), Random.Range(iMargin, Map.current.cols-iMargin));
 		// With a hero present this loops until a walkable zero-cost block within 100 units turns
-		// up. If none exists the frame never returns.
+		// up. A hero by the map's edge is measured from the nearest point inside the margin.
 		if( Scenario.current.heroShip != null )
 		{
 			bool bFoundCorrect = false;
+			Vector3 vHero = Scenario.current.heroShip.transform.position;
+			vHero.x = Mathf.Clamp(vHero.x, iMargin * Map.BLOCK_SIZE, (Map.current.rows - iMargin - 1) * Map.BLOCK_SIZE);
+			vHero.z = Mathf.Clamp(vHero.z, iMargin * Map.BLOCK_SIZE, (Map.current.cols - iMargin - 1) * Map.BLOCK_SIZE);
 			while( bFoundCorrect == false )
 			{
 				/// Check algorithm for block correctness.
 				b = Map.current.GetBlock(Random.Range(iMargin, Map.current.rows-iMargin), Random.Range(iMargin, Map.current.cols-iMargin));
 				if( b != null && b.IsWalkable && b.Cost <= 0 &&
-                    Vector3.Distance(b.position, Scenario.current.heroShip.transform.position) <= 100 )
+                    Vector3.Distance(b.position, vHero) <= 100 )
 					bFoundCorrect = true;
 			}
 		}

@@ -204,6 +204,66 @@ public class LevelTests
 		Assert.NotEqual(sea, Afloat(false));
 	}
 
+	/// <summary>Runs the game's code on a worker, so a search that never ends fails the case instead of the whole run.</summary>
+	static bool Ends(Action run, int seconds) { return System.Threading.Tasks.Task.Run(run).Wait(seconds * 1000); }
+
+	/// <summary>A small kraken or the papa of LevelExtra4, whose first two waves bring them.</summary>
+	static Kraken KrakenOf(bool mini)
+	{
+		Kraken kraken = null;
+		TestKit.WaitFor(() => (kraken = UnityEngine.Object.FindObjectsOfType(typeof(Kraken)).Cast<Kraken>().FirstOrDefault(k => k.bIsMiniKraken == mini && !k.health.isDead)) != null, 40f);
+		return kraken;
+	}
+
+	/// <summary>Hero by the island's shore: the papa kraken surfaces only where all the blocks round it are open sea.</summary>
+	[Fact]
+	public void ThePapaKrakenSurfacesClearOfLand()
+	{
+		Play(Loader.Level.LevelExtra4, "wait 1");
+		Kraken papa = KrakenOf(false);
+		Hero.transform.position = new Vector3(400f, 0f, 290f);
+		Then("wait 0.5");
+		for (int i = 0; i < 100; i++)
+		{
+			papa.GetComponent<KrakenBot>().FindNewSpot();
+			Assert.All(Map.current.AllAdjacentBlocks(papa.position), b => Assert.True(b.IsWalkable));
+		}
+	}
+
+	/// <summary>A small kraken tags the block it surfaces on, so no other comes up there, and frees it when it dives.</summary>
+	[Fact]
+	public void ASmallKrakenFreesItsBlockWhenItDives()
+	{
+		Play(Loader.Level.LevelExtra4, "wait 1");
+		Kraken kraken = KrakenOf(true);
+		Block spot = null;
+		kraken.move.onUpWater += () => spot = Map.current.GetBlock(kraken.position);
+		TestKit.WaitFor(() => spot != null && !kraken.IsDown, 30f);
+		Assert.True(spot.krakenSpot);
+		TestKit.WaitFor(() => kraken.IsDown, 30f);
+		Assert.False(spot.krakenSpot);
+	}
+
+	/// <summary>The serpent surfaces near the hero, even with the hero at the map's edge, inside the blocks it keeps off.</summary>
+	[Fact]
+	public void TheSerpentSurfacesWithTheHeroAtTheMapsEdge()
+	{
+		Play(Loader.Level.Chapter4Level3, "wait 1");
+		SerpentBot serpent = null;
+		TestKit.WaitFor(() => (serpent = (SerpentBot)UnityEngine.Object.FindObjectOfType(typeof(SerpentBot))) != null, 20f);
+		Hero.transform.position = new Vector3(5f, 0f, 400f);
+		bool dived = false;
+		Assert.True(Ends(() =>
+		{
+			for (int i = 0; i < 120 && !(dived && serpent.transform.position.y >= 0f); i++)
+			{
+				Then("wait 0.25");
+				dived |= serpent.transform.position.y < 0f;
+			}
+		}, 60));
+		Assert.True(dived && serpent.transform.position.y >= 0f);
+	}
+
 	/// <summary>A* on the level's map: a route from one side of the island to the other goes round its closed blocks.</summary>
 	[Fact]
 	public void AStarRoutesAroundClosedBlocks()
