@@ -105,6 +105,7 @@ public class FloatingTurret : Mount
 				{
 					if(target != null && 
 						!target.isDead && 
+						!target.isHumanControlled &&
 						target.type != NewShip.ShipType.HERO &&
 						Utils.IsDistanceLow(((Component)target).gameObject.transform.position, this.gameObject.transform.position, 100.0f))
 						{

@@ -87,7 +87,8 @@ public class Human : Cannonball
 			{
 				if (t != null)
 				{
-					guide = targets[0];
+					if (guide == null)
+						guide = targets[0];
 					if (guide != null)
 					{
 						if ((t.position - position).sqrMagnitude < (guide.position - position).sqrMagnitude && 

@@ -41,6 +41,7 @@ public class HumanControl : Fighter
 	{
 		if (fighter.bHumanControlled)
 		{
+			LifeTime -= Time.deltaTime;
 			if (LifeTime < 0)
 			{
 				if (stealer != null)
@@ -143,7 +144,7 @@ public class HumanControl : Fighter
 	{
 		if (newShip != null)
 		{
-			if (newShip.type == NewShip.ShipType.BLACK || newShip.type == NewShip.ShipType.PIRATEDEF || 
+			if (newShip.type == NewShip.ShipType.BLACK || newShip.type == NewShip.ShipType.PIRATE || newShip.type == NewShip.ShipType.PIRATEDEF || 
 			    newShip.type == NewShip.ShipType.PIRATEFAST)
 			{
 				fighter.bHumanControlled = false;
@@ -189,13 +190,12 @@ public class HumanControl : Fighter
 
 			if (worldTarget.Length > 0)
 			{
-				target = worldTarget[0];
 				foreach (Target stargets in worldTarget)
 				{
 					if (Scenario.current.heroShip != null && stargets != null && selfTarget != null && stargets.isDead == false 
 					    && stargets.type != NewShip.ShipType.HERO && stargets != selfTarget && stargets != Island.current.islandTarget)
 					{
-						sqt = (target.position - transform.position).sqrMagnitude;
+						sqt = target != null ? (target.position - transform.position).sqrMagnitude : Mathf.Infinity;
 						if ((stargets.position - transform.position).sqrMagnitude < sqt)
 						{
 							target = stargets;

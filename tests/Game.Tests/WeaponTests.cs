@@ -190,6 +190,13 @@ public class WeaponTests
 		Weapon catapult = Slot(WeaponType.Type.HumanCatapult);
 		int ammo = catapult.ammo;
 		NewShip enemy = EnemyAt(-Hero.forward * 30f);
+		// Another enemy abeam of it, farther from it than the hero; the rest far ahead.
+		NewShip other = null;
+		foreach (NewShip s in UnityEngine.Object.FindObjectsOfType(typeof(NewShip)).Cast<NewShip>().Where(s => s != enemy && !s.GetHealth().isDead))
+		{
+			s.transform.position = other == null ? enemy.position + Hero.transform.right * 60f : Hero.position + Hero.forward * 250f;
+			other = other ?? s;
+		}
 		int pirates = ShipsCounter.AlivePirates;
 		Fire(2);
 		Assert.Equal(ammo - 1, catapult.ammo);
@@ -197,9 +204,33 @@ public class WeaponTests
 		Assert.True(enemy.IsHumanControlled);
 		Assert.True(enemy.GetComponent<ShipTarget>().isHumanControlled);
 		Assert.Equal(pirates - 1, ShipsCounter.AlivePirates);
-		// It turns on the nearest enemy other than itself, once one is nearer to it than the hero.
-		NewShip other = EnemyAt(enemy.position - Hero.position + enemy.transform.right * 15f);
-		TestKit.WaitFor(() => enemy.GetComponent<Fighter>().Target == other.gameObject, 3f);
+		// It turns on the nearest enemy, not on the hero nearer to it.
+		TestKit.Then("wait 0.1");
+		Assert.Same(other.gameObject, enemy.GetComponent<Fighter>().Target);
+		// Its crew holds it for 15 seconds, then it is an enemy again.
+		TestKit.WaitFor(() => !enemy.IsHumanControlled, 16f);
+		Assert.False(enemy.GetComponent<Fighter>().bHumanControlled);
+		Assert.Same(Hero.gameObject, enemy.GetComponent<Fighter>().Target);
+	}
+
+	/// <summary>Three enemies astern, in the order the world lists them: the first farthest, the second nearest, the third between.</summary>
+	[Fact]
+	public void TheCrewmanMakesForTheNearestEnemyAstern()
+	{
+		NewGameRestoring(AppInfo.AppPurchaseStringSet1);
+		NewShip[] ships = null;
+		TestKit.WaitFor(() => (ships = World.GetTargets().Where(t => t != null && !t.isDead).Select(t => t.GetComponent<NewShip>())
+			.Where(s => s != null && !s.IsHumanControlled).ToArray()).Length >= 3, 30f);
+		Vector3 back = -Hero.forward, side = Hero.transform.right;
+		foreach (NewShip s in ships.Skip(3)) s.transform.position = Hero.position - back * 250f;
+		ships[0].transform.position = Hero.position + back * 90f;
+		ships[1].transform.position = Hero.position + back * 30f + side * 20f;
+		ships[2].transform.position = Hero.position + back * 60f - side * 20f;
+		Fire(2);
+		Human crewman = (Human)UnityEngine.Object.FindObjectOfType(typeof(Human));
+		Vector3 heading = crewman.forward, to = ships[1].position - crewman.position;
+		heading.y = to.y = 0f;
+		Assert.InRange(Vector3.Angle(heading, to), 0f, 5f);
 	}
 
 	/// <summary>The hero's guns sink the enemies in sight until the level is won and its end menu shows.</summary>
