@@ -33,6 +33,8 @@ public class BoostSlider : MonoBehaviour {
 		// can return an out-of-range value until the next Update.
 		sliderValue = Mathf.Clamp(sliderValue, 0f, 1f);
 
-		slider.sliderValue = sliderValue;
+		if(slider != null) {
+			slider.sliderValue = sliderValue;
+		}
 	}
 }

@@ -33,7 +33,7 @@ public class CameraArea : AObject {
         }
         if (point.z + h2 < rect.y)
         {
-            result.z = rect.y + h2;
+            result.z = rect.y - h2;
         }
 
         // The angle to the look point stretches the half width of the view, since ground farther

@@ -315,10 +315,9 @@ public class Player : AObject
     {
         if (fTapTimer <= fTapDelay)
         {
-            // A zero on any axis counts as no target, so a point with any coordinate at zero, such
-            // as y = 0 on the water, is skipped.
+            // A point at zero on every axis, as the reset below leaves it, counts as no target.
             if (null != navigator &&
-                movePoint.x != 0 && movePoint.y != 0 && movePoint.z != 0)
+                (movePoint.x != 0 || movePoint.y != 0 || movePoint.z != 0))
             {
                 navigator.Reset();
 

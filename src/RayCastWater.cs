@@ -22,9 +22,9 @@ public class RayCastWater : MonoBehaviour {
     {
         Ray ray = mainCamera.ScreenPointToRay(new Vector3(mouse.x, mouse.y, 0));
 
-        // Moves along the ray by the camera origin's height. This lands on the water plane only
-        // when the ray points straight down; a slanted ray lands elsewhere.
-        Vector3 position = new Vector3(ray.origin.x, ray.origin.y, ray.origin.z) + ray.direction * ray.origin.y;
+        // Moves along the ray until its height drops by the camera origin's height, to the water
+        // plane at y = 0.
+        Vector3 position = new Vector3(ray.origin.x, ray.origin.y, ray.origin.z) + ray.direction * (ray.origin.y / -ray.direction.y);
 
         // The spawn is always placed at height 10, whatever height the ray math gave.
         Instantiate(obj, new Vector3(position.x, 10, position.z), Quaternion.identity);

@@ -90,18 +90,17 @@ public class SeaSurface : AObject
     }
 
     /// <summary>
-    /// Splits the vertices into wavesCount runs; with 1000 vertices each run is 40 long. The loop
-    /// indexes i + k, so the vertex count must divide evenly by wavesCount or the last run reads
-    /// past the end.
+    /// Splits the vertices into at most wavesCount runs; with 1000 vertices each run is 40 long, and
+    /// with 121 each is 5 long and the last one stops at the end of the array.
     /// </summary>
     private Vector3[] WaveInit(Vector3[] vertices)
     {
         directions = new int[vertices.Length];
         colors = new Color[vertices.Length];
-        segmentCount = vertices.Length/wavesCount;
+        segmentCount = (vertices.Length + wavesCount - 1)/wavesCount;
         for (int i = 0; i < vertices.Length; i += segmentCount)
         {
-            for (int k = 0; k < segmentCount; k++)
+            for (int k = 0; k < segmentCount && i + k < vertices.Length; k++)
             {
                 Vector3 vector = vertices[i + k];
                 // The integer Random.Range(-1, 1) returns only -1 or 0, shifting each wave's phase

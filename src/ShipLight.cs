@@ -39,9 +39,8 @@ public class ShipLight : MonoBehaviour
             secondPlane.transform.localScale = new Vector3( 2.5f, 2.5f, 2.5f );
         }
 
-        // Every light registers itself with the hero ship; the last one to start receives FlashRed
-        // calls.
-        if (Scenario.current.heroShip != null)
+        // The player's light registers itself with the hero ship, which sends it FlashRed calls.
+        if (bIsPlayer && Scenario.current.heroShip != null)
         {
             heroShip = Scenario.current.heroShip;
             heroShip.AssignLight( this );

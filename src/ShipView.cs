@@ -258,10 +258,16 @@ public class ShipView : MonoBehaviour
         if(visiblity == true && hud != null && hud.shipPoints != null)
         {
             // Shows a fresh copy of the marker and keeps the copy returned by the HUD, replacing
-            // the reference held before.
+            // the reference held before. An earlier copy (it has a parent; the prefab has none)
+            // is destroyed.
+            UILayer previous = shipPoint;
             shipPoint = (UILayer) Instantiate( shipPoint );
             shipPoint.transform.parent = UIManager.current.camera.transform;
             shipPoint = hud.shipPoints.OnShipSpawn( shipPoint );
+            if (previous.transform.parent != null)
+            {
+                Destroy(previous.gameObject);
+            }
         }
         else  // hide
         {

@@ -31,11 +31,14 @@ public class ShowHelpScreen : MonoBehaviour
 
     void Update()
     {
-        // Runs once only; if uiController was never found, this line throws on the first key
-        // press.
+        // Runs once only; with no uiController found there is no screen to hide, but the game still
+        // unpauses.
         if (Input.anyKeyDown && !shown)
         {
-            NGUITools.SetActive(uiController.TutorialScreen, false);
+            if (uiController != null)
+            {
+                NGUITools.SetActive(uiController.TutorialScreen, false);
+            }
             Game.pause = false;
             shown = true;
         }

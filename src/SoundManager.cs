@@ -7,6 +7,9 @@ public class SoundManager : MonoBehaviour
     {
         public readonly Clip clip;
         public readonly AudioSource scr;
+        // Set by PauseAllSounds on a sound it paused, so it is kept and resumed, not pruned or
+        // reused.
+        public bool paused;
 
         public SoundType(AudioSource scr, Clip clip)
         {
@@ -57,9 +60,10 @@ public class SoundManager : MonoBehaviour
         current = this;
         sounds = new List<SoundType>();
         AudioListener.volume = listenerVolume;
-        // GameObject.Find returns null when there is no object named "AmbientSounds", and
-        // GetComponent would then throw before this null check is reached.
-        ambientSoundController = GameObject.Find("AmbientSounds").GetComponent<AmbientSoundController>();
+        // GameObject.Find returns null when there is no object named "AmbientSounds"; the
+        // controller is then added here.
+        GameObject ambientSounds = GameObject.Find("AmbientSounds");
+        ambientSoundController = ambientSounds != null ? ambientSounds.GetComponent<AmbientSoundController>() : null;
         if (ambientSoundController == null)
         {
             ambientSoundController = gameObject.AddComponent<AmbientSoundController>();
@@ -102,9 +106,11 @@ public class SoundManager : MonoBehaviour
         {
             foreach (SoundType soundType in current.sounds)
             {
-                if (soundType.scr != null)
+                // Only sounds still playing are paused; finished ones are left to be pruned.
+                if (soundType.scr != null && soundType.scr.isPlaying)
                 {
                     soundType.scr.Pause();
+                    soundType.paused = true;
                 }
             }
         }
@@ -124,7 +130,7 @@ public class SoundManager : MonoBehaviour
         {
             foreach (SoundType soundType in current.sounds)
             {
-                if (soundType.scr != null)
+                if (soundType.scr != null && soundType.paused)
                 {
                     // Volume is reapplied so an option change made during the pause takes effect.
                     // Play restarts a paused source from where it stopped.
@@ -132,6 +138,11 @@ public class SoundManager : MonoBehaviour
                     soundType.scr.Play();
                 }
             }
+        }
+        // With sound turned off during the pause nothing resumes, and the paused sounds are let go.
+        foreach (SoundType soundType in current.sounds)
+        {
+            soundType.paused = false;
         }
         if (current.ambientSoundController != null)
         {
@@ -164,8 +175,17 @@ public class SoundManager : MonoBehaviour
         {
             return;
         }
-        // This only forgets the tracked entries; the sources keep playing, and pause, unpause and
-        // StopSound no longer reach them.
+        // Loops and paused sounds would never end once forgotten, so they are stopped; one-shots
+        // still playing are left to end, since GoldChest calls this every frame under the win
+        // screen's sounds.
+        foreach (SoundType soundType in current.sounds)
+        {
+            if (soundType.scr != null && (soundType.scr.loop || soundType.paused))
+            {
+                soundType.scr.Stop();
+                soundType.scr.loop = false;
+            }
+        }
         current.sounds.Clear();
     }
 
@@ -285,8 +305,8 @@ public class SoundManager : MonoBehaviour
         AudioClip audioClip = GetAudioClip(clip);
         if (audioClip != null)
         {
-            // A pooled source is reused only when it is not playing. Otherwise a new one is made,
-            // up to 10 in total; past that the request is dropped and null is returned.
+            // A pooled source is reused only when it is neither playing nor paused. Otherwise a new
+            // one is made, up to 10 in total; past that the request is dropped and null is returned.
             AudioSource src = FindFreeAudioSource();
             if (src != null)
             {
@@ -319,7 +339,7 @@ public class SoundManager : MonoBehaviour
         for (int i = 0; i < sounds.Count; ) {
             if (sounds[i] != null && sounds[i].scr != null)
             {
-                if (!sounds[i].scr.isPlaying)
+                if (!sounds[i].scr.isPlaying && !sounds[i].paused)
                 {
                     sounds.RemoveAt(i);
                 }
@@ -369,7 +389,7 @@ public class SoundManager : MonoBehaviour
         {
             foreach (AudioSource src in srcList)
             {
-                if (src != null && src.isPlaying == false)
+                if (src != null && src.isPlaying == false && !sounds.Exists(s => s.scr == src && s.paused))
                 {
                     return src;
                 }

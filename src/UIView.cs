@@ -108,14 +108,14 @@ public class UIView : UIElement {
 			c = meshRenderer.material.color;
 			c.a = 0;
 			
-			meshRenderer.material.SetColor("color", c);
+			meshRenderer.material.SetColor("_Color", c);
 		}
 		else
 		{
 			c = meshRenderer.material.color;
 			c.a = Percentage / 100f;
 			
-			meshRenderer.material.SetColor("color", c);
+			meshRenderer.material.SetColor("_Color", c);
 		}
 	}
 	

@@ -263,6 +263,8 @@ public class LevelTests
 		Play(Loader.Level.Level1, "wait 3");
 		Hero.target.Strike(50f);
 		Assert.Equal(Hero.health.maxHealth - 50f, Hero.health.current);
+		// The hit flashes the player's light red, not the light of a pirate that started after it.
+		Assert.Equal(new Color(0.8f, 0.1f, 0.1f, 0.5f), GameObject.Find("PlayerLight").GetComponent<ShipLight>().firstPlane.renderer.material.GetColor("_TintColor"));
 		Assert.Equal(0.75f, HUDController.current.playerHealth.healthBar.progress);
 		Ship first = Hero;
 		Sink(first);
@@ -325,5 +327,17 @@ public class LevelTests
 		// The menu runs unpaused: back from the chapters returns to it, and a chapter opens.
 		Assert.Contains("menu MainMenu", Then("tap backButton\nwait 3\nscreen"));
 		Assert.Contains("menu LevelsChapterTutorial", Then("tap levelsButton\nwait 2\ntap Chapter0\nwait 1\nscreen"));
+	}
+
+	/// <summary>A shot sounding when the game pauses sounds on after resume, though menu clicks played meanwhile.</summary>
+	[Fact]
+	public void J21_ASoundPausedWithTheGameResumesWithIt()
+	{
+		Play(Loader.Level.Level1, "wait 12");
+		// The host's blank clips last no time; the shot gets a length, as a real one has.
+		AudioClip shot = SoundManager.current.sndCannonPlayerShot;
+		shot.length = 2f;
+		Then("tap CannonButton\ntap PauseButton\nwait 0.5\ntap optionsButton\ntap backButton\nwait 3\ntap resumeButton");
+		Assert.Contains(UnityEngine.Object.FindObjectsOfType(typeof(AudioSource)).Cast<AudioSource>(), a => a.clip == shot && a.isPlaying);
 	}
 }
