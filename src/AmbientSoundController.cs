@@ -109,7 +109,11 @@ public class AmbientSoundController : MonoBehaviour
             snd.Pause();
         }
 
-        music.Pause();
+        // The controller SoundManager adds when the scene has none holds no music.
+        if (music != null)
+        {
+            music.Pause();
+        }
     }
 
     public void UnPauseAllSounds()
@@ -123,7 +127,10 @@ public class AmbientSoundController : MonoBehaviour
                 snd.Resume();
             }
 
-            music.Play();
+            if (music != null)
+            {
+                music.Play();
+            }
         }
     }
 
