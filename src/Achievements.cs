@@ -495,9 +495,8 @@ public class Achievements
 	}
 	
 	/// <summary>
-	/// The tiers here do not match the constant comments, and different tiers unlock different
-	/// sets: 50 to 99 kills skips Eat My Mortar, 20 to 49 unlocks both Mortar and Fart Bomb, and
-	/// only 100 or more unlocks all four.
+	/// The tiers here do not match the constant comments: 5 kills unlocks Eat My Mortar, 20 adds
+	/// Fart Bomb, 50 adds the other two, and each tier also unlocks every lower one.
 	/// </summary>
 	private static void UnlockSpecialWeapon()
 	{
@@ -510,6 +509,7 @@ public class Achievements
 		}
 		else if(EnemiesKilledSpecialWeapon >= 50)
 		{
+			UnlockEatMyMortar();
 			UnlockINeedAFartBomb();
 			UnlockWhereMeRockets();
 			UnlockYarrHarr();

@@ -102,9 +102,13 @@ public class ChapterIntro : UIMenu
 		{
 			if(TextIndex!=0)
 			{
-				// StringNr starts at 0 for the first group; later groups start at the count of the
-				// group before them.
-				StringNr=NrOfStringsPerText[TextIndex-1];
+				// StringNr starts at 0 for the first group; later groups start after all the captions
+				// of the groups before them.
+				StringNr=0;
+				for(int j=0;j<TextIndex;j++)
+				{
+					StringNr+=NrOfStringsPerText[j];
+				}
 			}
 			TextViewsList[i].show=true;
 			TextViewsList[i].text=StringList[StringNr+i];
@@ -127,7 +131,7 @@ public class ChapterIntro : UIMenu
 				}
 			}
 		}
-		for(int i =NrOfStringsPerText[TextIndex];i<MaxStringsOnScreen-1;i++)
+		for(int i =NrOfStringsPerText[TextIndex];i<MaxStringsOnScreen;i++)
 		{
 			TextViewsList[i].show=false;
 		}

@@ -9,11 +9,12 @@ public class DifficultyUpdater : MonoBehaviour {
 		label = GetComponentInChildren<UILabel>();
 		if(label == null)
 			Debug.Log(name + " couldn't find UILabel component from children");
+		OnEnable();
 	}
 	
 	/// <summary>
-	/// Start sets the label, and Unity calls OnEnable before Start, so the text is only filled in
-	/// on later enables.
+	/// Start sets the label, and Unity calls OnEnable before Start, so Start fills in the text the
+	/// first time and OnEnable on later enables.
 	/// </summary>
 	private void OnEnable()
 	{

@@ -13,6 +13,7 @@ public class GameMenu : UIMenu
 
     protected override void RegisterEvents()
     {
+        UnRegisterEvents();
         base.RegisterEvents();
         bIsEnabled = true;
         if (backButton != null)
@@ -106,8 +107,7 @@ public class GameMenu : UIMenu
     }
 
     /// <summary>
-    /// Calls RegisterEvents again without unregistering first, so each call adds the button
-    /// handlers once more.
+    /// RegisterEvents removes the handlers first, so calling it again never adds them twice.
     /// </summary>
     public void WeaponsHasBeenPurchased()
     {

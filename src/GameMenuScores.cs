@@ -87,9 +87,9 @@ public class GameMenuScores : UIElement
             }
             else
             {
-                // Over time: the second star is hidden whatever the result, while StarScores can
-                // still be given 2.
-                Star2.show = false;
+                // Over time: the third star is hidden whatever the result, as StarScores gets 2 at
+                // most.
+                Star3.show = false;
                 if (bIsGoldRush == false)
                 {
                     float percentage = ((float)Scenario.current.heroShip.health.HealthScore / (float)Scenario.current.heroShip.health.maxHealthBonus) * 100;
@@ -112,7 +112,7 @@ public class GameMenuScores : UIElement
                     }
                     else
                     {
-                        Star3.show = false;
+                        Star2.show = false;
                         StarScores.UpdateScore(1,string.Empty);
                     }
                 }

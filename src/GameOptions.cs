@@ -21,6 +21,8 @@ public class GameOptions : UIMenu
     private const string MUSIC = "OptionsMusic";
     private const string LEFTHAND = "OptionsLeftHand";
 
+    private Action<UIElement> onSoundOnClicked, onSoundOffClicked, onMusicOnClicked, onMusicOffClicked, onLeftHandOnClicked, onLeftHandOffClicked;
+
     protected override void UnRegisterEvents()
     {
         base.UnRegisterEvents();
@@ -42,6 +44,12 @@ public class GameOptions : UIMenu
             joystickOnButton.onClicked -= OnJoystickClicked;
             joystickOffButton.onClicked -= OnJoystickClicked;
         }
+        soundOnButton.onClicked -= onSoundOnClicked;
+        soundOffButton.onClicked -= onSoundOffClicked;
+        musicOnButton.onClicked -= onMusicOnClicked;
+        musicOffButton.onClicked -= onMusicOffClicked;
+        leftHandOnButton.onClicked -= onLeftHandOnClicked;
+        leftHandOffButton.onClicked -= onLeftHandOffClicked;
     }
 
     protected override void RegisterEvents()
@@ -61,9 +69,8 @@ public class GameOptions : UIMenu
         }
         SetInitialState();
 
-        // These lambdas are anonymous and UnRegisterEvents never removes them; each RegisterEvents
-        // adds another copy, so one click then runs the toggle several times.
-        soundOnButton.onClicked += (UIElement a) =>
+        // Each lambda is kept in a field, so UnRegisterEvents removes the copy this call adds.
+        soundOnButton.onClicked += onSoundOnClicked = (UIElement a) =>
         {
             SoundManager.PlayOncePriority(SoundManager.Clip.Click);
             // Pressing the "on" button turns the sound off (0), and the "off" button turns it back
@@ -75,7 +82,7 @@ public class GameOptions : UIMenu
             soundOffButton.show = true;
             soundOffButton.enabled = true;
         }; 
-        musicOnButton.onClicked += (UIElement a) =>
+        musicOnButton.onClicked += onMusicOnClicked = (UIElement a) =>
         {
             SoundManager.PlayOncePriority(SoundManager.Clip.Click);
             Options.music = 0.0f;
@@ -85,7 +92,7 @@ public class GameOptions : UIMenu
             musicOffButton.show = true;
             musicOffButton.enabled = true;
         };
-        leftHandOffButton.onClicked += (UIElement a) =>
+        leftHandOffButton.onClicked += onLeftHandOffClicked = (UIElement a) =>
         {
             SoundManager.PlayOncePriority(SoundManager.Clip.Click);
             Options.lefthanded = false;
@@ -96,7 +103,7 @@ public class GameOptions : UIMenu
             leftHandOnButton.enabled = true;
         };
 
-        soundOffButton.onClicked += (UIElement a) =>
+        soundOffButton.onClicked += onSoundOffClicked = (UIElement a) =>
         {
             SoundManager.PlayOncePriority(SoundManager.Clip.Click);
             Options.sound = 1.0f;
@@ -106,7 +113,7 @@ public class GameOptions : UIMenu
             soundOnButton.show = true;
             soundOnButton.enabled = true;
         };
-        musicOffButton.onClicked += (UIElement a) =>
+        musicOffButton.onClicked += onMusicOffClicked = (UIElement a) =>
         {
             SoundManager.PlayOncePriority(SoundManager.Clip.Click);
             Options.music = 1.0f;
@@ -116,7 +123,7 @@ public class GameOptions : UIMenu
             musicOnButton.show = true;
             musicOnButton.enabled = true;
         };
-        leftHandOnButton.onClicked += (UIElement a) =>
+        leftHandOnButton.onClicked += onLeftHandOnClicked = (UIElement a) =>
         {
             SoundManager.PlayOncePriority(SoundManager.Clip.Click);
             Options.lefthanded = true;

@@ -70,7 +70,7 @@ public class IntroVideo : MonoBehaviour
 	{
 		Game.openLevelTUT=3;
 		
-		// The list built here is not assigned to Game.ammos.
+		// A missing or short ammo list is replaced by the list built here.
 		if((Game.ammos==null) || (Game.ammos.Count<12))
 		{
 			System.Collections.Generic.List<int> ammo=new System.Collections.Generic.List<int>();
@@ -85,6 +85,7 @@ public class IntroVideo : MonoBehaviour
 					ammo.Add(999);
 				}
 			}
+			Game.ammos=ammo;
 		}
 		Loader.LoadMainMenu();
 	}

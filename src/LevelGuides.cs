@@ -40,9 +40,9 @@ public class LevelGuides : UIMenu
 		{
 			backButton.disabled = false;
 		}
-		startButton.show = start;
 		if (startButton != null)
 		{
+			startButton.show = start;
 			if (start)
 			{
 				startButton.onClicked += OnStartButtonClicked;

@@ -24,15 +24,14 @@ public class LevelsChapterExtra : UIMenu
     protected override void RegisterEvents()
 	{
         base.RegisterEvents();
-        // These calls run before the null checks below, so an unassigned button or one without a
-        // LevelStars component throws here before any other button is set up.
-        level1Button.GetComponent<LevelStars>().UpdateStars();
-        level2Button.GetComponent<LevelStars>().UpdateStars();
-        level3Button.GetComponent<LevelStars>().UpdateStars();
-        level4Button.GetComponent<LevelStars>().UpdateStars();
-        level5Button.GetComponent<LevelStars>().UpdateStars();
-        level6Button.GetComponent<LevelStars>().UpdateStars();
-        level7Button.GetComponent<LevelStars>().UpdateStars();
+        // An unassigned button or one without a LevelStars component is skipped here.
+        if(level1Button != null && level1Button.GetComponent<LevelStars>() != null) level1Button.GetComponent<LevelStars>().UpdateStars();
+        if(level2Button != null && level2Button.GetComponent<LevelStars>() != null) level2Button.GetComponent<LevelStars>().UpdateStars();
+        if(level3Button != null && level3Button.GetComponent<LevelStars>() != null) level3Button.GetComponent<LevelStars>().UpdateStars();
+        if(level4Button != null && level4Button.GetComponent<LevelStars>() != null) level4Button.GetComponent<LevelStars>().UpdateStars();
+        if(level5Button != null && level5Button.GetComponent<LevelStars>() != null) level5Button.GetComponent<LevelStars>().UpdateStars();
+        if(level6Button != null && level6Button.GetComponent<LevelStars>() != null) level6Button.GetComponent<LevelStars>().UpdateStars();
+        if(level7Button != null && level7Button.GetComponent<LevelStars>() != null) level7Button.GetComponent<LevelStars>().UpdateStars();
 
         if(level1Button != null)
         {

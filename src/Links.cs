@@ -3,7 +3,7 @@ using UnityEngine;
 public class Links : UIMenu
 {
 	private const float OFFSET 			= 3.25f;
-	private const float ANIMATION_TIME 	= 5.0f;
+	private const float ANIMATION_TIME 	= 0.5f;
 	
 	/// <summary>
 	/// Panels slide from 3.25 units left to 3.25 units right.
@@ -47,12 +47,11 @@ public class Links : UIMenu
 	{
 		base.RegisterEvents();
 		
-		// Panels start at 0.1, 0.3 and 0.6 s, each moving for 5 s.
+		// Panels start at 0.1, 0.3 and 0.6 s, each moving for 0.5 s.
 		base.Invoke("MoveBuy", 0.1f);
 		base.Invoke("MoveJokes", 0.3f);
 		base.Invoke("MovePiratopedia", 0.6f);		
-		// Input unlocks at 1.1 s (0.1 + 0.3 + 0.6 + 0.1), while the 5 s slides are still running;
-		// the sum does not wait for them to finish.
+		// Input unlocks at 1.1 s (0.1 + 0.3 + 0.6 + 0.1), when the last slide has finished.
 		base.Invoke("EnableButtons", 0.1f + 0.3f + 0.6f + 0.1f);
 		
 		

@@ -131,10 +131,14 @@ public class LoadingMenu : UIMenu {
 			}
 		}
 		
-		// This indexes layersArray before the bounds check further down, so an index outside the
-		// array fails here.
-		Transform goline1 = layersArray[index].transform.FindChild("TextLine1");
-        Transform goline2 = layersArray[index].transform.FindChild("TextLine2");
+		// An index outside the array, or an unassigned layer, shows no tip.
+		Transform goline1 = null;
+		Transform goline2 = null;
+		if (index >= 0 && index < layersArray.Length && layersArray[index] != null)
+		{
+			goline1 = layersArray[index].transform.FindChild("TextLine1");
+			goline2 = layersArray[index].transform.FindChild("TextLine2");
+		}
 
         if (goline1 != null && goline2 != null)
         {

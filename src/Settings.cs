@@ -29,6 +29,8 @@ public class Settings : UIMenu
 	public static event Action<float> onMusicVolume;
     public static event Action<bool> onLeftHanded;
 
+	private Action<UIElement> onSoundOnClicked, onSoundOffClicked, onMusicOnClicked, onMusicOffClicked, onLeftHandOnClicked, onLeftHandOffClicked;
+
 	private void OnSoundVolume()
 	{
 		if (onSoundVolume != null) onSoundVolume(Options.sound);
@@ -88,7 +90,7 @@ public class Settings : UIMenu
         Invoke("MoveLefthanded", 0.5000f);
         Invoke("EnableButtons", 1.2000f);
 
-		soundOnButton.onClicked += (a) => {  
+		soundOnButton.onClicked += onSoundOnClicked = (a) => {  
 		    SoundManager.PlayOncePriority (SoundManager.Clip.Click);
             Options.sound = 0;
 			OnSoundVolume();
@@ -98,7 +100,7 @@ public class Settings : UIMenu
             soundOffButton.enabled = true;
 		};
 
-		musicOnButton.onClicked += (a) => { 
+		musicOnButton.onClicked += onMusicOnClicked = (a) => { 
             SoundManager.PlayOncePriority (SoundManager.Clip.Click);
             Options.music = 0;
 			OnMusicVolume();
@@ -108,7 +110,7 @@ public class Settings : UIMenu
 			musicOffButton.enabled = true;
 		};
 
-		soundOffButton.onClicked += (a) => {
+		soundOffButton.onClicked += onSoundOffClicked = (a) => {
 		    SoundManager.PlayOncePriority (SoundManager.Clip.Click);
             Options.sound = 1;
 			OnSoundVolume();
@@ -119,7 +121,7 @@ public class Settings : UIMenu
 
 		};
 		
-		musicOffButton.onClicked += (a) => { 
+		musicOffButton.onClicked += onMusicOffClicked = (a) => { 
            	SoundManager.PlayOncePriority (SoundManager.Clip.Click);
             Options.music = 1;
 			OnMusicVolume();
@@ -129,7 +131,7 @@ public class Settings : UIMenu
 			musicOnButton.enabled = true;
 		};
 		
-        leftHandOnButton.onClicked += (a) => { 
+        leftHandOnButton.onClicked += onLeftHandOnClicked = (a) => { 
            	SoundManager.PlayOncePriority (SoundManager.Clip.Click);
             Options.lefthanded = true;
 			OnLeftHanded();
@@ -139,6 +141,27 @@ public class Settings : UIMenu
 			leftHandOffButton.enabled = true;
 		};
 
+        leftHandOffButton.onClicked += onLeftHandOffClicked = (a) => { 
+           	SoundManager.PlayOncePriority (SoundManager.Clip.Click);
+            Options.lefthanded = false;
+			OnLeftHanded();
+            leftHandOffButton.show = false;
+			leftHandOffButton.enabled = false;
+            leftHandOnButton.show = true;
+			leftHandOnButton.enabled = true;
+		};
+
+	}
+
+	protected override void UnRegisterEvents()
+	{
+		base.UnRegisterEvents();
+		soundOnButton.onClicked -= onSoundOnClicked;
+		soundOffButton.onClicked -= onSoundOffClicked;
+		musicOnButton.onClicked -= onMusicOnClicked;
+		musicOffButton.onClicked -= onMusicOffClicked;
+		leftHandOnButton.onClicked -= onLeftHandOnClicked;
+		leftHandOffButton.onClicked -= onLeftHandOffClicked;
 	}
 
 	protected override void OnMenuBackButtonClicked(UIElement element)

@@ -40,6 +40,9 @@ public class StoreController : MonoBehaviour
 			// Clears the buttons from an earlier call so a refresh does not duplicate them.
 			foreach(Transform child in ItemGridObject.transform)
 			{		
+				// Destroy waits for the end of the frame; hidden, the old button is left out of
+				// the grid's Reposition below.
+				child.gameObject.SetActive(false);
 				Destroy(child.gameObject);		
 			}	
 		}

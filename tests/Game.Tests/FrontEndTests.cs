@@ -1,5 +1,6 @@
 // The front end's jobs (J1, J3-J9) and the UI library's touch rules, run in the host from its scenes on input
 // scripts and read from what the screen shows.
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -113,6 +114,22 @@ public class FrontEndTests
 	}
 
 	[Fact]
+	public void J6_AThirdCaptionGroupShowsItsOwnCaptionsAndHidesTheRest()
+	{
+		// An intro of three groups (1, 2 and 1 captions, 3 s of its clock each): the third shows the fourth caption alone.
+		TestKit.Fresh();
+		TestKit.Run(1, "wait 2\ntap playButton\nwait 1");
+		ChapterIntro intro = Engine.SceneObjects.First(g => g.name == "ChapterIntro").GetComponent<ChapterIntro>();
+		intro.StringList = new System.Collections.Generic.List<string> { "One", "Two", "Three", "Four" };
+		intro.NrOfStringsPerText = new int[] { 1, 2, 1 };
+		intro.TimePerText = new float[] { 3f, 6f, 9f };
+		Assert.Contains("text Two\ntext Three", TestKit.Then("tap newGameButton\nwait 7\nscreen"));
+		string o = TestKit.Then("wait 5\nscreen");
+		Assert.Contains("text Four", o);
+		Assert.DoesNotContain("text Three", o);
+	}
+
+	[Fact]
 	public void J7_LevelButtonsFollowProgressShowStarsAndLoadTheLevel()
 	{
 		TestKit.Fresh();
@@ -153,6 +170,7 @@ public class FrontEndTests
 		TestKit.Fresh();
 		string o = TestKit.Run(0, Skip + "tap settingsButton\nwait 6\nscreen\ntap soundOnButton\ntap musicOnButton\ntap lefthandButton\nscreen\nkey F5");
 		Assert.Contains("button soundOnButton\nbutton musicOnButton\nbutton leftHandOffButton", o);
+		Assert.Contains("label DIFFICULTY | Easy", o);
 		Assert.Contains("button soundOffButton\nbutton musicOffButton", o);
 		Assert.True(Screen.fullScreen);
 		TestKit.Then("key F5\nwait 5");
@@ -165,6 +183,11 @@ public class FrontEndTests
 		Assert.Equal(0f, Options.sound);
 		Assert.False(Options.lefthanded);
 
+		// The left-hand pair's shown button turns the setting back off.
+		o = TestKit.Then("tap leftHandOnButton\ntap leftHandOffButton\nscreen");
+		Assert.Contains("button leftHandOnButton", o);
+		Assert.False(Options.lefthanded);
+
 		// The steering toggle, in a level's options: off, the wheel leaves the HUD; after a restart it is still off, and on brings the wheel back.
 		const string LevelOptions = "wait 12\ntap PauseButton\ntap optionsButton\nwait 1\nscreen\n";
 		const string Resume = "wait 0.5\ntap backButton\ntap resumeButton\nwait 8\nscreen";
@@ -174,6 +197,14 @@ public class FrontEndTests
 		o = TestKit.Run(9, LevelOptions + "tap joystickOffButton\n" + Resume);
 		Assert.Contains("button joystickOffButton", o);
 		Assert.Contains("image Knob", o.Substring(o.LastIndexOf("-- screen")));
+
+		// Opened a second time, the options change the sound once a click.
+		int raised = 0;
+		System.Action<float> count = v => raised++;
+		GameOptions.onSoundVolume += count;
+		TestKit.Run(9, LevelOptions + "tap backButton\nwait 0.5\ntap optionsButton\nwait 1\ntap soundOffButton");
+		GameOptions.onSoundVolume -= count;
+		Assert.Equal(1, raised);
 	}
 
 	[Fact]
@@ -188,6 +219,18 @@ public class FrontEndTests
 		Assert.Contains("OpenURL: http://www.publisher.example/", o);
 		Assert.Contains("OpenURL: http://www.studio.example/\nOpenURL: http://www.studio.example/\nOpenURL: http://www.game.example/?page=buy", o);
 		Assert.Contains("menu MainMenu", TestKit.Then("tap backButton\nwait 1\nscreen"));
+	}
+
+	[Fact]
+	public void J9_LinksPanelsHaveSettledWhenInputUnlocks()
+	{
+		TestKit.Fresh();
+		// The links menu opens 0.5 s after the tap, and its input unlocks 1.1 s later.
+		TestKit.Run(1, "wait 2\ntap moreGamesButton\nwait 1.7");
+		Transform[] panels = { Commands.Find("Links/BuyLayer").transform, Commands.Find("Links/JokeLayer").transform, Commands.Find("Links/PiratopediaLayer").transform };
+		Vector3[] at = panels.Select(p => p.localPosition).ToArray();
+		TestKit.Then("wait 5");
+		Assert.Equal(at, panels.Select(p => p.localPosition).ToArray());
 	}
 
 	[Fact]

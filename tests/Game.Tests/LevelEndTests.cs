@@ -106,6 +106,19 @@ public class LevelEndTests
 		Assert.DoesNotContain("Heyzap", TestKit.Then("tap GameWinMenu/heyzapButton"));
 	}
 
+	/// <summary>Over time, at the needed health share: one star given, and only the first one shown.</summary>
+	[Fact]
+	public void StarsShownOverTimeMatchTheStarsGiven()
+	{
+		Play(Loader.Level.Level1, "wait 2");
+		GameMenuScores scores = HUDController.current.gameMenuScores;
+		S.TotalPlayTime = S.OptimumFinishTimeSec + 1f;
+		scores.show = true;
+		scores.UpdateScores(0);
+		Assert.Equal(1, StarScores.level1);
+		Assert.Equal(new[] { true, false, false }, new[] { scores.Star1.show, scores.Star2.show, scores.Star3.show });
+	}
+
 	/// <summary>In time: 2 stars, 3 above the needed health share; over time: 1, 2 above it. The stored count only rises.</summary>
 	[Fact]
 	public void StarsFollowTimeAndHealth_AndTheSavedCountOnlyRises()

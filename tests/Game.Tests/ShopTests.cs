@@ -60,6 +60,17 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void J27_ARestoreWhileThePauseMenuListensLeavesItActingOnce()
+	{
+		// The shop opened a second time restores twice into the pause menu; its main-menu button then leaves once,
+		// so the main menu goes on to the chapters as after any level.
+		TestKit.Fresh();
+		const string Shop = "button Fire1 1\nwait 0.1\nbutton Fire1 0\nwait 1\n";
+		TestKit.Run(9, "wait 12\n" + Shop + "tap BackButton\nwait 1\ntap resumeButton\nwait 2\n" + Shop + "tap RestoreButton\nwait 3");
+		Assert.Contains("menu ChapterSelection", TestKit.Then("tap bgButton\nwait 1\ntap mainMenuButton\nwait 10\nscreen"));
+	}
+
+	[Fact]
 	public void J28_EnoughGoldBuysAPackInTwoSteps()
 	{
 		TestKit.Fresh();
