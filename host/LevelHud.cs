@@ -55,7 +55,7 @@ public static class LevelHud
 		UILayer gameMenuLayer = Make<UILayer>("GameMenuLayer", hud, 0f, 0f);
 		GameMenu gameMenu = Menu(Make<GameMenu>("GameMenu", gameMenuLayer, 0f, 0f), "backButton");
 		gameMenu.gameObject.AddComponent<MeshRenderer>();   // its backdrop: the shop's closing shows the menu by showing its layer
-		GameOptions options = Menu(Make<GameOptions>("GameOptions", hud, 0f, 0f));
+		GameOptions options = Menu(Make<GameOptions>("GameOptions", hud.transform, new Vector3(0f, 0f, -0.5f)));   // in front of the wheel its steering toggle brings back
 		gameMenu.links.Add(new MenuButtonLink { button = gameMenu.optionsButton, menu = options });
 		hud.gameMenu = gameMenu;
 		hud.gameOverMenu = Menu(Make<GameOverMenu>("GameOverMenu", hud, 0f, 0f), "backButton");

@@ -197,6 +197,7 @@ public class FrontEndTests
 		o = TestKit.Run(9, LevelOptions + "tap joystickOffButton\n" + Resume);
 		Assert.Contains("button joystickOffButton", o);
 		Assert.Contains("image Knob", o.Substring(o.LastIndexOf("-- screen")));
+		Assert.DoesNotContain("menu GameOptions", o.Substring(o.LastIndexOf("-- screen")));   // back was not taken by the wheel
 
 		// Opened a second time, the options change the sound once a click.
 		int raised = 0;
