@@ -253,9 +253,9 @@ public class ShipView : MonoBehaviour
         }
     }
 
-    public void SetVisible(bool visiblity)
+    public void SetVisible(bool visibility)
     {
-        if(visiblity == true && hud != null && hud.shipPoints != null)
+        if(visibility == true && hud != null && hud.shipPoints != null)
         {
             // Shows a fresh copy of the marker and keeps the copy returned by the HUD, replacing
             // the reference held before. An earlier copy (it has a parent; the prefab has none)
@@ -354,7 +354,7 @@ public class ShipView : MonoBehaviour
             if (shipMesh != null && angleRotated < maxRotation)
             {
                 shipMesh.transform.Rotate(0.0f, rotateSpeed * Time.deltaTime, 0.0f); 
-                angleRotated += rotateSpeed * Time.deltaTime; ;
+                angleRotated += rotateSpeed * Time.deltaTime;
             }
 
         }
@@ -364,10 +364,10 @@ public class ShipView : MonoBehaviour
             {
                 // With no input the mesh returns at double speed and snaps to zero within 0.25
                 // degrees to avoid jitter around zero.
-                float rotant = rotateSpeed*Time.deltaTime * -Mathf.Sign(angleRotated);
-                rotant *= 2.0f;
-                shipMesh.transform.Rotate(0.0f, rotant, 0.0f);
-                angleRotated += rotant;
+                float step = rotateSpeed*Time.deltaTime * -Mathf.Sign(angleRotated);
+                step *= 2.0f;
+                shipMesh.transform.Rotate(0.0f, step, 0.0f);
+                angleRotated += step;
 
                 if(Utils.IsCloseTo(angleRotated, 0, 0.25f))
                 {
