@@ -73,8 +73,8 @@ public class SeaSurface : AObject
                 vertices[i] = vector;
                 // Maps z from [-height, height] to alpha [0, 1], clamped below at 0.25; z = 0
                 // gives 0.5.
-                float num3 = (0.5f * vector.z) / height + 0.5f;
-                colors[i] = new Color(0f, 0f, 0f, num3 > 0.25f ? num3 : 0.25f);
+                float alpha = (0.5f * vector.z) / height + 0.5f;
+                colors[i] = new Color(0f, 0f, 0f, alpha > 0.25f ? alpha : 0.25f);
             }
             mesh.colors = colors;
             meshVertices = vertices;
