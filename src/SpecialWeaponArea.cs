@@ -20,7 +20,7 @@ public class SpecialWeaponArea : MonoBehaviour
 	private bool 					m_hasSwitched = false;
 	private float 					m_rotationDirection = 0f;
 	private	float 					m_currentAngle = 0f;
-	private float					m_rotationTreshold = 0.12f;
+	private float					m_rotationThreshold = 0.12f;
 	
 	//Left handed support
 	public static float leftHandedOffset = -80f;
@@ -182,7 +182,7 @@ public class SpecialWeaponArea : MonoBehaviour
 		
 		// A drag counts only after passing the threshold, compared squared: with 0.12 that is
 		// 0.0144.
-		if (m_rotationInProgress == false && m_dragDirection.sqrMagnitude > (m_rotationTreshold * m_rotationTreshold)) 
+		if (m_rotationInProgress == false && m_dragDirection.sqrMagnitude > (m_rotationThreshold * m_rotationThreshold)) 
 		{
 			m_rotationInProgress = true;
 			m_hasSwitched = false;
@@ -202,7 +202,7 @@ public class SpecialWeaponArea : MonoBehaviour
 	public void TouchEnded(UITouchPad obj, Vector2 point)
 	{
 		// A short touch with no rotation is treated as a tap on a button in the current bank.
-		if (m_rotationInProgress == false && m_dragDirection.sqrMagnitude < (m_rotationTreshold * m_rotationTreshold))
+		if (m_rotationInProgress == false && m_dragDirection.sqrMagnitude < (m_rotationThreshold * m_rotationThreshold))
 		{
 			Vector3 worldPoint = obj.transform.TransformPoint(new Vector3(point.x, point.y, 0f));
 			SpecialWeaponButton btn = m_weaponBanks[m_currentBankIndex].GetButtonHit(worldPoint);
