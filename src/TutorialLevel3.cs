@@ -35,7 +35,7 @@ public class TutorialLevel3 : Scenario
     Quaternion originalRot = Quaternion.identity;
     float rotSpeed = 90f;
     float timeToRotate = 3f;
-    float timeToDissapear = 1.0f;
+    float timeToDisappear = 1.0f;
     int maxTimeRotate = 8;
 
     int spawnedWave;
@@ -106,13 +106,13 @@ public class TutorialLevel3 : Scenario
 			krakenText.renderer.enabled = false;
 		}
 
-        // The thumb spins for timeToDissapear seconds, hides, then waits until rotateTimer reaches
+        // The thumb spins for timeToDisappear seconds, hides, then waits until rotateTimer reaches
         // timeToRotate before spinning again, at most maxTimeRotate times.
         if (bCanRotate && timesRotated < maxTimeRotate)
         {
             RotateHand();
 
-            if (rotateTimer >= timeToDissapear)
+            if (rotateTimer >= timeToDisappear)
             {
                 ResetHand();
 
