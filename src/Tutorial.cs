@@ -205,7 +205,7 @@ public class Tutorial : Scenario
     {
         heroShip.DisableMove();
     }
-    public void EnableplayerMovement()
+    public void EnablePlayerMovement()
     {
         heroShip.Enablemove();
     }
