@@ -223,11 +223,11 @@ public class TutorialLevel1 : Scenario
         if(bClickBonus) radius = 100;
         Vector3 position = heroShip.transform.position + new Vector3(norm.x, 0, norm.y) * radius;
 
-        bool succes = false;
+        bool success = false;
         // Tries the ring until a walkable block inside the screen is found; if none turns up in
         // 1000 tries the box is put at the hero, where it is taken at once.
         int tries = 1000;
-        while (!succes && tries-- > 0)
+        while (!success && tries-- > 0)
         {
             norm = UnityEngine.Random.insideUnitCircle.normalized;
             position = heroShip.transform.position + new Vector3(norm.x, 0, norm.y) * radius;
@@ -235,15 +235,15 @@ public class TutorialLevel1 : Scenario
             if (block != null)
             {
                 Vector3 screenPos = Camera.main.WorldToScreenPoint(block.position);
-                bool b = screenPos.x > 0 && screenPos.y > 0 && screenPos.x < Screen.width && screenPos.y < Screen.height;
-                if (block.IsWalkable && b)
+                bool onScreen = screenPos.x > 0 && screenPos.y > 0 && screenPos.x < Screen.width && screenPos.y < Screen.height;
+                if (block.IsWalkable && onScreen)
                 {
-                    succes = true;
+                    success = true;
                 }
 
             }
         }
-        if (!succes) position = heroShip.transform.position;
+        if (!success) position = heroShip.transform.position;
         if(bClickBonus)
             return (PlayerBonus)Instantiate(bonusClick, position, Quaternion.identity);
         
