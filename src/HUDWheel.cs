@@ -93,11 +93,11 @@ public class HUDWheel : MonoBehaviour
 
 	public void MakeLessVisible()
 	{
-		Renderer material = GetComponent<MeshRenderer> ();
-		if (material != null)
+		Renderer meshRenderer = GetComponent<MeshRenderer> ();
+		if (meshRenderer != null)
 		{
 			Color newColor = new Color(1.0f, 1.0f, 1.0f, AlphaOnTouch);
-			material.material.color = newColor;
+			meshRenderer.material.color = newColor;
 			wheel.renderer.material.color = newColor;
 
 		}
@@ -105,11 +105,11 @@ public class HUDWheel : MonoBehaviour
 
 	public void MakeVisible()
 	{
-		Renderer material = GetComponent<MeshRenderer> ();
-		if (material != null)
+		Renderer meshRenderer = GetComponent<MeshRenderer> ();
+		if (meshRenderer != null)
 		{
 			Color newColor = new Color(1.0f, 1.0f, 1.0f, 1.0f);
-			material.material.color = newColor;
+			meshRenderer.material.color = newColor;
 			wheel.renderer.material.color = newColor;
 		}
 
