@@ -15,9 +15,8 @@ public class ShipPoints : AObject
 
         if(gameObject.active)
         {
-            // Despite its name this returns true when the point is off screen, so markers only
-            // show for ships outside the view.
-            if (PointIsVisible(pos))
+            // Markers only show for ships outside the view.
+            if (PointIsOffScreen(pos))
 		    {
                 shipPoint.show = true;
                 Vector2 objPosition = GetPointPosition(pos - playerCamera.LookPoint);
@@ -62,7 +61,7 @@ public class ShipPoints : AObject
         }
 	}
 
-	private bool PointIsVisible(Vector3 worldPos)
+	private bool PointIsOffScreen(Vector3 worldPos)
 	{
 		Vector3 screenPoint = Camera.main.WorldToScreenPoint(worldPos);
 		return screenPoint.x < 1 || screenPoint.y < 1 || screenPoint.z < 1 || screenPoint.x > Screen.width  || screenPoint.y > Screen.height;
