@@ -81,8 +81,8 @@ public class NewHUDGold : MonoBehaviour
 		currentGold = goldChest.gold;
 		// With capacity 200 and 50 gold this is 0.25; a capacity of zero gives infinity or NaN
 		// here.
-		float progress2 = (float)currentGold / (float)maxGold;
-		goldBarInside.size = new Vector2(progress2, goldBarInside.size.y);
+		float fillRatio = (float)currentGold / (float)maxGold;
+		goldBarInside.size = new Vector2(fillRatio, goldBarInside.size.y);
 		// Offset goldBarInside se nao tiver cheio
 		if (goldBarInside.size.x < 0)
 		{
@@ -90,9 +90,9 @@ public class NewHUDGold : MonoBehaviour
 		}
 		else
 		{
-			float inv = 1 - progress2;
+			float emptyRatio = 1 - fillRatio;
 			if (OriginalX != Mathf.Infinity)
-				goldBarInside.transform.localPosition = new Vector3(OriginalX - inv/2, goldBarInside.transform.localPosition.y, 0);
+				goldBarInside.transform.localPosition = new Vector3(OriginalX - emptyRatio/2, goldBarInside.transform.localPosition.y, 0);
 		}
 
 		// Only a progress below 1 restarts the flash; a full chest does not flash.
