@@ -11,27 +11,27 @@ public class SWIndicator : AObject
 	public UIView disabledView;
 	public UIView toBuyView;
 
-	private UITextView uITextView;
+	private UITextView textView;
 
 
 	
 	private void Awake()
 	{
-		uITextView = gameObject.GetComponentInChildren<UITextView>();
+		textView = gameObject.GetComponentInChildren<UITextView>();
 		button.onClicked += OnClicked;
 	}
 	
 	public void StatusUpdate(int ammo, bool mount)
 	{
 
-		if(uITextView != null)
+		if(textView != null)
 		{
-			uITextView.text = ammo.ToString();
+			textView.text = ammo.ToString();
 		}
 		
 		// Usable only when there is ammo and the weapon is mounted; the buy view depends on mount
 		// alone.
-		Active((ammo > 0) ? true : false , mount);
+		Active(ammo > 0, mount);
 
 	}
 	
