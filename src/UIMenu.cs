@@ -46,7 +46,7 @@ public class UIMenu : UIElement {
 		RegisterEvents();
 	}
 	
-	public void DeactiveEvents() {
+	public void DeactivateEvents() {
 		UnRegisterEvents();
 	}
 	

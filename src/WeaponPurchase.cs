@@ -352,7 +352,7 @@ public class WeaponPurchase : MonoBehaviour {
     {
 		if(menuComponent != null)
 		{
-			menuComponent.DeactiveEvents();
+			menuComponent.DeactivateEvents();
 			menuComponent.backButton.onClicked		-= 		OnBackButtonClicked;
 		}
         
