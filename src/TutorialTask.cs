@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class TutorialTask : MonoBehaviour
 {
-	// Text sotred in task
+	// Text stored in task
 	protected float HighlightTime;
 	protected string ScreenMessage;
 	protected string ScreenMessageLine2;
