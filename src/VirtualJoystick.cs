@@ -10,7 +10,7 @@ public class VirtualJoystick : MonoBehaviour {
 		originalPos = transform.localPosition;
 		// Travel radius is half the background width minus half the knob width. For example, 200
 		// and 60 give 70, which keeps the knob's edge inside the background.
-		maxDist = transform.parent.FindChild("Background").localScale.x/2f-transform.localScale.x/2f;;
+		maxDist = transform.parent.FindChild("Background").localScale.x/2f-transform.localScale.x/2f;
 	}
 	
 	// Update is called once per frame
