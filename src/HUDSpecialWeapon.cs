@@ -213,8 +213,7 @@ public class HUDSpecialWeapon : AObject
         {
             if (heroShipWeapons[i].ammo > 0)
             {
-                bool bUnlocked = heroShipWeapons[i].isUnlocked;
-                if (bUnlocked)
+                if (heroShipWeapons[i].isUnlocked)
                 {
                     wpnWithAmmo++;
                 }
@@ -369,9 +368,9 @@ public class HUDSpecialWeapon : AObject
     private void ShowCorrectButton(int wpnIndex, HUDSWCannon hudSW, bool bShow)
     {
         hudSW.SetWeapon(heroShipWeapons[wpnIndex], wpnIndex);
-        bool isLevelLocked = heroShipWeapons[wpnIndex].isLevelUnlocked;
+        bool isLevelUnlocked = heroShipWeapons[wpnIndex].isLevelUnlocked;
 
-        if (isLevelLocked)
+        if (isLevelUnlocked)
         {
             logosSW[wpnIndex].show = bShow;
             logosSW[wpnIndex].transform.localPosition = hudSW.transform.localPosition;
