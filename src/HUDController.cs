@@ -33,15 +33,15 @@ public class HUDController : MonoBehaviour
 	/// Off-screen slide targets. Horizontal exits use OFFSET (2) and vertical ones OFFSET_Y (1.2),
 	/// so LEFT_SIDE + LEFT_SIDE is (-4, 0).
 	/// </summary>
-	private readonly Vector2 BOTTOM = -Vector2.up * 1.2f;
+	private readonly Vector2 BOTTOM = -Vector2.up * OFFSET_Y;
 
 	private readonly Vector2 CENTER = Vector2.zero;
 
-	private readonly Vector2 LEFT_SIDE = -Vector2.right * 2f;
+	private readonly Vector2 LEFT_SIDE = -Vector2.right * OFFSET;
 
-	private readonly Vector2 RIGHT_SIDE = Vector2.right * 2f;
+	private readonly Vector2 RIGHT_SIDE = Vector2.right * OFFSET;
 
-	private readonly Vector2 TOP = Vector2.up * 1.2f;
+	private readonly Vector2 TOP = Vector2.up * OFFSET_Y;
 
 	public UILayer bottomDownLine;
 
@@ -270,7 +270,7 @@ public class HUDController : MonoBehaviour
 
 	public void HidePauseButton()
 	{
-		this.rightLine.MoveTo(this.TOP, 7.5f);
+		this.rightLine.MoveTo(this.TOP, ANIMATION_TIME);
 	}
 
 	/// <summary>
@@ -511,33 +511,33 @@ public class HUDController : MonoBehaviour
 	{
 		if (Options.lefthanded)
 		{
-			this.bottomRightLine.MoveTo(this.RIGHT_SIDE, 7.5f);
+			this.bottomRightLine.MoveTo(this.RIGHT_SIDE, ANIMATION_TIME);
 			// While bNoSpecialAmmo is set, the special weapon panel is left where
 			// HideSpecialWeapon put it.
 			if (!this.bNoSpecialAmmo)
 			{
-				this.bottomRightSpecialWeaponLine.MoveTo(this.RIGHT_SIDE, 7.5f);
+				this.bottomRightSpecialWeaponLine.MoveTo(this.RIGHT_SIDE, ANIMATION_TIME);
 			}
 			if (Options.joystick)
 			{
-				this.bottomLeftLine.MoveTo(this.LEFT_SIDE, 7.5f);
+				this.bottomLeftLine.MoveTo(this.LEFT_SIDE, ANIMATION_TIME);
 			}
 		}
 		else
 		{
 			if (Options.joystick)
 			{
-				this.bottomLeftLine.MoveTo(this.RIGHT_SIDE + this.RIGHT_SIDE, 7.5f);
+				this.bottomLeftLine.MoveTo(this.RIGHT_SIDE + this.RIGHT_SIDE, ANIMATION_TIME);
 			}
-			this.bottomRightLine.MoveTo(this.LEFT_SIDE + this.LEFT_SIDE, 7.5f);
+			this.bottomRightLine.MoveTo(this.LEFT_SIDE + this.LEFT_SIDE, ANIMATION_TIME);
 			if (!this.bNoSpecialAmmo)
 			{
-				this.bottomRightSpecialWeaponLine.MoveTo(this.LEFT_SIDE + this.LEFT_SIDE, 7.5f);
+				this.bottomRightSpecialWeaponLine.MoveTo(this.LEFT_SIDE + this.LEFT_SIDE, ANIMATION_TIME);
 			}
 		}
-		this.rightLine.MoveTo(this.TOP, 7.5f);
-		this.topLine.MoveTo(this.TOP, 7.5f);
-		this.bottomDownLine.MoveTo(this.RIGHT_SIDE, 7.5f);
+		this.rightLine.MoveTo(this.TOP, ANIMATION_TIME);
+		this.topLine.MoveTo(this.TOP, ANIMATION_TIME);
+		this.bottomDownLine.MoveTo(this.RIGHT_SIDE, ANIMATION_TIME);
 		this.shipPoints.show = false;
 		if (this.onHideHud != null)
 		{
@@ -562,12 +562,12 @@ public class HUDController : MonoBehaviour
 			{
 				if (Options.joystick)
 				{
-					this.bottomLeftLine.Move(this.LEFT_SIDE + wheelOffsetY, this.CENTER + wheelOffsetY - wheelOffsetX, 7.5f);
+					this.bottomLeftLine.Move(this.LEFT_SIDE + wheelOffsetY, this.CENTER + wheelOffsetY - wheelOffsetX, ANIMATION_TIME);
 				}
-				this.bottomRightLine.Move(this.RIGHT_SIDE, this.CENTER + rightLineOffset, 7.5f);
+				this.bottomRightLine.Move(this.RIGHT_SIDE, this.CENTER + rightLineOffset, ANIMATION_TIME);
 				if (!this.bNoSpecialAmmo)
 				{
-					this.bottomRightSpecialWeaponLine.Move(this.RIGHT_SIDE, this.CENTER - specialWeaponOffset, 7.5f);
+					this.bottomRightSpecialWeaponLine.Move(this.RIGHT_SIDE, this.CENTER - specialWeaponOffset, ANIMATION_TIME);
 				}
 			}
 			else
@@ -576,21 +576,21 @@ public class HUDController : MonoBehaviour
 				rightLineOffset = new Vector2(0.06f, -0.05f);
 				if (Options.joystick)
 				{
-					this.bottomLeftLine.Move(this.RIGHT_SIDE + this.RIGHT_SIDE + wheelOffsetY, this.RIGHT_SIDE + wheelOffsetY + wheelOffsetX, 7.5f);
+					this.bottomLeftLine.Move(this.RIGHT_SIDE + this.RIGHT_SIDE + wheelOffsetY, this.RIGHT_SIDE + wheelOffsetY + wheelOffsetX, ANIMATION_TIME);
 				}
 				// This overrides the -0.05 y just assigned, so the right-handed tablet offset ends
 				// up (0.06, 0.035).
 				rightLineOffset.y = 0.035f;
-				this.bottomRightLine.Move(this.LEFT_SIDE + this.LEFT_SIDE, this.LEFT_SIDE + rightLineOffset, 7.5f);
+				this.bottomRightLine.Move(this.LEFT_SIDE + this.LEFT_SIDE, this.LEFT_SIDE + rightLineOffset, ANIMATION_TIME);
 				if (!this.bNoSpecialAmmo)
 				{
-					this.bottomRightSpecialWeaponLine.Move(this.LEFT_SIDE + this.LEFT_SIDE, this.LEFT_SIDE - specialWeaponShift / 2f - specialWeaponOffset, 7.5f);
+					this.bottomRightSpecialWeaponLine.Move(this.LEFT_SIDE + this.LEFT_SIDE, this.LEFT_SIDE - specialWeaponShift / 2f - specialWeaponOffset, ANIMATION_TIME);
 				}
 			}
-			this.rightLine.Move(this.TOP, this.CENTER, 7.5f);
-			this.topLine.Move(this.TOP, this.CENTER, 7.5f);
-			this.bottomDownLine.Move(this.RIGHT_SIDE, this.CENTER, 7.5f);
-			this.centerMsg.Show(this.TOP, this.CENTER, 7.5f);
+			this.rightLine.Move(this.TOP, this.CENTER, ANIMATION_TIME);
+			this.topLine.Move(this.TOP, this.CENTER, ANIMATION_TIME);
+			this.bottomDownLine.Move(this.RIGHT_SIDE, this.CENTER, ANIMATION_TIME);
+			this.centerMsg.Show(this.TOP, this.CENTER, ANIMATION_TIME);
 		}
 		else
 		{
@@ -601,12 +601,12 @@ public class HUDController : MonoBehaviour
 			{
 				if (Options.joystick)
 				{
-					this.bottomLeftLine.Move(this.LEFT_SIDE, this.CENTER - phoneShift + phoneWheelOffset, 7.5f);
+					this.bottomLeftLine.Move(this.LEFT_SIDE, this.CENTER - phoneShift + phoneWheelOffset, ANIMATION_TIME);
 				}
-				this.bottomRightLine.Move(this.RIGHT_SIDE, this.CENTER + phoneShift + rightLineOffset, 7.5f);
+				this.bottomRightLine.Move(this.RIGHT_SIDE, this.CENTER + phoneShift + rightLineOffset, ANIMATION_TIME);
 				if (!this.bNoSpecialAmmo)
 				{
-					this.bottomRightSpecialWeaponLine.Move(this.RIGHT_SIDE, this.CENTER + phoneShift - specialWeaponOffset, 7.5f);
+					this.bottomRightSpecialWeaponLine.Move(this.RIGHT_SIDE, this.CENTER + phoneShift - specialWeaponOffset, ANIMATION_TIME);
 				}
 			}
 			else
@@ -615,18 +615,18 @@ public class HUDController : MonoBehaviour
 				rightLineOffset = new Vector2(0.26f, -0.05f);
 				if (Options.joystick)
 				{
-					this.bottomLeftLine.Move(this.RIGHT_SIDE + this.RIGHT_SIDE, this.RIGHT_SIDE + phoneShift + phoneWheelOffset, 7.5f);
+					this.bottomLeftLine.Move(this.RIGHT_SIDE + this.RIGHT_SIDE, this.RIGHT_SIDE + phoneShift + phoneWheelOffset, ANIMATION_TIME);
 				}
-				this.bottomRightLine.Move(this.LEFT_SIDE + this.LEFT_SIDE, this.LEFT_SIDE - rightLineOffset + phoneShift, 7.5f);
+				this.bottomRightLine.Move(this.LEFT_SIDE + this.LEFT_SIDE, this.LEFT_SIDE - rightLineOffset + phoneShift, ANIMATION_TIME);
 				if (!this.bNoSpecialAmmo)
 				{
-					this.bottomRightSpecialWeaponLine.Move(this.LEFT_SIDE + this.LEFT_SIDE, this.LEFT_SIDE - phoneSpecialShift - phoneShift - specialWeaponOffset, 7.5f);
+					this.bottomRightSpecialWeaponLine.Move(this.LEFT_SIDE + this.LEFT_SIDE, this.LEFT_SIDE - phoneSpecialShift - phoneShift - specialWeaponOffset, ANIMATION_TIME);
 				}
 			}
-			this.rightLine.Move(this.TOP, this.CENTER - phoneShift, 7.5f);
-			this.topLine.Move(this.TOP, this.CENTER, 7.5f);
-			this.bottomDownLine.Move(this.RIGHT_SIDE, this.CENTER, 7.5f);
-			this.centerMsg.Show(this.TOP, this.CENTER, 7.5f);
+			this.rightLine.Move(this.TOP, this.CENTER - phoneShift, ANIMATION_TIME);
+			this.topLine.Move(this.TOP, this.CENTER, ANIMATION_TIME);
+			this.bottomDownLine.Move(this.RIGHT_SIDE, this.CENTER, ANIMATION_TIME);
+			this.centerMsg.Show(this.TOP, this.CENTER, ANIMATION_TIME);
 		}
 		if (!this.bNoSpecialAmmo)
 		{
@@ -640,18 +640,18 @@ public class HUDController : MonoBehaviour
 
 	public void HideWheel()
 	{
-		this.bottomLeftLine.MoveTo(this.LEFT_SIDE, 7.5f);
+		this.bottomLeftLine.MoveTo(this.LEFT_SIDE, ANIMATION_TIME);
 	}
 
 	public void HideSpecialWeapon()
 	{
 		if (!Options.lefthanded)
 		{
-			this.bottomRightSpecialWeaponLine.MoveTo(this.LEFT_SIDE + this.LEFT_SIDE, 7.5f);
+			this.bottomRightSpecialWeaponLine.MoveTo(this.LEFT_SIDE + this.LEFT_SIDE, ANIMATION_TIME);
 		}
 		else
 		{
-			this.bottomRightSpecialWeaponLine.MoveTo(this.RIGHT_SIDE + this.RIGHT_SIDE, 7.5f);
+			this.bottomRightSpecialWeaponLine.MoveTo(this.RIGHT_SIDE + this.RIGHT_SIDE, ANIMATION_TIME);
 		}
 		// The flag is set after the move. It stops ShowHud and HideHud from moving this panel
 		// until ShowSpecialWeapon clears it.
@@ -670,7 +670,7 @@ public class HUDController : MonoBehaviour
 			{
 				if (!this.bNoSpecialAmmo)
 				{
-					this.bottomRightSpecialWeaponLine.Move(this.RIGHT_SIDE, this.CENTER - specialWeaponOffset, 7.5f);
+					this.bottomRightSpecialWeaponLine.Move(this.RIGHT_SIDE, this.CENTER - specialWeaponOffset, ANIMATION_TIME);
 				}
 			}
 			else
@@ -678,7 +678,7 @@ public class HUDController : MonoBehaviour
 				Vector2 specialWeaponShift = new Vector2(0.13f, 0f);
 				if (!this.bNoSpecialAmmo)
 				{
-					this.bottomRightSpecialWeaponLine.Move(this.LEFT_SIDE + this.LEFT_SIDE, this.LEFT_SIDE - specialWeaponShift - specialWeaponOffset, 7.5f);
+					this.bottomRightSpecialWeaponLine.Move(this.LEFT_SIDE + this.LEFT_SIDE, this.LEFT_SIDE - specialWeaponShift - specialWeaponOffset, ANIMATION_TIME);
 				}
 			}
 		}
@@ -692,7 +692,7 @@ public class HUDController : MonoBehaviour
 			{
 				if (!this.bNoSpecialAmmo)
 				{
-					this.bottomRightSpecialWeaponLine.Move(this.RIGHT_SIDE, this.CENTER + phoneShift - specialWeaponOffset, 7.5f);
+					this.bottomRightSpecialWeaponLine.Move(this.RIGHT_SIDE, this.CENTER + phoneShift - specialWeaponOffset, ANIMATION_TIME);
 				}
 			}
 			else
@@ -700,7 +700,7 @@ public class HUDController : MonoBehaviour
 				Vector2 phoneSpecialShift = new Vector2(0.13f, 0f);
 				if (!this.bNoSpecialAmmo)
 				{
-					this.bottomRightSpecialWeaponLine.Move(this.LEFT_SIDE + this.LEFT_SIDE, this.LEFT_SIDE - phoneSpecialShift - phoneShift - specialWeaponOffset, 7.5f);
+					this.bottomRightSpecialWeaponLine.Move(this.LEFT_SIDE + this.LEFT_SIDE, this.LEFT_SIDE - phoneSpecialShift - phoneShift - specialWeaponOffset, ANIMATION_TIME);
 				}
 			}
 		}
