@@ -6,14 +6,14 @@ public class SoundManager : MonoBehaviour
     private class SoundType
     {
         public readonly Clip clip;
-        public readonly AudioSource scr;
+        public readonly AudioSource src;
         // Set by PauseAllSounds on a sound it paused, so it is kept and resumed, not pruned or
         // reused.
         public bool paused;
 
-        public SoundType(AudioSource scr, Clip clip)
+        public SoundType(AudioSource src, Clip clip)
         {
-            this.scr = scr;
+            this.src = src;
             this.clip = clip;
         }
     }
@@ -107,9 +107,9 @@ public class SoundManager : MonoBehaviour
             foreach (SoundType soundType in current.sounds)
             {
                 // Only sounds still playing are paused; finished ones are left to be pruned.
-                if (soundType.scr != null && soundType.scr.isPlaying)
+                if (soundType.src != null && soundType.src.isPlaying)
                 {
-                    soundType.scr.Pause();
+                    soundType.src.Pause();
                     soundType.paused = true;
                 }
             }
@@ -130,12 +130,12 @@ public class SoundManager : MonoBehaviour
         {
             foreach (SoundType soundType in current.sounds)
             {
-                if (soundType.scr != null && soundType.paused)
+                if (soundType.src != null && soundType.paused)
                 {
                     // Volume is reapplied so an option change made during the pause takes effect.
                     // Play restarts a paused source from where it stopped.
-                    soundType.scr.volume = Options.sound;
-                    soundType.scr.Play();
+                    soundType.src.volume = Options.sound;
+                    soundType.src.Play();
                 }
             }
         }
@@ -160,8 +160,8 @@ public class SoundManager : MonoBehaviour
                 // changes the list being enumerated, and continuing the foreach would throw.
                 if (soundType.clip == clip)
                 {
-                    soundType.scr.Stop();
-                    soundType.scr.loop = false;
+                    soundType.src.Stop();
+                    soundType.src.loop = false;
                     current.sounds.Remove(soundType);
                     break;
                 }
@@ -180,10 +180,10 @@ public class SoundManager : MonoBehaviour
         // screen's sounds.
         foreach (SoundType soundType in current.sounds)
         {
-            if (soundType.scr != null && (soundType.scr.loop || soundType.paused))
+            if (soundType.src != null && (soundType.src.loop || soundType.paused))
             {
-                soundType.scr.Stop();
-                soundType.scr.loop = false;
+                soundType.src.Stop();
+                soundType.src.loop = false;
             }
         }
         current.sounds.Clear();
@@ -205,11 +205,11 @@ public class SoundManager : MonoBehaviour
     {
         if (current != null)
         {
-            AudioSource scr = current.Play(clip);
-            if (scr != null)
+            AudioSource src = current.Play(clip);
+            if (src != null)
             {
-                scr.loop = false;
-                return scr;
+                src.loop = false;
+                return src;
             }
         }
         return null;
@@ -219,13 +219,13 @@ public class SoundManager : MonoBehaviour
     {
         if (current != null)
         {
-            AudioSource scr = current.Play(clip);
-            if (scr != null)
+            AudioSource src = current.Play(clip);
+            if (src != null)
             {
                 // Priority 0 is the highest Unity priority, so this source is the last one the
                 // mixer culls when voices run short.
-                scr.priority = 0;
-                return scr;
+                src.priority = 0;
+                return src;
             }
         }
         return null;
@@ -235,11 +235,11 @@ public class SoundManager : MonoBehaviour
     {
         if (current != null)
         {
-            AudioSource scr = current.Play(clip);
-            if (scr != null)
+            AudioSource src = current.Play(clip);
+            if (src != null)
             {
-                scr.volume = volume;
-                return scr;
+                src.volume = volume;
+                return src;
             }
         }
         return null;
@@ -249,11 +249,11 @@ public class SoundManager : MonoBehaviour
     {
         if (current != null)
         {
-            AudioSource scr = current.Play(clip);
-            if (scr != null)
+            AudioSource src = current.Play(clip);
+            if (src != null)
             {
-                scr.loop = true;
-                return scr;
+                src.loop = true;
+                return src;
             }
         }
         return null;
@@ -266,11 +266,11 @@ public class SoundManager : MonoBehaviour
     {
         if (current != null)
         {
-            AudioSource scr = current.Play(clip);
-            if (scr != null)
+            AudioSource src = current.Play(clip);
+            if (src != null)
             {
-                scr.loop = true;
-                return scr;
+                src.loop = true;
+                return src;
             }
         }
         return null;
@@ -280,12 +280,12 @@ public class SoundManager : MonoBehaviour
     {
         if (current != null)
         {
-            AudioSource scr = current.Play(clip);
-            if (scr != null)
+            AudioSource src = current.Play(clip);
+            if (src != null)
             {
-                scr.loop = true;
-                scr.volume = volume;
-                return scr;
+                src.loop = true;
+                src.volume = volume;
+                return src;
             }
         }
         return null;
@@ -337,9 +337,9 @@ public class SoundManager : MonoBehaviour
         // The index advances only when nothing is removed, so the entry that shifts into slot i is
         // checked on the next pass.
         for (int i = 0; i < sounds.Count; ) {
-            if (sounds[i] != null && sounds[i].scr != null)
+            if (sounds[i] != null && sounds[i].src != null)
             {
-                if (!sounds[i].scr.isPlaying && !sounds[i].paused)
+                if (!sounds[i].src.isPlaying && !sounds[i].paused)
                 {
                     sounds.RemoveAt(i);
                 }
@@ -375,7 +375,7 @@ public class SoundManager : MonoBehaviour
     {
         foreach (SoundType soundType in sounds)
         {
-            if (soundType.clip == clip && soundType.scr.time < time)
+            if (soundType.clip == clip && soundType.src.time < time)
             {
                 return null;
             }
@@ -389,7 +389,7 @@ public class SoundManager : MonoBehaviour
         {
             foreach (AudioSource src in srcList)
             {
-                if (src != null && src.isPlaying == false && !sounds.Exists(s => s.scr == src && s.paused))
+                if (src != null && src.isPlaying == false && !sounds.Exists(s => s.src == src && s.paused))
                 {
                     return src;
                 }
