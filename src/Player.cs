@@ -406,21 +406,21 @@ public class Player : AObject
         {
             Block blockOfShipPos = Map.current.GetBlock(ship.position);
 
-            Block blockOfNpcShipPos = Map.current.GetBlock(ship.position + ship.forward * 20f);
-            Block blockOfNpcShipPos2 = Map.current.GetBlock(ship.position + ship.forward * 20f * 2);
+            Block blockAhead = Map.current.GetBlock(ship.position + ship.forward * 20f);
+            Block blockFarAhead = Map.current.GetBlock(ship.position + ship.forward * 20f * 2);
             float fIndicator = 0;
 
-            if (blockOfNpcShipPos != null && blockOfShipPos != null && blockOfNpcShipPos2 != null)
+            if (blockAhead != null && blockOfShipPos != null && blockFarAhead != null)
             {
                 // The ship, and the water 20 and 40 units ahead of it, must all be open before it
                 // moves straight.
-                if ((blockOfNpcShipPos.IsWalkable && blockOfNpcShipPos2.IsWalkable) && blockOfShipPos.IsWalkable)
+                if ((blockAhead.IsWalkable && blockFarAhead.IsWalkable) && blockOfShipPos.IsWalkable)
                 {
                     newPoint.y = 0;
 
                     //Get the normals to know what side the destination is towards
-                    Vector3 npcForward = movePoint - ship.transform.position ;
-                    Vector3 vectorToNewPosition = Vector3.Cross(this.ship.forward, npcForward);
+                    Vector3 toMovePoint = movePoint - ship.transform.position ;
+                    Vector3 vectorToNewPosition = Vector3.Cross(this.ship.forward, toMovePoint);
                     fIndicator = Vector3.Dot(vectorToNewPosition, ship.transform.up);
 
 
@@ -466,9 +466,9 @@ public class Player : AObject
 
                     thinkOfDestTr.LookAt(movePoint);
 
-                    Block blockOfNpcDest = Map.current.GetBlock(ship.position + (thinkOfDestTr.forward * 20));
+                    Block blockTowardDest = Map.current.GetBlock(ship.position + (thinkOfDestTr.forward * 20));
 
-                    if (blockOfNpcDest != null && !blockOfNpcDest.IsWalkable)
+                    if (blockTowardDest != null && !blockTowardDest.IsWalkable)
                     {
                         // If the water toward the target is blocked, the ship aims back the way it
                         // came and brakes instead of moving.
