@@ -19,7 +19,7 @@ public class BillBoard : AObject
     //Update is called once per frame
 	public void Update()
 	{
-		//Allows for Level design to have floating objects tat always
+		//Allows for Level design to have floating objects that always
 		//face the camera
 		if (lookAt != null)
 			goTransform.rotation = Quaternion.LookRotation(-lookAt.forward);
