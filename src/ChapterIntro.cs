@@ -25,7 +25,7 @@ public class ChapterIntro : UIMenu
 	float MinAlpha=0.2f;
 	void Start () 
 	{
-		Game.KeybordFix();
+		Game.KeyboardFix();
 		bIsEnabled=true;
 		if(backButton!= null)
 		{

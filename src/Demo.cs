@@ -17,7 +17,7 @@ public class Demo : MonoBehaviour
 
     private void Awake()
     {
-        Game.KeybordFix();
+        Game.KeyboardFix();
     }
     
     private void Start()

@@ -211,7 +211,7 @@ public class Game {
 		return string.Join(SEPARATOR, a.ToArray());
 	}
 	
-	public static void KeybordFix() {
+	public static void KeyboardFix() {
 	}
 	
 	/// <summary>

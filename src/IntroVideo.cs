@@ -9,7 +9,7 @@ public class IntroVideo : MonoBehaviour
 	private bool skip;
 	// Use this for initialization
 	private  System.Collections.IEnumerator Start () {
-		Game.KeybordFix();
+		Game.KeyboardFix();
 		skip=false;
 		yield return StartCoroutine(ShowSplashScreenSequence());
 		if(MovieTheatre.Instance != null)

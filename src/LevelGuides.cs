@@ -8,7 +8,7 @@ public class LevelGuides : UIMenu
 
 	private void Start()
 	{
-		Game.KeybordFix();
+		Game.KeyboardFix();
 		if (!ShowScreen)
 		{
 			Hide();
