@@ -41,7 +41,7 @@ public class LevelsChapterExtra : UIMenu
             }
             // Both branches disable level 1, so the star count does not change the result; no
             // click handler is attached to level1Button in this method either.
-            if (StarScores.HasMoreStarsThen(25))
+            if (StarScores.HasMoreStarsThan(25))
             {
                 level1Button.disabled = true;
             }

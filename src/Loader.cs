@@ -118,11 +118,11 @@ public class Loader {
         if (level == Level.LevelExtra1) {
             // The first two extra levels are gated by star totals; the others fall through to
             // chapter None and stay locked.
-            return StarScores.HasMoreStarsThen(25);
+            return StarScores.HasMoreStarsThan(25);
         }
 
         if (level == Level.LevelExtra2) {
-            return StarScores.HasMoreStarsThen(50);
+            return StarScores.HasMoreStarsThan(50);
         }
 
         int maxOpenLevel = 0;

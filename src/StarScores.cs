@@ -716,9 +716,9 @@ public class StarScores  {
 	
 	/// <summary>
 	/// Despite the name, the check is inclusive. A total of 10 stars satisfies
-	/// HasMoreStarsThen(10).
+	/// HasMoreStarsThan(10).
 	/// </summary>
-	public static bool HasMoreStarsThen(int NrStars){
+	public static bool HasMoreStarsThan(int NrStars){
 		if(GetStarCount()>=NrStars)
 			return true;
 		else
