@@ -35,7 +35,7 @@ public class Achievements
 	private const string YARRHARR = "YARR-HARR!"; //Kill 50 enemies with special weapon
 	private const string LOCKNLOAD = "Lock 'n load!"; //Blow 1/2/3 packages
 	private const string DEMOLITIONMAN = "Demolition man!"; //Blow 2/3 packages
-	private const string SAYHELLTOMYFRIENDS = "Say hello to my friends!"; //Blow 3 packages
+	private const string SAYHELLOTOMYFRIENDS = "Say hello to my friends!"; //Blow 3 packages
 	
 	private const string MAMAALWAYS = "Mama Always said life was like a box of chocolates"; //Random boxes (20x)
 	private const string BADTOUCH = "Bad Touch!"; //Destroy bad boxes (10x)
@@ -377,15 +377,15 @@ public class Achievements
 	
 	private static void UnlockSayHello()
 	{
-		if(SecurePlayerPrefs.HasKey(SAYHELLTOMYFRIENDS))
+		if(SecurePlayerPrefs.HasKey(SAYHELLOTOMYFRIENDS))
 		{
-			if(SecurePlayerPrefs.GetInt(SAYHELLTOMYFRIENDS) == 0)
-				HeyzapLib.checkin(SAYHELLTOMYFRIENDS);
+			if(SecurePlayerPrefs.GetInt(SAYHELLOTOMYFRIENDS) == 0)
+				HeyzapLib.checkin(SAYHELLOTOMYFRIENDS);
 		}
 		else
 		{
-			SecurePlayerPrefs.SetInt(SAYHELLTOMYFRIENDS, 1);
-			HeyzapLib.checkin(SAYHELLTOMYFRIENDS);
+			SecurePlayerPrefs.SetInt(SAYHELLOTOMYFRIENDS, 1);
+			HeyzapLib.checkin(SAYHELLOTOMYFRIENDS);
 		}
 	}
 	
