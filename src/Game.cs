@@ -164,12 +164,12 @@ public class Game {
 	public static List<int> arsenal {
 		// Stored as ";"-joined integers, e.g. [1,0,1] is saved as "1;0;1".
 		get { return UnPackStringToList(SecurePlayerPrefs.GetString(ARSENAL)); }
-		set { SecurePlayerPrefs.SetString(ARSENAL, PackStringToList(value)); }
+		set { SecurePlayerPrefs.SetString(ARSENAL, PackListToString(value)); }
 	}
 	
 	public static List<int> ammos {
 		get { return UnPackStringToList(SecurePlayerPrefs.GetString(AMMOS)); }
-		set { SecurePlayerPrefs.SetString(AMMOS, PackStringToList(value)); }
+		set { SecurePlayerPrefs.SetString(AMMOS, PackListToString(value)); }
 	}
 	
 	public static void MountArsenal(int index) {
@@ -202,7 +202,7 @@ public class Game {
 		return h;
 	}
 	
-	private static string PackStringToList(List<int> list) {
+	private static string PackListToString(List<int> list) {
 		List<string> a = new List<string>();
 		
 		foreach(int item in list)
