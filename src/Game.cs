@@ -192,23 +192,23 @@ public class Game {
 	/// make int.Parse throw.
 	/// </summary>
 	public static List<int> UnPackStringToList(string str) {
-		List<int> h = new List<int>();
+		List<int> values = new List<int>();
 
-		string[] a = str.Split(char.Parse(SEPARATOR));
-		foreach(string str_item in a) {
-			h.Add(str_item != string.Empty ? int.Parse(str_item) : 0);
+		string[] items = str.Split(char.Parse(SEPARATOR));
+		foreach(string str_item in items) {
+			values.Add(str_item != string.Empty ? int.Parse(str_item) : 0);
 		}
 
-		return h;
+		return values;
 	}
 	
 	private static string PackListToString(List<int> list) {
-		List<string> a = new List<string>();
+		List<string> items = new List<string>();
 		
 		foreach(int item in list)
-			a.Add(item.ToString());
+			items.Add(item.ToString());
 		
-		return string.Join(SEPARATOR, a.ToArray());
+		return string.Join(SEPARATOR, items.ToArray());
 	}
 	
 	public static void KeyboardFix() {
