@@ -35,7 +35,7 @@ public class FlurryEventTracker : ScriptableObject
 	// Use this for initialization
 	void Start ()
 	{
-		m_CurrentLevel = (Loader.Level)Loader.CurrentLoadedLevel;
+		m_CurrentLevel = Loader.CurrentLoadedLevel;
 		// Until a real level is started, purchases are attributed to the scene loaded at creation.
 		m_LastRealLevel = m_CurrentLevel;
 	}
@@ -43,7 +43,7 @@ public class FlurryEventTracker : ScriptableObject
 	public void LevelStart()
 	{
 		m_iDeathsInLevel = 0;
-		m_CurrentLevel = (Loader.Level)Loader.CurrentLoadedLevel;
+		m_CurrentLevel = Loader.CurrentLoadedLevel;
 
 		// Only real levels update the last real level, so purchases made from menus still name the
 		// last level played.

@@ -7,7 +7,7 @@ public class InAppPurchase : MonoBehaviour
 	{
 		GameObject go = new GameObject("InAppPurchase");
 
-		return (InAppPurchase)go.AddComponent<InAppPurchase>();
+		return go.AddComponent<InAppPurchase>();
 	}
 
 	public void Buy(string productId)
