@@ -90,7 +90,7 @@ public partial class ChapterSelection : UIMenu
 
     private void Snap()
     {
-        snapX = (layers.gameObject.transform.position.x - startX);
+        snapX = (layers.transform.position.x - startX);
         lastFingerId = -1;
         prevScrollX = 0;
     }
