@@ -171,27 +171,27 @@ public class MainMenu : UIMenu
 
     void MovePlay()
     {
-        LevelsLayer.Move(LEFT_SIDE, RIGHT_SIDE, 5.0000f);
+        LevelsLayer.Move(LEFT_SIDE, RIGHT_SIDE, ANIMATION_TIME);
     }
 
     void MoveSettings()
     {
-        SettingsLayer.Move(LEFT_SIDE, RIGHT_SIDE, 5.0000f);
+        SettingsLayer.Move(LEFT_SIDE, RIGHT_SIDE, ANIMATION_TIME);
     }
 
     void MoveHighscores()
     {
-        HighscoresLayer.Move(LEFT_SIDE, RIGHT_SIDE, 5.0000f);
+        HighscoresLayer.Move(LEFT_SIDE, RIGHT_SIDE, ANIMATION_TIME);
     }
 
     void MoveCredits()
     {
-        CreditsLayer.Move(LEFT_SIDE, RIGHT_SIDE, 5.0000f);
+        CreditsLayer.Move(LEFT_SIDE, RIGHT_SIDE, ANIMATION_TIME);
     }
 
     void MoveMoreGames()
     {
-        buyLayer.Move(LEFT_SIDE, RIGHT_SIDE, 5.0000f);
+        buyLayer.Move(LEFT_SIDE, RIGHT_SIDE, ANIMATION_TIME);
     }
 
     void EnableButtons()
