@@ -105,12 +105,12 @@ public class Loader {
 
         // Loads the intermediate scene at index 2 asynchronously; LoaderLevel there reads
         // levelToLoad.
-        Application.LoadLevelAsync(2);
+        Application.LoadLevelAsync((int)Level.EmptyScene);
     }
 
     public static void LoadMainMenu() {
         // Index 1 is Level.MainMenu.
-        LoadLevel(1);
+        LoadLevel((int)Level.MainMenu);
     }
 
     public static bool IsLevelUnlocked(Level level) {
