@@ -108,7 +108,7 @@ public class ChapterController : MonoBehaviour {
 		return starLbl;
 	}
 	
-	//Searches the UITexture componet from "Image" GameObject
+	//Searches the UITexture component from "Image" GameObject
 	private UITexture FindUITexture(GameObject go)
 	{
 		foreach(Transform child in go.transform)

@@ -62,7 +62,7 @@ public class LoadingScreen : MonoBehaviour {
         {
             string movieName = string.Empty;
 			
-			//Game may laod the level with start menu or level select menu
+			//Game may load the level with start menu or level select menu
 			switch (Loader.levelToLoad)
 			{
 				case Loader.Level.Level1:
@@ -98,7 +98,7 @@ public class LoadingScreen : MonoBehaviour {
         if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.WindowsPlayer ||
         	Application.platform == RuntimePlatform.OSXPlayer || Application.platform == RuntimePlatform.OSXEditor)
         {
-        	//Game may laod the level with start menu or level select menu
+        	//Game may load the level with start menu or level select menu
 			switch (Loader.levelToLoad)
 			{
 				case Loader.Level.Level1:
