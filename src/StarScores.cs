@@ -731,16 +731,16 @@ public class StarScores  {
 	/// GetStarsOfLevel does not map contribute 0.
 	/// </summary>
 	public static int GetStarCount(){
-		int temp=0;
+		int total=0;
 		
         // The 39 here is tied to the size and order of Loader.Level. Adding levels past this range
         // leaves their stars out of the total.
         for (int i = 0; i < 39; i++)
         {
-        	temp+=GetStarsOfLevel((Loader.Level)i);
+        	total+=GetStarsOfLevel((Loader.Level)i);
         	
         }
-		return temp;
+		return total;
 	}
 	
 	/// <summary>
