@@ -45,24 +45,24 @@ public class SaveGameManager : MonoBehaviour
 	/// values are kept, and longer lists are left as they are.
 	/// </summary>
 	public static void CheckDefaults() {
-		List<int> l = Game.ammos;
+		List<int> ammo = Game.ammos;
 
 		for(int i = 0; i <= 11; i++) {
 			// Fresh installs hold an empty string, which unpacks to [0], so slot 0 starts at 0,
 			// not -1.
-			if(l == null) 
-				l = new List<int>();
+			if(ammo == null) 
+				ammo = new List<int>();
 
-			if(l.Count <= i)
+			if(ammo.Count <= i)
 			{
 				if(i < 2)
-					l.Add(-1);
+					ammo.Add(-1);
 				else
-					l.Add(0);
+					ammo.Add(0);
 			}
 		}
 
-		Game.ammos = l;
+		Game.ammos = ammo;
 	}
 	
 	void OnDestroy()
