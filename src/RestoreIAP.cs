@@ -9,9 +9,8 @@ public class RestoreIAP : MonoBehaviour
 	public static RestoreIAP Create()
 	{
 		GameObject g = new GameObject("InAppPurchase");
-		RestoreIAP c = g.AddComponent<RestoreIAP>();
 
-		return c;
+		return g.AddComponent<RestoreIAP>();
 	}
 
 	public void Close()
