@@ -164,12 +164,12 @@ public class Game {
 	public static List<int> arsenal {
 		// Stored as ";"-joined integers, e.g. [1,0,1] is saved as "1;0;1".
 		get { return UnPackStringToList(SecurePlayerPrefs.GetString(ARSENAL)); }
-		set { SecurePlayerPrefs.SetString(ARSENAL, PackStringToList(value)); }
+		set { SecurePlayerPrefs.SetString(ARSENAL, PackListToString(value)); }
 	}
 	
 	public static List<int> ammos {
 		get { return UnPackStringToList(SecurePlayerPrefs.GetString(AMMOS)); }
-		set { SecurePlayerPrefs.SetString(AMMOS, PackStringToList(value)); }
+		set { SecurePlayerPrefs.SetString(AMMOS, PackListToString(value)); }
 	}
 	
 	public static void MountArsenal(int index) {
@@ -192,26 +192,26 @@ public class Game {
 	/// make int.Parse throw.
 	/// </summary>
 	public static List<int> UnPackStringToList(string str) {
-		List<int> h = new List<int>();
+		List<int> values = new List<int>();
 
-		string[] a = str.Split(char.Parse(SEPARATOR));
-		foreach(string str_item in a) {
-			h.Add(str_item != string.Empty ? int.Parse(str_item) : 0);
+		string[] items = str.Split(char.Parse(SEPARATOR));
+		foreach(string str_item in items) {
+			values.Add(str_item != string.Empty ? int.Parse(str_item) : 0);
 		}
 
-		return h;
+		return values;
 	}
 	
-	private static string PackStringToList(List<int> list) {
-		List<string> a = new List<string>();
+	private static string PackListToString(List<int> list) {
+		List<string> items = new List<string>();
 		
 		foreach(int item in list)
-			a.Add(item.ToString());
+			items.Add(item.ToString());
 		
-		return string.Join(SEPARATOR, a.ToArray());
+		return string.Join(SEPARATOR, items.ToArray());
 	}
 	
-	public static void KeybordFix() {
+	public static void KeyboardFix() {
 	}
 	
 	/// <summary>

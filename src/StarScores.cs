@@ -716,9 +716,9 @@ public class StarScores  {
 	
 	/// <summary>
 	/// Despite the name, the check is inclusive. A total of 10 stars satisfies
-	/// HasMoreStarsThen(10).
+	/// HasMoreStarsThan(10).
 	/// </summary>
-	public static bool HasMoreStarsThen(int NrStars){
+	public static bool HasMoreStarsThan(int NrStars){
 		if(GetStarCount()>=NrStars)
 			return true;
 		else
@@ -731,16 +731,16 @@ public class StarScores  {
 	/// GetStarsOfLevel does not map contribute 0.
 	/// </summary>
 	public static int GetStarCount(){
-		int temp=0;
+		int total=0;
 		
         // The 39 here is tied to the size and order of Loader.Level. Adding levels past this range
         // leaves their stars out of the total.
         for (int i = 0; i < 39; i++)
         {
-        	temp+=GetStarsOfLevel((Loader.Level)i);
+        	total+=GetStarsOfLevel((Loader.Level)i);
         	
         }
-		return temp;
+		return total;
 	}
 	
 	/// <summary>
