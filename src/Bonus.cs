@@ -55,7 +55,7 @@ public class Bonus : AObject {
 	protected virtual void CheckTaking() {
 		if(playerShip != null) {
 			if((playerShip.position-position).sqrMagnitude <= takingRadius*takingRadius) {	// take it
-				OnTacking();
+				OnTaking();
 				IsTaken = true;
 			} else 
 			if((playerShip.position-position).sqrMagnitude <= attractionRadius*attractionRadius) {
@@ -78,7 +78,7 @@ public class Bonus : AObject {
 		}	
 	}
 
-	protected virtual void OnTacking() {
+	protected virtual void OnTaking() {
 		//take effect - package taken!
 		Utils.NewInstantiate(takeEffect, takeEffect, new Vector3(position.x, 0.1f, position.z), Quaternion.identity);
 

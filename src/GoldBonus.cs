@@ -20,7 +20,7 @@ public class GoldBonus : Bonus {
 	}
 
 	string TookGoldMsg = "Good work. The gold is now rescued.";
-	protected override void OnTacking() {
+	protected override void OnTaking() {
 		if (scores != null) {
 			scores.SetScores();
 		}

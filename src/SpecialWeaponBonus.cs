@@ -14,7 +14,7 @@ public class SpecialWeaponBonus : Bonus
 
     }
 
-    protected override void OnTacking()
+    protected override void OnTaking()
     {
         ShowDescription(Language.Get(message));
         WeaponsPurchased.UnlockAllSets();
