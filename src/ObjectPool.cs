@@ -20,7 +20,7 @@ public class ObjectPool : MonoBehaviour
 		pool = new Queue<GameObject>();
 	}
 	
-	public GameObject Instanciate(Vector3 position, Quaternion rotation)
+	public GameObject Instantiate(Vector3 position, Quaternion rotation)
 	{
 		GameObject newInstance;
 		// An empty pool makes a fresh copy, so Prefab must be set before the first call.

@@ -20,7 +20,7 @@ public static class ObjectPoolManager
 			pool.Prefab = prefab;
 			pools[prefab] = pool;
 		}
-		GameObject instance = pool.Instanciate(position, rotation);
+		GameObject instance = pool.Instantiate(position, rotation);
 		instances[instance] = pool;
 		return instance;
 	}
