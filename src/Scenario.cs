@@ -11,7 +11,7 @@ public static class ScenarioGold
       { Loader.Chapter.Chapter4, 250 }, 
       { Loader.Chapter.ChapterExtra, 300 }
     };
-    private const float HARD_MULTPLIER = 1.5f;
+    private const float HARD_MULTIPLIER = 1.5f;
     /// <summary>
     /// Returns the gold for finishing a level. The chapter's base reward is paid on difficulty 2
     /// times 1.5, truncated, and on every other difficulty as is. For example, Chapter2 pays 150
@@ -35,7 +35,7 @@ public static class ScenarioGold
                 // Throws KeyNotFoundException if the chapter has no entry in goldReward.
                 return ScenarioGold.goldReward[chapter];
             case 2:
-                return (int)(ScenarioGold.goldReward[chapter] * HARD_MULTPLIER);
+                return (int)(ScenarioGold.goldReward[chapter] * HARD_MULTIPLIER);
         }
     }
 }
@@ -273,8 +273,8 @@ public class Scenario : MonoBehaviour
         // Overwrites HealthScore with the multiplied value. ShowHealthBonusPoints, one second
         // later, displays this stored bonus, so the write must happen first. For example, a
         // HealthScore of 40 becomes 200.
-        int helauthBonus = heroShip.health.HealthScore * HealthScoreMultiplier;
-        heroShip.health.HealthScore = helauthBonus;
+        int healthBonus = heroShip.health.HealthScore * HealthScoreMultiplier;
+        heroShip.health.HealthScore = healthBonus;
         ScoresController.current.AddScoresNoMultiplier(heroShip.health.HealthScore);
         ScoresController.current.AddScoresNoMultiplier(timeBonus);
         Invoke("ShowHealthBonusPoints", 1);
