@@ -118,7 +118,7 @@ public abstract class Astar
         List<AstarSquare> openList = new List<AstarSquare>();
         List<AstarSquare> closeList = new List<AstarSquare>();
         
-        AstarSquare startNode = new AstarSquare(CurrentBlock, (AstarSquare)null);
+        AstarSquare startNode = new AstarSquare(CurrentBlock, null);
         startNode.G = 0f;
         startNode.H = CalculateEstimatedMovementCost(CurrentBlock, destination);
         startNode.F = startNode.H;
@@ -195,7 +195,7 @@ public abstract class Astar
         List<AstarSquare> openList = new List<AstarSquare>();
         List<AstarSquare> closeList = new List<AstarSquare>();
         
-        AstarSquare startNode = new AstarSquare(CurrentBlock, (AstarSquare)null);
+        AstarSquare startNode = new AstarSquare(CurrentBlock, null);
         startNode.G = 0f;
         startNode.H = CalculateEstimatedMovementCost(CurrentBlock, destination);
         startNode.F = startNode.H;

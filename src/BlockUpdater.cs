@@ -65,8 +65,8 @@ public class BlockUpdater : AObject {
 	private List<Vector3> GetPoints()
 	{
 		List<Vector3> result = new List<Vector3>();
-		float startX = (float)( - Block.blockSize / 2 * (size - 1) );
-		float startZ = (float)( - Block.blockSize / 2 * (size - 1) );
+		float startX = - Block.blockSize / 2 * (size - 1);
+		float startZ = - Block.blockSize / 2 * (size - 1);
 		for (int i = 0; i < size; i++) 
 		{
 			for(int j = 0; j < size; j++)

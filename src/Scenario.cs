@@ -730,18 +730,18 @@ public class Scenario : MonoBehaviour
         {
             // Each marker is a copy parented to the UI camera, so it renders in HUD space, and is
             // then registered with the HUD.
-            shipView.shipPoint = (UILayer)Instantiate((Component)shipView.shipPoint);
+            shipView.shipPoint = (UILayer)Instantiate(shipView.shipPoint);
             shipView.shipPoint.transform.parent = UIManager.current.camera.transform;
             shipView.shipPoint = hud.shipPoints.OnShipSpawn(shipView.shipPoint);
             if (shipView.goldShipPoint != null)
             {
-                shipView.goldShipPoint = (UILayer)Instantiate((Component)shipView.goldShipPoint);
+                shipView.goldShipPoint = (UILayer)Instantiate(shipView.goldShipPoint);
                 shipView.goldShipPoint.transform.parent = UIManager.current.camera.transform;
                 shipView.goldShipPoint = hud.shipPoints.OnShipSpawn(shipView.goldShipPoint);
             }
             if (shipView.bossShipPoint != null)
             {
-                shipView.bossShipPoint = (UILayer)Instantiate((Component)shipView.bossShipPoint);
+                shipView.bossShipPoint = (UILayer)Instantiate(shipView.bossShipPoint);
                 shipView.bossShipPoint.transform.parent = UIManager.current.camera.transform;
                 shipView.bossShipPoint = hud.shipPoints.OnShipSpawn(shipView.bossShipPoint);
             }
@@ -785,7 +785,7 @@ public class Scenario : MonoBehaviour
         KrakenView view = kraken.GetComponent<KrakenView>();
         if (view != null)
         {
-            view.shipPoint = (UILayer)Instantiate((Component)view.shipPoint);
+            view.shipPoint = (UILayer)Instantiate(view.shipPoint);
             view.shipPoint.transform.parent = UIManager.current.camera.transform;
             view.shipPoint = hud.shipPoints.OnShipSpawn(view.shipPoint);
         }
