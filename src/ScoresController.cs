@@ -113,8 +113,7 @@ public class ScoresController : MonoBehaviour
 
     public void AddMultiplier()
 	{
-		// Upper bound 4 matches MaxMultiplier.
-		if ( multiplier < 4)
+		if ( multiplier < MaxMultiplier)
 		{
 			multiplier++;
 
@@ -125,8 +124,8 @@ public class ScoresController : MonoBehaviour
     public void AddMultiplier(int arg)
     {
         multiplier += arg;
-        if (multiplier > 4)
-            multiplier = 4;
+        if (multiplier > MaxMultiplier)
+            multiplier = MaxMultiplier;
         OnUpdated();
     }
 
