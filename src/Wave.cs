@@ -90,8 +90,6 @@ public class Wave : MonoBehaviour
 	/// </summary>
 	public Component SpawnNextShip()
 	{
-		int shipsCount = this.shipsCount;
-		
 		Component comp = null;
 		if( spawner != null && shipsNrs.Count > shipSpawned )
 		{	
@@ -169,7 +167,6 @@ public class Wave : MonoBehaviour
 	{
 		ships = new List<Component>();
 
-		int shipsCount = this.shipsCount;
 		for (int i = 0; i < shipsCount; i++)
 		{
 			if (spawner != null && i < shipsNrs.Count)
