@@ -25,17 +25,17 @@ public class GiftSpawner : Area
             spawnTimer += Time.deltaTime;
             if (spawnTimer > spawnInterval)
             {
-                Spawner();
+                SpawnGift();
             }
         }
 
         if (AppInfo.PCDEBUG && Input.GetKeyDown(KeyCode.G))
         {
-            Spawner();
+            SpawnGift();
         }
     }
 
-    private void Spawner()
+    private void SpawnGift()
     {
         Block block = null;
         // Tries a random point on a circle at 0.3 × radius around the hero. Going off the map or
