@@ -126,9 +126,9 @@ public class BlockUpdater : AObject {
 	/// <summary>
 	/// Pause UpdateBlock.
 	/// </summary>
-	/// <param name="BOOL">If set to <c>true</c> pause.</param>
-	public void Pause(bool BOOL)
+	/// <param name="pause">If set to <c>true</c> pause.</param>
+	public void Pause(bool pause)
 	{
-		bPaused = BOOL;
+		bPaused = pause;
 	}
 }
