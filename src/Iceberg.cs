@@ -64,9 +64,9 @@ public class Iceberg : MonoBehaviour
             bool searchTarget = false;
 
             // Every old block that is not among the new ones is left behind and released.
-            foreach (Block newBBlock in NewCollisionBlocks)
+            foreach (Block newBlock in NewCollisionBlocks)
             {
-                if (newBBlock == tempLastCollisionBlock)
+                if (newBlock == tempLastCollisionBlock)
                 {
                     searchTarget = true;
                 }
