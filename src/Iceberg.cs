@@ -35,7 +35,6 @@ public class Iceberg : MonoBehaviour
             b.LockBlock();
             b.target = Island.current.GetTarget();
 
-            new List<Block>();
             if (!Island.current.islandBlocks.Contains(b))
                 Island.current.islandBlocks.Add(b);
         }
