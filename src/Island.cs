@@ -92,8 +92,8 @@ public class Island : MonoBehaviour
             dir = dir.normalized;
             // Positive only when the ship faces into the shore (angle above 90 degrees to the
             // push), so ships sailing away are not pushed.
-            float angl = -Mathf.Cos(Mathf.Deg2Rad * Vector3.Angle(dir, this.ship.forward));
-            if (angl > 0)
+            float dot = -Mathf.Cos(Mathf.Deg2Rad * Vector3.Angle(dir, this.ship.forward));
+            if (dot > 0)
             {
                 // Push strength scales with current speed times deltaForce.
                 this.ship.OnObstacle(dir, this.ship.move.CurrentSpeed * this.deltaForce);
