@@ -81,7 +81,7 @@ public abstract class Astar
     /// <summary>
     /// Get index of the smallest.
     /// </summary>
-    /// <returns>The index of smalllest.</returns>
+    /// <returns>The index of smallest.</returns>
     /// <param name="list">List.</param>
     public int GetIndexOfSmallest(List<AstarSquare> list) 
     {

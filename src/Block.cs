@@ -54,7 +54,7 @@ public class Block : AObject, IBlock {
 	}
 	
 	/// <summary>
-	/// Returns ves crossing the cell. 0 - full crossing.
+	/// Returns the weight of crossing the cell. 0 - full crossing.
 	/// </summary>
 	/// <returns>The cost.</returns>
 	public float CalculateCost() 
