@@ -235,7 +235,7 @@ public class Map : AObject
 	}
 
 	/// <summary>
-	/// Check free line from start to finish. Any - allow block occupated with miss.
+	/// Check free line from start to finish. Any - allow block occupied with miss.
 	/// </summary>
 	public bool CheckFreeLine(Vector3 vStartpoint, Vector3 vEndPoint, Target miss)
 	{
