@@ -87,17 +87,17 @@ public abstract class Astar
     {
         // Linear scan, O(n) per pop; on a tie the lowest index wins because only strictly smaller
         // F replaces the result.
-        int i = list.Count;
+        int count = list.Count;
         int result = 0;
         // Reads index 0 before the loop, so the list must hold at least one node; CalculateRouteTo
         // only calls this while the open list is non-empty.
-        float num = list [0].F;
-        for (int j = 0; j < i; j++) 
+        float smallestF = list [0].F;
+        for (int j = 0; j < count; j++) 
         {
-            if (list[j].F < num) 
+            if (list[j].F < smallestF) 
             {
                 result = j;
-                num = list[j].F;
+                smallestF = list[j].F;
             }
         }
         return result;
@@ -158,18 +158,18 @@ public abstract class Astar
                     AstarSquare neighborNodeInOpen = openList.Find(x => x.MapBlock == neighborBlock);
                     // Tentative G is the parent's G plus the step cost, which includes the
                     // neighbour's own Cost.
-                    float num = currentNode.G + CalculateMovementCost(currentNode.MapBlock, neighborBlock);
+                    float tentativeG = currentNode.G + CalculateMovementCost(currentNode.MapBlock, neighborBlock);
                     if (neighborNodeInOpen == null) 
                     {
-                        neighborNode.G = num;
+                        neighborNode.G = tentativeG;
                         neighborNode.H = CalculateEstimatedMovementCost(neighborBlock, destination);
                         neighborNode.F = neighborNode.G + neighborNode.H;
                         openList.Add(neighborNode);
                     } 
-                    else if (num < neighborNodeInOpen.G) 
+                    else if (tentativeG < neighborNodeInOpen.G) 
                     {
-                        neighborNodeInOpen.G = num;
-                        neighborNodeInOpen.F = num + neighborNodeInOpen.H;
+                        neighborNodeInOpen.G = tentativeG;
+                        neighborNodeInOpen.F = tentativeG + neighborNodeInOpen.H;
                         // The cheaper path reaches this block from currentNode, so it becomes the
                         // parent.
                         neighborNodeInOpen.Parent = currentNode;
@@ -229,19 +229,19 @@ public abstract class Astar
                     (!closeList.Exists(x => x.MapBlock == neighborBlock))) 
                 {
                     AstarSquare neighborNodeInOpen = openList.Find(x => x.MapBlock == neighborBlock);
-                    float num = currentNode.G + CalculateMovementCost(currentNode.MapBlock, neighborBlock);
+                    float tentativeG = currentNode.G + CalculateMovementCost(currentNode.MapBlock, neighborBlock);
                     if (neighborNodeInOpen == null) 
                     {
-                        neighborNode.G = num;
+                        neighborNode.G = tentativeG;
                         neighborNode.H = CalculateEstimatedMovementCost(neighborBlock, destination);
                         neighborNode.F = neighborNode.G + neighborNode.H;
                         openList.Add(neighborNode);
                         sort = true;
                     } 
-                    else if (num < neighborNodeInOpen.G) 
+                    else if (tentativeG < neighborNodeInOpen.G) 
                     {
-                        neighborNodeInOpen.G = num;
-                        neighborNodeInOpen.F = num + neighborNodeInOpen.H;
+                        neighborNodeInOpen.G = tentativeG;
+                        neighborNodeInOpen.F = tentativeG + neighborNodeInOpen.H;
                         neighborNodeInOpen.Parent = currentNode;
                         sort = true;
                     }
