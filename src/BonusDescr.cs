@@ -62,20 +62,20 @@ public class BonusDescr : AObject {
 	/// first offending edge is corrected, and the screen y axis maps to world z.
 	/// </summary>
 	void SetPosition() {
-		Vector3 test  = Camera.main.WorldToScreenPoint(textMesh.transform.position);
-		if (test.x < 1) {
+		Vector3 screenPoint  = Camera.main.WorldToScreenPoint(textMesh.transform.position);
+		if (screenPoint.x < 1) {
 			Vector3 p = transform.position;
 			p.x +=80;
 			transform.position = p;
-		} else if (test.y < 1) {
+		} else if (screenPoint.y < 1) {
 			Vector3 p = transform.position;
 			p.z +=80;
 			transform.position = p;
-		} else if (test.x > Screen.width) {
+		} else if (screenPoint.x > Screen.width) {
 			Vector3 p = transform.position;
 			p.x -=80;
 			transform.position = p;
-		} else if (test.y > Screen.height) {
+		} else if (screenPoint.y > Screen.height) {
 			Vector3 p = transform.position;
 			p.z -=80;
 			transform.position = p;
