@@ -35,7 +35,6 @@ public class Iceberg : MonoBehaviour
             b.LockBlock();
             b.target = Island.current.GetTarget();
 
-            new List<Block>();
             if (!Island.current.islandBlocks.Contains(b))
                 Island.current.islandBlocks.Add(b);
         }
@@ -64,9 +63,9 @@ public class Iceberg : MonoBehaviour
             bool searchTarget = false;
 
             // Every old block that is not among the new ones is left behind and released.
-            foreach (Block newBBlock in NewCollisionBlocks)
+            foreach (Block newBlock in NewCollisionBlocks)
             {
-                if (newBBlock == tempLastCollisionBlock)
+                if (newBlock == tempLastCollisionBlock)
                 {
                     searchTarget = true;
                 }
