@@ -258,9 +258,9 @@ public class Ship : AObject
         move.DisableMove();
     }
 
-    public void Enablemove()
+    public void EnableMove()
     {
-        move.Enablemove();
+        move.EnableMove();
     }
 
     public void DisableShoot()

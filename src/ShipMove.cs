@@ -434,7 +434,7 @@ public class ShipMove : AObject
         net--;
     }
 
-    public void InvertRotatation(bool arg)
+    public void InvertRotation(bool arg)
     {
         if (onInvert != null)
         {
@@ -630,7 +630,7 @@ public class ShipMove : AObject
         MayMove = false;
     }
 
-    public void Enablemove()
+    public void EnableMove()
     {
         MayMove = true;
     }

@@ -207,7 +207,7 @@ public class Tutorial : Scenario
     }
     public void EnableplayerMovement()
     {
-        heroShip.Enablemove();
+        heroShip.EnableMove();
     }
 
     public void DisablePlayerShooting()
