@@ -95,9 +95,9 @@ public class FloatingTurret : Mount
 			
 			// Slerping toward a point 10 degrees ahead each frame gives a steady spin whose rate
 			// depends on rotationFactor.
-			Quaternion desiredRotaion = Quaternion.Euler(0.0f, euler.y + rotationDegrees, 0.0f);
+			Quaternion desiredRotation = Quaternion.Euler(0.0f, euler.y + rotationDegrees, 0.0f);
 			Quaternion cQuaternion = transform.rotation;
-			transform.rotation = Quaternion.Slerp(cQuaternion, desiredRotaion, Time.deltaTime * rotationFactor);
+			transform.rotation = Quaternion.Slerp(cQuaternion, desiredRotation, Time.deltaTime * rotationFactor);
 			
 			if(cannonArsenal != null && World.current.targets != null)
 			{

@@ -104,7 +104,7 @@ public class Kraken : AObject
     /// </summary>
     public void Destroy()
     {
-        this.RemoveColission();
+        this.RemoveCollision();
 
         this.arsenal.ready = false;
 
@@ -213,7 +213,7 @@ public class Kraken : AObject
         this.view.SetVisible(false);
         this.view.ShowDie();
 
-        this.RemoveColission();
+        this.RemoveCollision();
         this.Destroy();
 
     }
@@ -235,7 +235,7 @@ public class Kraken : AObject
         if (this.view != null)
             this.view.IsDown = false;
 
-        this.RemoveColission();
+        this.RemoveCollision();
 
         Block blockToDestroy = Map.current.GetBlock(this.gameObject.transform.position);
         if (blockToDestroy != null)
@@ -270,7 +270,7 @@ public class Kraken : AObject
         if (this.view != null)
             this.view.IsDown = true;
 
-        this.RemoveColission();
+        this.RemoveCollision();
 
         this.view.ShowDown();
 
@@ -285,7 +285,7 @@ public class Kraken : AObject
         }
     }
 
-    private void RemoveColission()
+    private void RemoveCollision()
     {
         if (this.HitBlocks != null)
             foreach (Block block in this.HitBlocks)
