@@ -70,18 +70,18 @@ public class Cannonball : Mount
 	protected virtual void InitMoveParams()
 	{
 		// Pitch is negated so an upward-tilted barrel gives a positive slope.
-		float tgoma = -rotation.eulerAngles.x * Mathf.Deg2Rad;
+		float pitch = -rotation.eulerAngles.x * Mathf.Deg2Rad;
 		// Halved slope, used as the linear term of the height parabola.
-		tgAngle = Mathf.Tan(tgoma) / 2;
+		tgAngle = Mathf.Tan(pitch) / 2;
 		
-		float cosoma = Mathf.Cos(tgoma);
+		float cosPitch = Mathf.Cos(pitch);
 		
 		// Drop coefficient from 4.9 (half of 9.8) over the squared horizontal speed; downFactor
 		// steepens it. Example: speed 30, level barrel, downFactor 8 gives k = 4.9 / 900 * 8,
 		// about 0.0436.
-		k = 4.9f / (speed * speed * cosoma * cosoma) * downFactor;
+		k = 4.9f / (speed * speed * cosPitch * cosPitch) * downFactor;
 		
-		cosoma = Mathf.Cos(tgoma);
+		cosPitch = Mathf.Cos(pitch);
 		
 		// Randomised after k is fixed, so balls travel at varied speeds along the same arc shape.
 		speed += UnityEngine.Random.Range(-rangeSpeed, rangeSpeed);
