@@ -503,8 +503,8 @@ public class ShipMove : AObject
             // Measures the target direction relative to the ship's heading; if it is on the side
             // of the requested turn, lerp straight to it, otherwise keep turning at minimum
             // angular speed.
-            Vector3 rolateDir = Quaternion.AngleAxis(Mathf.Sign(forward.x) * Vector3.Angle(forward, Vector3.forward), Vector3.down) * rallyPoint.forward;
-            if ((rotationDir == 1) ? rolateDir.x >= 0 : rolateDir.x <= 0)
+            Vector3 relativeDir = Quaternion.AngleAxis(Mathf.Sign(forward.x) * Vector3.Angle(forward, Vector3.forward), Vector3.down) * rallyPoint.forward;
+            if ((rotationDir == 1) ? relativeDir.x >= 0 : relativeDir.x <= 0)
             {
                 rotation = Quaternion.Lerp(rotation, rallyPoint.rotation, currentAngle);
             }
@@ -545,8 +545,8 @@ public class ShipMove : AObject
 	        }
 	        else
 	        {
-	        	Vector3 rolateDir = Quaternion.AngleAxis(Mathf.Sign(forward.x) * Vector3.Angle(forward, Vector3.forward), Vector3.down) * rallyPoint.forward;
-	        	if ((rotationDir == 1) ? rolateDir.x >= 0 : rolateDir.x <= 0) 
+	        	Vector3 relativeDir = Quaternion.AngleAxis(Mathf.Sign(forward.x) * Vector3.Angle(forward, Vector3.forward), Vector3.down) * rallyPoint.forward;
+	        	if ((rotationDir == 1) ? relativeDir.x >= 0 : relativeDir.x <= 0) 
 	        	{
 		            rotation = Quaternion.Lerp(rotation, rallyPoint.rotation, currentAngle);
 	        	}
