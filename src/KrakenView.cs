@@ -59,8 +59,8 @@ public class KrakenView : AObject {
         Wavering();
     }
 
-    public void SetVisible(bool visiblity) {
-        if (visiblity) {
+    public void SetVisible(bool visibility) {
+        if (visibility) {
             shipPoint = HUDController.current.shipPoints.OnShipSpawn(shipPoint);
         } else {
             if (shipPoint != null)
