@@ -264,7 +264,7 @@ public class Cannonball : Mount
 		// special-cannon kills.
 		if(target.type != NewShip.ShipType.HERO)
 		{
-			NewShip killedShip = ((GameObject)target.gameObject).gameObject.GetComponent<NewShip>();
+			NewShip killedShip = target.gameObject.GetComponent<NewShip>();
 			if (killedShip != null && killedShip.GetHealth().isDead && WeaponTypeID == Mount.TypeOffWeapon.SPECIALCANNON) 
 			{
 				Achievements.AddKillSpecialCannon();

@@ -123,7 +123,7 @@ public class FartBomb : Mount
 		target.Strike(hitList.GetByMaterialType(hitState.material).damage * Time.deltaTime);
 		if(target.type != NewShip.ShipType.HERO)
 		{
-			NewShip killedShip = ((GameObject)target.gameObject).gameObject.GetComponent<NewShip>();
+			NewShip killedShip = target.gameObject.GetComponent<NewShip>();
 			// WeaponTypeID is set to SPECIALWEAPON in Start, so this achievement check does not
 			// fire for this class.
 			if (killedShip != null && killedShip.GetHealth().isDead && WeaponTypeID == Mount.TypeOffWeapon.SPECIALCANNON) 

@@ -9,8 +9,8 @@ public class Flamethrower : Cannonball
 	protected override void CheckCollision ()
 	{
 		// Probe point 40 units ahead of the owner, checked with a 40 unit radius.
-		Vector3 radarPosition = ((Component)parentTarget).transform.position;
-		radarPosition += ((Component)parentTarget).transform.forward *( 40.0f);
+		Vector3 radarPosition = parentTarget.transform.position;
+		radarPosition += parentTarget.transform.forward *( 40.0f);
 	
 		
 		Block block = Map.current.GetBlock(radarPosition);
@@ -31,9 +31,9 @@ public class Flamethrower : Cannonball
 	
 	protected override void OnMoving (float deltaTime)
 	{
-		Vector3 localPos = ((Component)parentTarget).transform.position;
+		Vector3 localPos = parentTarget.transform.position;
 		
-		localPos += ((Component)parentTarget).transform.forward *(20.0f);
+		localPos += parentTarget.transform.forward *(20.0f);
 		localPos.y = 7.5f; //!! hack for fixing of weapon height
 		transform.position = localPos;
 	}

@@ -107,7 +107,7 @@ public class FloatingTurret : Mount
 						!target.isDead && 
 						!target.isHumanControlled &&
 						target.type != NewShip.ShipType.HERO &&
-						Utils.IsDistanceLow(((Component)target).gameObject.transform.position, this.gameObject.transform.position, 100.0f))
+						Utils.IsDistanceLow(target.gameObject.transform.position, this.gameObject.transform.position, 100.0f))
 						{
 							// Slots 0 to 3 are indexed directly, so the arsenal must hold at least
 							// four weapons.

@@ -164,7 +164,7 @@ public class Kraken : AObject
         if (this.damageTextLabel != null){
             Vector3 damagePos = this.transform.position + new Vector3(UnityEngine.Random.Range(-5f, 5f), 10, UnityEngine.Random.Range(-5f, 5f));
             GameObject DamageTextGO = (GameObject)GameObject.Instantiate(this.damageTextLabel, damagePos, Quaternion.identity);
-            BonusDescr BonusDescrScript=(BonusDescr)DamageTextGO.GetComponent<BonusDescr>();
+            BonusDescr BonusDescrScript=DamageTextGO.GetComponent<BonusDescr>();
             if(BonusDescrScript!=null){
                 // When a label is shown, totals below 1 are raised to 1 before display and before
                 // being applied to health.

@@ -54,7 +54,7 @@ public class Pirate : Bot
         ratio = 360 / (2 * Mathf.PI * targetRadius) * ship.GetMove().config.speed.max;
         // Random.Range(-1, 1) with integers returns only -1 or 0, and Sign(0) is 1, so the result
         // is -1 or 1.
-        turnSide = (int)Mathf.Sign((float)Random.Range(-1, 1));
+        turnSide = (int)Mathf.Sign(Random.Range(-1, 1));
 
     }
 

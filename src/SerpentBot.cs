@@ -116,7 +116,7 @@ public class SerpentBot : MonoBehaviour
             // Stack the damage
             if ( m_fDamageBuffer.Count > 0 )
             {
-                fDmgShow = (float)m_fDamageBuffer[0];
+                fDmgShow = m_fDamageBuffer[0];
                 m_fDamageBuffer.RemoveAt(0);
             }
 			// The label shows the current hit, so the dequeued fDmgShow value is not what appears
