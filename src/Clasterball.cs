@@ -67,7 +67,7 @@ public class Clasterball : Cannonball
 	
 	protected virtual List<Target> InitTargets()
 	{
-		float delta = 20f;
+		float delta = Map.BLOCK_SIZE;
 		
 		// Grid step is 20 units; the radius is rounded to whole steps with at least one. Example:
 		// damageRadius 10 gives count 1 and radius 20, a 3 by 3 sample grid.

@@ -65,7 +65,7 @@ public class Dragon : MonoBehaviour
 		int safezone = 6;
 		// Minimum spacing between consecutive waypoints, also between the last and the first, so
 		// the loop closes with a long leg too.
-		float minDistance = 20.0f * 16.0f;
+		float minDistance = Map.BLOCK_SIZE * 16.0f;
 
 		// find 5 random blocks with no obstacles apart from each other
 		for(int i = 0; i < NUMBER_OF_BLOCKS; i++)

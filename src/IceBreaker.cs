@@ -128,10 +128,10 @@ public class IceBreaker : MonoBehaviour
 						transform.LookAt (vTargetPosition);
 					}
 					
-					int loop = (int)(Vector3.Distance(transform.position, vTargetPosition) / 20);
+					int loop = (int)(Vector3.Distance(transform.position, vTargetPosition) / Map.BLOCK_SIZE);
 					for (int i = 0; i < loop; ++i)
 					{
-						Vector3 position = transform.position + transform.forward * (20 * i);
+						Vector3 position = transform.position + transform.forward * (Map.BLOCK_SIZE * i);
 						Block block = Map.current.GetBlock(position);
 						
 						if (block != null && !block.IsWalkable)

@@ -77,7 +77,7 @@ public class Mortar : Cannonball
 	/// </summary>
 	protected virtual List<Target> InitTargets()
 	{
-		float gap = 20f;
+		float gap = Map.BLOCK_SIZE;
 		int rad = Mathf.RoundToInt(damageRadius / gap);
 		if (rad == 0)
 			rad = 1;

@@ -53,7 +53,7 @@ public class NewPirate : MonoBehaviour
 			{
 				if(Scenario.current.heroShip != null)
 				{
-					if(Utils.IsDistanceLow(transform.position, Scenario.current.heroShip.transform.position, thiefDistanceBlocks * 20.0f))
+					if(Utils.IsDistanceLow(transform.position, Scenario.current.heroShip.transform.position, thiefDistanceBlocks * Map.BLOCK_SIZE))
 					{
 						escorter.enabled = false;
 						fighter.enabled = true;

@@ -450,8 +450,8 @@ public class NewShip : AObject
 
 
         shipBlocks[0] = Map.current.GetBlock(shipPosition);
-        shipBlocks[1] = Map.current.GetBlock(shipPosition + forward * 20);
-        shipBlocks[2] = Map.current.GetBlock(shipPosition + forward * -20);
+        shipBlocks[1] = Map.current.GetBlock(shipPosition + forward * Map.BLOCK_SIZE);
+        shipBlocks[2] = Map.current.GetBlock(shipPosition + forward * -Map.BLOCK_SIZE);
 
         foreach (Block block in shipBlocks)
         {

@@ -96,7 +96,7 @@ public class Pirate : Bot
     {
         // Looks 40 units ahead and chooses the nearest adjacent block that is open or held by this
         // ship, falling back to the current position.
-        Block startBlock = Map.current.GetBlock(position + forward*20f*2f);
+        Block startBlock = Map.current.GetBlock(position + forward*Map.BLOCK_SIZE*2f);
         float shortestDistance = Mathf.Infinity;
         Block moveBlock = null;
         if (startBlock != null)

@@ -294,11 +294,11 @@ public class ShipMove : AObject
     {
         // Only continues forward when the block 50 units ahead exists and is walkable; otherwise
         // the ship keeps its current state.
-        Block block = Map.current.GetBlock(gameObject.transform.position + forward * 20 * 2.5f);
+        Block block = Map.current.GetBlock(gameObject.transform.position + forward * Map.BLOCK_SIZE * 2.5f);
 
         if (block != null && block.IsWalkable)
         {
-            Move(gameObject.transform.position + forward * 20 *2.5f);
+            Move(gameObject.transform.position + forward * Map.BLOCK_SIZE * 2.5f);
         }
 
     }
@@ -307,12 +307,12 @@ public class ShipMove : AObject
     {
         // Unlike Stop, a missing block ahead makes the ship stay at once; an unwalkable block
         // leaves it unchanged.
-        Block block = Map.current.GetBlock(gameObject.transform.position + forward * 20 * 2.5f);
+        Block block = Map.current.GetBlock(gameObject.transform.position + forward * Map.BLOCK_SIZE * 2.5f);
         if (block != null)
        	{
 	        if (block.IsWalkable)
 	        {
-	            Move(gameObject.transform.position + forward * 20 * 2.5f);
+	            Move(gameObject.transform.position + forward * Map.BLOCK_SIZE * 2.5f);
 	            if (MayMove && GetComponent<Ship>() != null)
 	            {
 	                // Only ships with a Ship component use the Brake state, which finishes closer
@@ -331,7 +331,7 @@ public class ShipMove : AObject
     public void ImmediateStop()
     {
         Block backBlock = Map.current.GetBlock(gameObject.transform.position);
-        Block block = Map.current.GetBlock(gameObject.transform.position + forward * 20 * 2.5f);
+        Block block = Map.current.GetBlock(gameObject.transform.position + forward * Map.BLOCK_SIZE * 2.5f);
 
         // Steps 10 units ahead when both the current and forward blocks are walkable, otherwise 10
         // back, then forces Stay so the ship does not head there.
