@@ -12,18 +12,18 @@ public class GoldStealer : MonoBehaviour {
 	
 	private Block escapeBlock;
 	private GoldChest goldChest;         // Gold chests where you pickup gold			
-	private ShipGoods goods;             // how many gold a thief is carring			
-	private NewCombo combo;              // combo counter that helps quantify how valiable thief is
+	private ShipGoods goods;             // how many gold a thief is carrying			
+	private NewCombo combo;              // combo counter that helps quantify how valuable thief is
 	private bool hasReachedEnd;			 // indicate the thief has reached the escorting point whether or not				 
 	private bool bMaySteal = true; 
 	private bool loaded;				 //The thief has loaded the gold 
 	private bool loading;                // The thief is loading the gold 
 	private ShipMove move;               // cache ShipMove object reference 	 	 
-	private ShipView view;				 //cache shipVIew object
+	private ShipView view;				 //cache ShipView object
 	private ShipNavigator navigator;     // Ship Navigator 		 	 	 
 	private bool startLoad;              // The thief would loading the gold 		 	 	 	 		 
 	private Block targetGoldenPort;      // Gold thief's target goldenport		 	 	 		 	 	 	 		 
-	private float timeWaited;            // Time Thieft waited while loading the gold		 	 	 
+	private float timeWaited;            // Time thief waited while loading the gold		 	 	 
 	private float waitingTime;           // how long time thief should wait currently 		 							
 
 	private static int goldPortNr = 0;	// How many golden ports are in the game		 
@@ -58,7 +58,7 @@ public class GoldStealer : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Is loading gold currenty.
+	/// Is loading gold currently.
 	/// </summary>
 	/// <value>
 	/// The is load gold.
@@ -274,7 +274,7 @@ public class GoldStealer : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Find the Qieque Island Escorting points.
+	/// Find the island escorting points.
 	/// </summary>
 	/// <returns>
 	/// The gold escorting point.
@@ -300,7 +300,7 @@ public class GoldStealer : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Find the Qieque Island escorting point.
+	/// Find the island escorting point.
 	/// </summary>
 	/// <returns>
 	/// The position of escorting point.

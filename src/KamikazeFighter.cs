@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System;
 
 /**
- * Kimikaze Fighter when fighting.
+ * Kamikaze Fighter when fighting.
  * 
  * **/
 public class KamikazeFighter : MonoBehaviour
@@ -60,7 +60,7 @@ public class KamikazeFighter : MonoBehaviour
 	}
 
 	/// <summary>
-	/// This shipp is destroyed or dead.
+	/// This ship is destroyed or dead.
 	/// </summary>
 	/// <param name="ship">
 	/// the kamikaze ship
@@ -88,7 +88,7 @@ public class KamikazeFighter : MonoBehaviour
 			return;
 		}
 		
-		//Check if the hero is in the kamikaze fighter acvitating range
+		//Check if the hero is in the kamikaze fighter activating range
 		if (heroTarget != null && move.IsInVortex == false)
 		{
 			if (!navigator.IsSailing) {
@@ -132,7 +132,7 @@ public class KamikazeFighter : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Plaies the effects before destroyed.
+	/// Plays the effects before destroyed.
 	/// </summary>
 	private void PlayEffects()
 	{

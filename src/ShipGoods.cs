@@ -8,7 +8,7 @@ public class ShipGoods : Goods
 	public GameObject GoldBonus;
 
 
-    public int goods;    // how many godsa he has
+    public int goods;    // how many goods he has
     public int capacity = 10;
 
     public bool isFull

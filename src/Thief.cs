@@ -102,7 +102,7 @@ public class Thief : Pirate
 		if (loaded && !loading)
 			mission.Set(Mission.Type.Complete);
 		
-		// The change to the new target runs only on the frame the goal changes. Line 621 then
+		// The change to the new target runs only on the frame the goal changes. The last line
 		// makes prev equal current.
 		if (mission.prev != mission.current)
 		{
