@@ -7,15 +7,15 @@ public class ShipFeatures : MonoBehaviour
     public float slow = 0.5f;
 
     //Events
-    public event Action<float> onFreez;
+    public event Action<float> onFreeze;
     public event Action<float> onSlow;
     public event Action<float> onBoost;
     public event Action onInvert;
     public event Action onSpecialWeapon;
     //Methods
-    public void Freez()
+    public void Freeze()
     {
-        OnFreez();
+        OnFreeze();
     }
     public void Slow()
     {
@@ -34,12 +34,12 @@ public class ShipFeatures : MonoBehaviour
         OnAddSpecialWeapon();
     }
     //Events methods
-    private void OnFreez()
+    private void OnFreeze()
     {
-        if (onFreez != null)
+        if (onFreeze != null)
         {
             // Freezing is sent as a speed factor of zero.
-            onFreez(0f);
+            onFreeze(0f);
         }
     }
     private void OnSlow()
