@@ -190,15 +190,15 @@ public class HumanControl : Fighter
 
 			if (worldTarget.Length > 0)
 			{
-				foreach (Target stargets in worldTarget)
+				foreach (Target candidate in worldTarget)
 				{
-					if (Scenario.current.heroShip != null && stargets != null && selfTarget != null && stargets.isDead == false 
-					    && stargets.type != NewShip.ShipType.HERO && stargets != selfTarget && stargets != Island.current.islandTarget)
+					if (Scenario.current.heroShip != null && candidate != null && selfTarget != null && candidate.isDead == false 
+					    && candidate.type != NewShip.ShipType.HERO && candidate != selfTarget && candidate != Island.current.islandTarget)
 					{
 						sqt = target != null ? (target.position - transform.position).sqrMagnitude : Mathf.Infinity;
-						if ((stargets.position - transform.position).sqrMagnitude < sqt)
+						if ((candidate.position - transform.position).sqrMagnitude < sqt)
 						{
-							target = stargets;
+							target = candidate;
 						}
 					}
 				}

@@ -270,19 +270,19 @@ public class IceBreaker : MonoBehaviour
 		
 		if (World.current.targets != null)
 		{
-			foreach (Target stargets in World.GetTargets ())
+			foreach (Target candidate in World.GetTargets ())
 			{
-				if (stargets != null && stargets != selfTarget && stargets.type != NewShip.ShipType.HERO 
-				    && stargets != Island.current.islandTarget && stargets.type != NewShip.ShipType.DIVER)
+				if (candidate != null && candidate != selfTarget && candidate.type != NewShip.ShipType.HERO 
+				    && candidate != Island.current.islandTarget && candidate.type != NewShip.ShipType.DIVER)
 				{
-					if (target == null && stargets != Island.current.islandTarget) 
+					if (target == null && candidate != Island.current.islandTarget) 
 					{ 
-						target = stargets;
-						minDist = (stargets.transform.position - transform.position).sqrMagnitude;
-					} else if ((stargets.transform.position - transform.position).sqrMagnitude < minDist)
+						target = candidate;
+						minDist = (candidate.transform.position - transform.position).sqrMagnitude;
+					} else if ((candidate.transform.position - transform.position).sqrMagnitude < minDist)
 					{
-						target = (ShipTarget)stargets;
-						minDist = (stargets.transform.position - transform.position).sqrMagnitude;
+						target = (ShipTarget)candidate;
+						minDist = (candidate.transform.position - transform.position).sqrMagnitude;
 					}
 				}
 			}

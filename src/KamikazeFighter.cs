@@ -161,9 +161,9 @@ public class KamikazeFighter : MonoBehaviour
 			return true;
 		}
 		
-		foreach (Target stargets in World.GetTargets ()) {
-			if (stargets != null && stargets != selfTarget && stargets.type == NewShip.ShipType.HERO) {
-				if (Utils.IsDistanceLow (transform.position, stargets.transform.position, headOffset)) {
+		foreach (Target candidate in World.GetTargets ()) {
+			if (candidate != null && candidate != selfTarget && candidate.type == NewShip.ShipType.HERO) {
+				if (Utils.IsDistanceLow (transform.position, candidate.transform.position, headOffset)) {
 					return true;
 				}
 			}
