@@ -234,12 +234,12 @@ public class HumanControl : Fighter
 	{
 		if (fighter.bHumanControlled)
 		{
-			GameObject gameObject = fighter.Target;
-			if (gameObject != null)
+			GameObject targetObject = fighter.Target;
+			if (targetObject != null)
 			{
-				Vector3 direction = (base.gameObject.transform.position - gameObject.transform.position).normalized;
+				Vector3 direction = (base.gameObject.transform.position - targetObject.transform.position).normalized;
 				direction = Quaternion.Euler(Vector3.up * ratio * turnSide) * direction;
-				Block block = Map.current.GetBlock(gameObject.transform.position + direction * targetRadius);
+				Block block = Map.current.GetBlock(targetObject.transform.position + direction * targetRadius);
 				bool clear = true;
 				if (block != null)
 				{
@@ -249,12 +249,12 @@ public class HumanControl : Fighter
 				Block tempBlock = null;
 				if (bIsMovingClock)
 				{
-					tempBlock = Map.current.GetBlock(gameObject.transform.position + direction * targetRadius);
+					tempBlock = Map.current.GetBlock(targetObject.transform.position + direction * targetRadius);
 				}
 				else 
 				{
 					direction = Quaternion.Euler(Vector3.up * ratio * (turnSide * -1)) * direction;
-					tempBlock = Map.current.GetBlock(gameObject.transform.position + direction * targetRadius);
+					tempBlock = Map.current.GetBlock(targetObject.transform.position + direction * targetRadius);
 				}
 				
 				if (tempBlock != null)
@@ -274,12 +274,12 @@ public class HumanControl : Fighter
 					//Alternates between moving clock wise, and moving not clock wise around the target.
 					if (bIsMovingClock)
 					{
-						move.Move(gameObject.transform.position + direction * targetRadius);
+						move.Move(targetObject.transform.position + direction * targetRadius);
 					}					
 					else if (!bIsMovingClock)
 					{
 						direction = Quaternion.Euler(Vector3.up * ratio * (turnSide * -1)) * direction;
-						move.Move (gameObject.transform.position + direction * targetRadius);
+						move.Move (targetObject.transform.position + direction * targetRadius);
 					}
 				}
 				arsenal.WildFire();
