@@ -121,12 +121,12 @@ public class KrakenBot : Bot
         }
         Vector2 dir = Random.insideUnitCircle.normalized;
 
-        float re = area.radius;
+        float ringRadius = area.radius;
         bool relax = false;
-        int timer = 0;
+        int tries = 0;
         if (target != null)
         {
-            Vector3 col = target.transform.position + new Vector3(dir.x, position.y, dir.y)*(re*distanceRadius);
+            Vector3 spot = target.transform.position + new Vector3(dir.x, position.y, dir.y)*(ringRadius*distanceRadius);
             bool foundPoint = false;
             // Keeps sampling until a point fits. After ten tries the rules relax and the ring
             // grows by 20 each try, so the loop can end even near land; a point off the map
@@ -136,14 +136,14 @@ public class KrakenBot : Bot
                 Block startBlock;
                 dir = Random.insideUnitCircle.normalized;
 
-                col = target.transform.position +
-                      new Vector3(dir.x, position.y, dir.y) * (re * distanceRadius);
+                spot = target.transform.position +
+                      new Vector3(dir.x, position.y, dir.y) * (ringRadius * distanceRadius);
 
                 // A small kraken needs one free, walkable block that is on screen. A large one
                 // needs its neighbours to pass the same test.
                 if (kraken.bIsMiniKraken)
                 {
-                    startBlock = Map.current.GetBlock(col);
+                    startBlock = Map.current.GetBlock(spot);
                     if (startBlock != null)
                     {
                         if (!relax)
@@ -161,7 +161,7 @@ public class KrakenBot : Bot
                             }
                         }
                         // After ten tries any walkable block is accepted for a small kraken.
-                        if (timer >= 10 && startBlock.IsWalkable)
+                        if (tries >= 10 && startBlock.IsWalkable)
                         {
                             foundPoint = true;
                         }
@@ -169,7 +169,7 @@ public class KrakenBot : Bot
                 }
                 else
                 {
-                    startBlock = Map.current.GetBlock(col);
+                    startBlock = Map.current.GetBlock(spot);
                     if (startBlock != null)
                     {
                         Block[] blocks = Map.current.AllAdjacentBlocks(startBlock);
@@ -215,16 +215,16 @@ public class KrakenBot : Bot
                         }
                     }
                 }
-                if (timer >= 10)
+                if (tries >= 10)
                 {
                     relax = true;
-                    re = startBlock != null ? re + 20 : area.radius;
+                    ringRadius = startBlock != null ? ringRadius + 20 : area.radius;
                 }
-                timer++;
+                tries++;
             }
 
 
-           transform.position = col;
+           transform.position = spot;
             move.LookAtHero();
        }
     }
