@@ -251,10 +251,10 @@ public class NewShip : AObject
             goods.LeaveGold();
         }
 
-		GoldStealer iTemp = this.GetComponent<GoldStealer>();
-		if ( iTemp != null && iTemp.TargetGoldenPort != null )
+		GoldStealer stealer = this.GetComponent<GoldStealer>();
+		if ( stealer != null && stealer.TargetGoldenPort != null )
 		{
-            iTemp.TargetGoldenPort.OpenGoldPort();
+            stealer.TargetGoldenPort.OpenGoldPort();
 		}
 
         if (GetComponent<ShipLight>() != null)

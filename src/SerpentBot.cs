@@ -109,8 +109,8 @@ public class SerpentBot : MonoBehaviour
 
 		if( damageLabel != null && fDamageShowedLastTime <= 0 )
         {
-			GameObject fLabel = (GameObject)GameObject.Instantiate(damageLabel, transform.position, Quaternion.identity);
-			BonusDescr descriptor = fLabel.GetComponent<BonusDescr>();
+			GameObject label = (GameObject)GameObject.Instantiate(damageLabel, transform.position, Quaternion.identity);
+			BonusDescr descriptor = label.GetComponent<BonusDescr>();
 			float fDmgShow = fDamage;
             // 
             // Stack the damage

@@ -184,8 +184,8 @@ public class Ship : AObject
                 {
                     // A new Random per call picks one of the two low health clips with even odds.
                     var rnd = new System.Random();
-                    int chsnd = rnd.Next(2);
-                    if (chsnd == 0)
+                    int lowHealthClip = rnd.Next(2);
+                    if (lowHealthClip == 0)
                     {
                         SoundManager.PlayOnce(SoundManager.Clip.LowHP1);
                     }
