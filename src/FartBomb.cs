@@ -89,13 +89,11 @@ public class FartBomb : Mount
 				if (!Utils.IsDistanceLow(aimPos, transform.position, bubbleRadius))
 					continue;
 				
-				Target t = target;
+				Vector3 point = target.position;
 				
-				Vector3 point = t.position;
-				
-				HitState hs = t.CheckHit(transform.position, bubbleRadius);
+				HitState hs = target.CheckHit(transform.position, bubbleRadius);
 				if (hs.got) {
-					Implement(t, hs, point);
+					Implement(target, hs, point);
 				}
 			}
 		}

@@ -87,13 +87,12 @@ public class MineBarrel : FartBomb
 				var pos = target.transform.position;
 				if (Utils.IsDistanceLow(pos, transform.position, bubbleRadius))
 				{
-					var t = target;
 					// The hit effect spawns at the target's own position, not at the mine.
 					var p = target.position;
-					var hitState = t.CheckHit(transform.position, bubbleRadius);					
+					var hitState = target.CheckHit(transform.position, bubbleRadius);					
 					if (hitState.got)
 					{
-						t.Strike(hitList.GetByMaterialType(hitState.material).damage);
+						target.Strike(hitList.GetByMaterialType(hitState.material).damage);
 						var effect = hitList.GetByMaterialType(hitState.material).effect;
 					    if (effect != null)
 					        Instantiate(effect, p, Quaternion.identity);
