@@ -21,7 +21,7 @@ public class SerpentAnimEvents : MonoBehaviour
         if (serpent != null)
         {
             // BOOLEAN values other than TRUE map to false.
-            bool newState = (state == BOOLEAN.TRUE) ? true : false;
+            bool newState = state == BOOLEAN.TRUE;
             serpent.EnableAnimationChange(newState);
         }
     }
@@ -31,7 +31,7 @@ public class SerpentAnimEvents : MonoBehaviour
         SerpentBot serpent = gameObject.transform.parent.gameObject.GetComponent<SerpentBot>();
         if (serpent != null)
         {
-            bool newState = (state == BOOLEAN.TRUE) ? true : false;
+            bool newState = state == BOOLEAN.TRUE;
             serpent.EnableStateChange(newState);
         }
     }

@@ -57,7 +57,7 @@ public class Weapon : AObject
     {
         get
         {
-            return (ammo > 0 || ammo == -1) ? true : false;
+            return ammo > 0 || ammo == -1;
         }
     }
 
