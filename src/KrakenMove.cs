@@ -76,8 +76,8 @@ public class KrakenMove : AObject {
             }
         }
 
-        // A zero value is State.Up, so steering and moving happen only while surfaced.
-        if (state == 0) {
+        // Steering and moving happen only while surfaced.
+        if (state == State.Up) {
             if (heroTarget != null) {
 
                 Quaternion newVal = Quaternion.RotateTowards(rotation, Quaternion.LookRotation((heroTarget.transform.position - position).normalized, Vector3.up), rotateSpeed * deltatime);
