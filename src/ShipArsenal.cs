@@ -130,7 +130,7 @@ public class ShipArsenal : Arsenal
     /// </summary>
     public int AmmoFeatures(int count)
     {
-        int rand =0;
+        int slot =0;
         List<Weapon> weaps = new List<Weapon>();
         foreach (Weapon weapon in weapons)
         {
@@ -144,11 +144,11 @@ public class ShipArsenal : Arsenal
             if (weaps[pick] != null)
             {
                 weaps[pick].AddAmmo(count);
-                rand = weapons.IndexOf(weaps[pick]);
+                slot = weapons.IndexOf(weaps[pick]);
             }
             
         }
-        return rand;
+        return slot;
     }
     protected void OnSWChanged(Weapon weapon, WeaponType.Type type, Weapon weapon2, WeaponType.Type type2)
     {
