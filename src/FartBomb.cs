@@ -89,13 +89,11 @@ public class FartBomb : Mount
 				if (!Utils.IsDistanceLow(aimPos, transform.position, bubbleRadius))
 					continue;
 				
-				Target t = target;
+				Vector3 point = target.position;
 				
-				Vector3 point = t.position;
-				
-				HitState hs = t.CheckHit(transform.position, bubbleRadius);
+				HitState hs = target.CheckHit(transform.position, bubbleRadius);
 				if (hs.got) {
-					Implement(t, hs, point);
+					Implement(target, hs, point);
 				}
 			}
 		}
@@ -123,7 +121,7 @@ public class FartBomb : Mount
 		target.Strike(hitList.GetByMaterialType(hitState.material).damage * Time.deltaTime);
 		if(target.type != NewShip.ShipType.HERO)
 		{
-			NewShip killedShip = ((GameObject)target.gameObject).gameObject.GetComponent<NewShip>();
+			NewShip killedShip = target.gameObject.GetComponent<NewShip>();
 			// WeaponTypeID is set to SPECIALWEAPON in Start, so this achievement check does not
 			// fire for this class.
 			if (killedShip != null && killedShip.GetHealth().isDead && WeaponTypeID == Mount.TypeOffWeapon.SPECIALCANNON) 

@@ -95,9 +95,9 @@ public class FloatingTurret : Mount
 			
 			// Slerping toward a point 10 degrees ahead each frame gives a steady spin whose rate
 			// depends on rotationFactor.
-			Quaternion desiredRotaion = Quaternion.Euler(0.0f, euler.y + rotationDegrees, 0.0f);
+			Quaternion desiredRotation = Quaternion.Euler(0.0f, euler.y + rotationDegrees, 0.0f);
 			Quaternion cQuaternion = transform.rotation;
-			transform.rotation = Quaternion.Slerp(cQuaternion, desiredRotaion, Time.deltaTime * rotationFactor);
+			transform.rotation = Quaternion.Slerp(cQuaternion, desiredRotation, Time.deltaTime * rotationFactor);
 			
 			if(cannonArsenal != null && World.current.targets != null)
 			{
@@ -107,7 +107,7 @@ public class FloatingTurret : Mount
 						!target.isDead && 
 						!target.isHumanControlled &&
 						target.type != NewShip.ShipType.HERO &&
-						Utils.IsDistanceLow(((Component)target).gameObject.transform.position, this.gameObject.transform.position, 100.0f))
+						Utils.IsDistanceLow(target.gameObject.transform.position, this.gameObject.transform.position, 100.0f))
 						{
 							// Slots 0 to 3 are indexed directly, so the arsenal must hold at least
 							// four weapons.

@@ -190,15 +190,15 @@ public class HumanControl : Fighter
 
 			if (worldTarget.Length > 0)
 			{
-				foreach (Target stargets in worldTarget)
+				foreach (Target candidate in worldTarget)
 				{
-					if (Scenario.current.heroShip != null && stargets != null && selfTarget != null && stargets.isDead == false 
-					    && stargets.type != NewShip.ShipType.HERO && stargets != selfTarget && stargets != Island.current.islandTarget)
+					if (Scenario.current.heroShip != null && candidate != null && selfTarget != null && candidate.isDead == false 
+					    && candidate.type != NewShip.ShipType.HERO && candidate != selfTarget && candidate != Island.current.islandTarget)
 					{
 						sqt = target != null ? (target.position - transform.position).sqrMagnitude : Mathf.Infinity;
-						if ((stargets.position - transform.position).sqrMagnitude < sqt)
+						if ((candidate.position - transform.position).sqrMagnitude < sqt)
 						{
-							target = stargets;
+							target = candidate;
 						}
 					}
 				}
@@ -234,12 +234,12 @@ public class HumanControl : Fighter
 	{
 		if (fighter.bHumanControlled)
 		{
-			GameObject gameObject = fighter.Target;
-			if (gameObject != null)
+			GameObject targetObject = fighter.Target;
+			if (targetObject != null)
 			{
-				Vector3 direction = (base.gameObject.transform.position - gameObject.transform.position).normalized;
+				Vector3 direction = (base.gameObject.transform.position - targetObject.transform.position).normalized;
 				direction = Quaternion.Euler(Vector3.up * ratio * turnSide) * direction;
-				Block block = Map.current.GetBlock(gameObject.transform.position + direction * targetRadius);
+				Block block = Map.current.GetBlock(targetObject.transform.position + direction * targetRadius);
 				bool clear = true;
 				if (block != null)
 				{
@@ -249,12 +249,12 @@ public class HumanControl : Fighter
 				Block tempBlock = null;
 				if (bIsMovingClock)
 				{
-					tempBlock = Map.current.GetBlock(gameObject.transform.position + direction * targetRadius);
+					tempBlock = Map.current.GetBlock(targetObject.transform.position + direction * targetRadius);
 				}
 				else 
 				{
 					direction = Quaternion.Euler(Vector3.up * ratio * (turnSide * -1)) * direction;
-					tempBlock = Map.current.GetBlock(gameObject.transform.position + direction * targetRadius);
+					tempBlock = Map.current.GetBlock(targetObject.transform.position + direction * targetRadius);
 				}
 				
 				if (tempBlock != null)
@@ -274,12 +274,12 @@ public class HumanControl : Fighter
 					//Alternates between moving clock wise, and moving not clock wise around the target.
 					if (bIsMovingClock)
 					{
-						move.Move(gameObject.transform.position + direction * targetRadius);
+						move.Move(targetObject.transform.position + direction * targetRadius);
 					}					
 					else if (!bIsMovingClock)
 					{
 						direction = Quaternion.Euler(Vector3.up * ratio * (turnSide * -1)) * direction;
-						move.Move (gameObject.transform.position + direction * targetRadius);
+						move.Move (targetObject.transform.position + direction * targetRadius);
 					}
 				}
 				arsenal.WildFire();

@@ -104,7 +104,7 @@ public class Kraken : AObject
     /// </summary>
     public void Destroy()
     {
-        this.RemoveColission();
+        this.RemoveCollision();
 
         this.arsenal.ready = false;
 
@@ -164,7 +164,7 @@ public class Kraken : AObject
         if (this.damageTextLabel != null){
             Vector3 damagePos = this.transform.position + new Vector3(UnityEngine.Random.Range(-5f, 5f), 10, UnityEngine.Random.Range(-5f, 5f));
             GameObject DamageTextGO = (GameObject)GameObject.Instantiate(this.damageTextLabel, damagePos, Quaternion.identity);
-            BonusDescr BonusDescrScript=(BonusDescr)DamageTextGO.GetComponent<BonusDescr>();
+            BonusDescr BonusDescrScript=DamageTextGO.GetComponent<BonusDescr>();
             if(BonusDescrScript!=null){
                 // When a label is shown, totals below 1 are raised to 1 before display and before
                 // being applied to health.
@@ -213,7 +213,7 @@ public class Kraken : AObject
         this.view.SetVisible(false);
         this.view.ShowDie();
 
-        this.RemoveColission();
+        this.RemoveCollision();
         this.Destroy();
 
     }
@@ -235,7 +235,7 @@ public class Kraken : AObject
         if (this.view != null)
             this.view.IsDown = false;
 
-        this.RemoveColission();
+        this.RemoveCollision();
 
         Block blockToDestroy = Map.current.GetBlock(this.gameObject.transform.position);
         if (blockToDestroy != null)
@@ -270,7 +270,7 @@ public class Kraken : AObject
         if (this.view != null)
             this.view.IsDown = true;
 
-        this.RemoveColission();
+        this.RemoveCollision();
 
         this.view.ShowDown();
 
@@ -285,7 +285,7 @@ public class Kraken : AObject
         }
     }
 
-    private void RemoveColission()
+    private void RemoveCollision()
     {
         if (this.HitBlocks != null)
             foreach (Block block in this.HitBlocks)

@@ -109,14 +109,14 @@ public class SerpentBot : MonoBehaviour
 
 		if( damageLabel != null && fDamageShowedLastTime <= 0 )
         {
-			GameObject fLabel = (GameObject)GameObject.Instantiate(damageLabel, transform.position, Quaternion.identity);
-			BonusDescr descriptor = fLabel.GetComponent<BonusDescr>();
+			GameObject label = (GameObject)GameObject.Instantiate(damageLabel, transform.position, Quaternion.identity);
+			BonusDescr descriptor = label.GetComponent<BonusDescr>();
 			float fDmgShow = fDamage;
             // 
             // Stack the damage
             if ( m_fDamageBuffer.Count > 0 )
             {
-                fDmgShow = (float)m_fDamageBuffer[0];
+                fDmgShow = m_fDamageBuffer[0];
                 m_fDamageBuffer.RemoveAt(0);
             }
 			// The label shows the current hit, so the dequeued fDmgShow value is not what appears

@@ -294,11 +294,11 @@ public class ShipMove : AObject
     {
         // Only continues forward when the block 50 units ahead exists and is walkable; otherwise
         // the ship keeps its current state.
-        Block block = Map.current.GetBlock(gameObject.transform.position + forward * 20 * 2.5f);
+        Block block = Map.current.GetBlock(gameObject.transform.position + forward * Map.BLOCK_SIZE * 2.5f);
 
         if (block != null && block.IsWalkable)
         {
-            Move(gameObject.transform.position + forward * 20 *2.5f);
+            Move(gameObject.transform.position + forward * Map.BLOCK_SIZE * 2.5f);
         }
 
     }
@@ -307,12 +307,12 @@ public class ShipMove : AObject
     {
         // Unlike Stop, a missing block ahead makes the ship stay at once; an unwalkable block
         // leaves it unchanged.
-        Block block = Map.current.GetBlock(gameObject.transform.position + forward * 20 * 2.5f);
+        Block block = Map.current.GetBlock(gameObject.transform.position + forward * Map.BLOCK_SIZE * 2.5f);
         if (block != null)
        	{
 	        if (block.IsWalkable)
 	        {
-	            Move(gameObject.transform.position + forward * 20 * 2.5f);
+	            Move(gameObject.transform.position + forward * Map.BLOCK_SIZE * 2.5f);
 	            if (MayMove && GetComponent<Ship>() != null)
 	            {
 	                // Only ships with a Ship component use the Brake state, which finishes closer
@@ -331,7 +331,7 @@ public class ShipMove : AObject
     public void ImmediateStop()
     {
         Block backBlock = Map.current.GetBlock(gameObject.transform.position);
-        Block block = Map.current.GetBlock(gameObject.transform.position + forward * 20 * 2.5f);
+        Block block = Map.current.GetBlock(gameObject.transform.position + forward * Map.BLOCK_SIZE * 2.5f);
 
         // Steps 10 units ahead when both the current and forward blocks are walkable, otherwise 10
         // back, then forces Stay so the ship does not head there.
@@ -434,7 +434,7 @@ public class ShipMove : AObject
         net--;
     }
 
-    public void InvertRotatation(bool arg)
+    public void InvertRotation(bool arg)
     {
         if (onInvert != null)
         {
@@ -503,8 +503,8 @@ public class ShipMove : AObject
             // Measures the target direction relative to the ship's heading; if it is on the side
             // of the requested turn, lerp straight to it, otherwise keep turning at minimum
             // angular speed.
-            Vector3 rolateDir = Quaternion.AngleAxis(Mathf.Sign(forward.x) * Vector3.Angle(forward, Vector3.forward), Vector3.down) * rallyPoint.forward;
-            if ((rotationDir == 1) ? rolateDir.x >= 0 : rolateDir.x <= 0)
+            Vector3 relativeDir = Quaternion.AngleAxis(Mathf.Sign(forward.x) * Vector3.Angle(forward, Vector3.forward), Vector3.down) * rallyPoint.forward;
+            if ((rotationDir == 1) ? relativeDir.x >= 0 : relativeDir.x <= 0)
             {
                 rotation = Quaternion.Lerp(rotation, rallyPoint.rotation, currentAngle);
             }
@@ -545,8 +545,8 @@ public class ShipMove : AObject
 	        }
 	        else
 	        {
-	        	Vector3 rolateDir = Quaternion.AngleAxis(Mathf.Sign(forward.x) * Vector3.Angle(forward, Vector3.forward), Vector3.down) * rallyPoint.forward;
-	        	if ((rotationDir == 1) ? rolateDir.x >= 0 : rolateDir.x <= 0) 
+	        	Vector3 relativeDir = Quaternion.AngleAxis(Mathf.Sign(forward.x) * Vector3.Angle(forward, Vector3.forward), Vector3.down) * rallyPoint.forward;
+	        	if ((rotationDir == 1) ? relativeDir.x >= 0 : relativeDir.x <= 0) 
 	        	{
 		            rotation = Quaternion.Lerp(rotation, rallyPoint.rotation, currentAngle);
 	        	}
@@ -630,7 +630,7 @@ public class ShipMove : AObject
         MayMove = false;
     }
 
-    public void Enablemove()
+    public void EnableMove()
     {
         MayMove = true;
     }

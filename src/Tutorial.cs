@@ -207,7 +207,7 @@ public class Tutorial : Scenario
     }
     public void EnablePlayerMovement()
     {
-        heroShip.Enablemove();
+        heroShip.EnableMove();
     }
 
     public void DisablePlayerShooting()
