@@ -478,7 +478,7 @@ public class NewShip : AObject
     /// duplicate handlers on every reuse.
     /// </summary>
     private void RegisterEvents()
-    {// getting the move and calling its onStaying, OnMoving, onMoveEnded, and onfreez
+    {// getting the move and calling its onStaying, OnMoving, onMoveEnded, and onFreeze
         //health change, or ship critical
 
         move.onStaying += OnStaying;
