@@ -213,7 +213,8 @@ public class HUDSpecialWeapon : AObject
         {
             if (heroShipWeapons[i].ammo > 0)
             {
-                if (heroShipWeapons[i].isUnlocked)
+                bool bUnlocked = heroShipWeapons[i].isUnlocked;
+                if (bUnlocked)
                 {
                     wpnWithAmmo++;
                 }
@@ -368,9 +369,9 @@ public class HUDSpecialWeapon : AObject
     private void ShowCorrectButton(int wpnIndex, HUDSWCannon hudSW, bool bShow)
     {
         hudSW.SetWeapon(heroShipWeapons[wpnIndex], wpnIndex);
-        bool isLevelUnlocked = heroShipWeapons[wpnIndex].isLevelUnlocked;
+        bool isLevelLocked = heroShipWeapons[wpnIndex].isLevelUnlocked;
 
-        if (isLevelUnlocked)
+        if (isLevelLocked)
         {
             logosSW[wpnIndex].show = bShow;
             logosSW[wpnIndex].transform.localPosition = hudSW.transform.localPosition;
